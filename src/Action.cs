@@ -1,0 +1,12 @@
+public enum Action : int
+{
+	SKIP = 0,
+	EFFECT_REQUIRE_UNIT = 1,
+	ATTACK = 2,
+	MOVE = 3,
+	MOVE_END = 4,
+	ATTACK_END = 5,
+	EFFECT_REQUIRE_TILE = 6,
+	CANCEL_ATTACK = 7,
+	SPECIAL_ATTACK = 8
+}

@@ -1,0 +1,6 @@
+public enum BattleType : int
+{
+	CampaignStandard = 0,
+	HotSeat = 1,
+	QuickMatch = 2 
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class ConnectQTESettings {
+    public GameObject ParticleEffect;
+}

@@ -1,0 +1,5 @@
+public enum EntityMovementType : int
+{
+	 GROUND = 0,
+	 FLYING = 1
+}

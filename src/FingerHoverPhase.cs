@@ -1,0 +1,6 @@
+public enum FingerHoverPhase
+{
+	None,
+	Enter,
+	Exit
+}

@@ -1,0 +1,7 @@
+public enum FingerMotionPhase
+{
+    None,
+    Started,
+    Updated,
+    Ended
+}

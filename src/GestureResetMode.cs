@@ -1,0 +1,5 @@
+public enum GestureResetMode {
+    Default,
+    NextFrame,
+    EndOfTouchSequence
+}

@@ -1,0 +1,4 @@
+public interface IActive
+{
+	bool IsActive { get; }
+}

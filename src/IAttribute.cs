@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public interface IAttribute
+{
+    Entity Owner{ get; set; }
+    
+	void activate();
+	void deactivate();
+}

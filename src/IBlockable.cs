@@ -1,0 +1,4 @@
+public interface IBlockable : IActive
+{
+	bool IsBlocked( );
+}

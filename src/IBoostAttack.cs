@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IBoostAttack {
+	
+	void ApplyHPBonus(ref float _hpPoints);
+}

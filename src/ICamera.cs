@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface ICamera 
+{
+	CameraProperties Properties { get; set; }
+	
+	void SetDefaultCameraSettings();
+}

@@ -1,0 +1,6 @@
+public interface IDialogueCondition
+{
+	bool getConditionOutcome();
+	
+	string GetName();
+}

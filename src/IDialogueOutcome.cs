@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface IDialogueOutcome 
+{
+	void processOutcome();
+	
+	string GetName();
+}

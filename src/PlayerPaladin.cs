@@ -1,0 +1,9 @@
+/// <summary>
+/// Player mage variant with no behaviour of its own beyond the player mage.
+/// </summary>
+public class PlayerPaladin : PlayerMage
+{
+    public PlayerPaladin()
+    {
+    }
+}

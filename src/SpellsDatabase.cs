@@ -1,0 +1,13 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Holds spells which can be cast by user
+/// </summary>
+[Serializable]
+public class SpellsDatabase : ObjectsDatabase <Spell>
+{
+	public SpellsDatabase()
+	{
+	}
+}
