@@ -115,7 +115,7 @@ public class AITactics : MonoBehaviour
 			// The path is trimmed from its end until Length - 1 is at most MovePoints and the end
 			// tile is empty and inside the walkable area.
 			while(_shortestPath.Length - 1 > _entity.Properties.MovePoints || 
-		      (_shortestPath.getEndNode().NodeState != BoardNodeState.EMPTY ||
+		      (_shortestPath.getEndNode().NodeState != BoardNodeState.FREE ||
 			!BattleCalculator.IsNodeWithinNodesArea(_shortestPath.getEndNode(), _nodesArea)))
 			{
 				_shortestPath.popLastNode();

@@ -8,5 +8,8 @@ public enum Action : int
 	ATTACK_END = 5,
 	EFFECT_REQUIRE_TILE = 6,
 	CANCEL_ATTACK = 7,
-	SPECIAL_ATTACK = 8
+	SPECIAL_ATTACK = 8,
+	END_TURN = 9,
+	ACTION_B = 10,
+	CAST = 11
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityExtentions;
 
 public class ActionsSurogate : MonoBehaviour 
 {

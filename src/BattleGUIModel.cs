@@ -183,8 +183,8 @@ public class BattleGUIModel : Model {
     {
         countTime = false;
         string message;
-        // NONE is shown as defeat as well.
-        if (_result == BattleMaster.BattleResult.LOST || _result == BattleMaster.BattleResult.NONE) {
+        // NOT_DEFINED is shown as defeat as well.
+        if (_result == BattleMaster.BattleResult.LOST || _result == BattleMaster.BattleResult.NOT_DEFINED) {
             message = LanguageManager.Instance.getValue("Defeat");
         } else {
             message = LanguageManager.Instance.getValue("Victory");

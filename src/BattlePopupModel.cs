@@ -21,7 +21,7 @@ public class BattlePopupModel : Model
         v.initializeView();
 
         // The mage panel stays hidden (from initializeView) when the NPC has no mage.
-        if(_npc.MageType != MageType.NONE)
+        if(_npc.MageType != BoardEntityType.Undefined)
             v.showMage(UnitSettings.Instance.getUnitProperties(_npc.MageType.ToString()).NguiSpriteName, _npc.MageLevel);
 
         v.setUnitData(_npc.FightUnits);

@@ -376,7 +376,7 @@ public partial class BoardField : MonoBehaviour
 		// Walkers stop at any non-FREE cell and flyers only at units, but the blocking cell itself
 		// is still entered. The start cell passes because it was just freed.
 		if (_distance <= 0 
-            || (this.boardData[_x, _y].NodeState != BoardNodeState.FREE && _movementType == EntityMovementType.WALKING) 
+            || (this.boardData[_x, _y].NodeState != BoardNodeState.FREE && _movementType == EntityMovementType.GROUND) 
 			|| (this.boardData[_x, _y].NodeState == BoardNodeState.UNIT && _movementType == EntityMovementType.FLYING))
             return;
 
@@ -428,7 +428,7 @@ public partial class BoardField : MonoBehaviour
             for (int y = (int)_position.y; y <= (int)(_position.y + (_size.y - 1)); y++)
             {
                 if (x >= width || y >= height ||
-                    (_enityType == EntityMovementType.WALKING && this.boardData[x, y].NodeState != BoardNodeState.FREE) ||
+                    (_enityType == EntityMovementType.GROUND && this.boardData[x, y].NodeState != BoardNodeState.FREE) ||
                     (_enityType == EntityMovementType.FLYING && this.boardData[x, y].NodeState == BoardNodeState.UNIT))
                     return false;
             }

@@ -25,7 +25,7 @@ public partial class BoardField
 		this.setNodes(_position, _size, BoardNodeState.FREE, _updateVisibility);
 	}
     
-	public void SetNodes(Vector2 _position, Vector2 _size, BoardNodeState _nodeState, bool _updateVisibility = true)
+	public void SetNodes(Vector2 _position, Vector2 _size, BoardNodeState _nodeState = BoardNodeState.UNIT, bool _updateVisibility = true)
 	{
 		this.setNodes(_position, _size, _nodeState, _updateVisibility);
 	}

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using StatTable;
 
 public class BoardUnitsController : MonoBehaviour {
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using StatTable;
 
 public class BoardUnitsCreator : MonoBehaviour {
 
@@ -90,10 +89,10 @@ public class BoardUnitsCreator : MonoBehaviour {
     }
 
     private void createEnemyUnits(FightPropertiesNPC _npc) {
-        MageType _mageType = _npc.MageType;
+        BoardEntityType _mageType = _npc.MageType;
         EnemyMage _enemyMage = null;
 
-        if (_mageType != MageType.None) {
+        if (_mageType != BoardEntityType.Undefined) {
             _enemyMage = (EnemyMage) createUnit("EnemyMage", _mageType.ToString());
             _enemyMage.updateEntityProperties(new MageProperties(_npc.MageProperties));
             _enemyMage.Properties.setStackedUnits(1);
@@ -127,7 +126,7 @@ public class BoardUnitsCreator : MonoBehaviour {
         _units.Clear();
         Mage _mage = null;
 
-        if (MageType.None != _npc.MageType) {
+        if (BoardEntityType.Undefined != _npc.MageType) {
             _mage = (Mage) createUnit(firstName + "Mage", _npc.MageType.ToString());
             _mage.updateEntityProperties(new MageProperties(_npc.MageProperties));
             _mage.Properties.setStackedUnits(1);

@@ -200,22 +200,22 @@ public class CameraManager : MonoBehaviour
 			StartCoroutine(EnableCamDragAfter(delay));
 	}
 			
-	public void outOfWorldEffect(Action OnFinished)
+	public void outOfWorldEffect(System.Action OnFinished)
 	{
 		StartCoroutine(outOfWorldEffectCrt(OnFinished));
 	}
 			
-	public void twirlPreBattle(Action OnFinished)
+	public void twirlPreBattle(System.Action OnFinished)
 	{						
 		GameGUIController.Instance.FadeController.FadeOut(OnFinished, ScreenFadeController.FadeDecoType.AnimBattleIn);
 	}
 			
-	public void twirlBattleEnter(Action OnFinished)
+	public void twirlBattleEnter(System.Action OnFinished)
 	{					
 		GameGUIController.Instance.FadeController.FadeIn(OnFinished, ScreenFadeController.FadeDecoType.AnimBattleOut);
 	}
 			
-	private IEnumerator outOfWorldEffectCrt(Action	OnFinished)
+	private IEnumerator outOfWorldEffectCrt(System.Action	OnFinished)
 	{
 		float timer = 0.0f;
 		int fov = 60;
@@ -247,7 +247,7 @@ public class CameraManager : MonoBehaviour
 	/// Lerp uses the raw timer as its fraction, so the angle reaches only about half way by the
 	/// time the 0.5 second loop ends.
 	/// </summary>
-	private IEnumerator twirl(int _fromAngle, int _toAngle, Action OnFinished)
+	private IEnumerator twirl(int _fromAngle, int _toAngle, System.Action OnFinished)
 	{	
 		float timer = 0.0f;
 		TwirlEffect _camTwirl = currentCamera.GetComponent<TwirlEffect>();

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using UnityExtentions;
 
 [RequireComponent( typeof( Camera ) )]
 public class CubemapCamera : MonoBehaviour 

@@ -9,8 +9,8 @@ public class CutscenePlayer : MonoBehaviour
 	[SerializeField] ProgressUpdater[] progressUpdaters;
 	[SerializeField] FightNPC startFightAfter = null;
 	bool hasDisablesHUD = false;
-    public Action OnPlay;
-    public Action OnStop;
+    public System.Action OnPlay;
+    public System.Action OnStop;
 
 	void Awake()
     {

@@ -70,7 +70,7 @@ public class DialogueCharacterChanger : MonoBehaviour
         }
     }
 
-    private IEnumerator EnterCurrentCharacter(Action OnFinished)
+    private IEnumerator EnterCurrentCharacter(System.Action OnFinished)
     {
         characterState = CharacterDialogueState.ENTERING;
 
@@ -109,7 +109,7 @@ public class DialogueCharacterChanger : MonoBehaviour
             OnFinished();
     }
 
-    private IEnumerator ExitCurrentCharacter(Action OnFinished)
+    private IEnumerator ExitCurrentCharacter(System.Action OnFinished)
     {
         characterState = CharacterDialogueState.LEAVING;
         float timer = 0f;

@@ -135,7 +135,7 @@ public class ElfAssassinSpecialAttack : IEntitySpecialAttack {
 
                     // The base tile may have been taken while hidden. An empty node next to the
                     // base is tried, then one next to the player mage.
-                    if (BoardField.Instance.GetNodeState((int)this.basePosition.x, (int)this.basePosition.y) != BoardNodeState.EMPTY) {
+                    if (BoardField.Instance.GetNodeState((int)this.basePosition.x, (int)this.basePosition.y) != BoardNodeState.FREE) {
                         center = BoardField.Instance.TryGetEmptyNodeAround(this.basePosition);
 
                         if (center == null) {

@@ -6,5 +6,7 @@ public enum EntityAnimation : int
 	DEATH = 3,
 	HEAL = 4,
 	TALK = 5,
-	RISE = 6
+	RISE = 6,
+	ELF_FALL = 7,
+	ELF_POP_OUT = 8
 }

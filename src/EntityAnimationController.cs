@@ -28,7 +28,7 @@ public class EntityAnimationController : MonoBehaviour
 	private bool? hasCustomIdles = new Nullable<bool>();
 	private bool isFirstPlay = true;
 	private Entity entity;
-	public Action OnReturnToIdle;
+	public System.Action OnReturnToIdle;
 
 	public AnimationSetup AnimationTimes {
 		get { return animSetup; }

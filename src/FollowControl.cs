@@ -53,7 +53,7 @@ public class FollowControl : IActive, IBlockable, IControl
             follower.SetTarget(_target.transform);
     }
 
-    public void Unfollow(GameObject _target)
+    public void Unfollow(GameObject _target = null)
     {
         follower.ClearTarget();
     }

@@ -4,7 +4,7 @@ public class GameCenterAchievementKeyBindings : AchievementKeysBindings {
 	
 	void Awake () 
 	{
-		
+		Instance = this;
 	}
 	
 	/// <summary>

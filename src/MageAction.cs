@@ -63,7 +63,7 @@ public class MageAction : QueuedAction
 		{
 			for(int i = borderX; i >= 0; i--)
 			{
-				if(BoardField.Instance.GetNodeState(i, y-1) == BoardNodeState.EMPTY)
+				if(BoardField.Instance.GetNodeState(i, y-1) == BoardNodeState.FREE)
 				{
 					newVector = new Vector2(i, y-1);
 					break;	

@@ -173,7 +173,7 @@ public class PlayerEntity : Entity
 	}
 
 	protected override void updateMovementSettings() {
-		if (UnitType == BoardEntityType.UNIT_NONE) {
+		if (UnitType == BoardEntityType.Undefined) {
 			movementProperties = MovementSettings.Instance.playerEntity;
 		} else {
 			UnitProperties unitProperties = new UnitProperties(UnitSettings.Instance.getUnitProperties(UnitType.ToString()));

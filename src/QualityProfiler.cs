@@ -14,7 +14,8 @@ public class QualityProfiler : MonoBehaviour
         /// </summary>
         Medium = 2,
         High = 1,
-        Very_High = 0
+        Very_High = 0,
+        Low_Quality = 3
     }
 
     #region MaxMipmapSettings

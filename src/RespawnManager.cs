@@ -94,7 +94,7 @@ public class RespawnManager
     {
         GameMaster.Instance.Player.TransformTo(_newTransform);
 		// The falling animation plays only for FALLING spawns; every other type plays the pop-out.
-		GameMaster.Instance.Player.AnimationController.playAnimationOnce ((SpawnType == PlayerSpawningType.FALLING ? EntityAnimation.ELF_FALL : EntityAnimation.ELF_POP_OUT), 0f, loop:false);
+		GameMaster.Instance.Player.AnimationController.playAnimationOnce ((SpawnType == PlayerSpawningType.FALLING ? EntityAnimation.ELF_FALL : EntityAnimation.ELF_POP_OUT), 0f, force:false);
 
         // Reaching a spawn point makes it the new checkpoint and saves the registered objects.
         setRespawnPoint(_newTransform);

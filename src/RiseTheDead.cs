@@ -56,7 +56,7 @@ public class RiseTheDead : Spell
 			// A dead unit whose tile is taken is moved to a free tile around it before it comes
 			// back.
 			BoardNode node = BoardField.Instance.GetNodeAt(_entity.Properties.BoardPosition);
-			if(node.NodeState != BoardNode.State.FREE){
+			if(node.NodeState != BoardNodeState.FREE){
 				node = BoardField.Instance.TryGetEmptyNodeAround(_entity.Properties.BoardPosition);
 			}
 			

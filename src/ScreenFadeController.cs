@@ -44,9 +44,9 @@ public class ScreenFadeController : MonoBehaviour
 
     public float FadeTime { get { return this.fadeTime; } }
 
-    private Action queuedActions;
+    private System.Action queuedActions;
 
-    public void FadeOut(Action onFinished = null, FadeDecoType decoType = FadeDecoType.Default)
+    public void FadeOut(System.Action onFinished = null, FadeDecoType decoType = FadeDecoType.Default)
     {
         // A repeat fade-out does not restart the tween; its callback waits in queuedActions and
         // runs when the current fade ends.
@@ -68,7 +68,7 @@ public class ScreenFadeController : MonoBehaviour
     /// Mirrors FadeOut; a fade-in started during a fade-out stops the fade-out coroutine, so the
     /// fade-out's own onFinished never runs.
     /// </summary>
-    public void FadeIn(Action onFinished = null, FadeDecoType decoType = FadeDecoType.Default)
+    public void FadeIn(System.Action onFinished = null, FadeDecoType decoType = FadeDecoType.Default)
     {
         if (this.IsFadingIn)
         {
@@ -94,7 +94,7 @@ public class ScreenFadeController : MonoBehaviour
         this.IsFadingOut = false;
     }
 
-    private void StartFadeCoroutine(Color startColor, Color endColor, AnimationCurve tweenCurve, float time, Action onFinished)
+    private void StartFadeCoroutine(Color startColor, Color endColor, AnimationCurve tweenCurve, float time, System.Action onFinished)
     {
         // Only one fade may drive the panel; stopping all coroutines here also drops the
         // onFinished of the fade being replaced.
@@ -102,7 +102,7 @@ public class ScreenFadeController : MonoBehaviour
         StartCoroutine(this.FadeCoroutine(startColor, endColor, tweenCurve, time, onFinished));
     }
 
-    private IEnumerator FadeCoroutine(Color startColor, Color endColor, AnimationCurve tweenCurve, float time, Action onFinished)
+    private IEnumerator FadeCoroutine(Color startColor, Color endColor, AnimationCurve tweenCurve, float time, System.Action onFinished)
     {
         var timeElapsed = 0f;
         var tweenPoint = 0f;

@@ -23,7 +23,7 @@ public class StepsMover : MonoBehaviour
 
     private int pointIndex = 0;
 
-    public Action OnMovementFinished;
+    public System.Action OnMovementFinished;
 
     public void begin()
     {

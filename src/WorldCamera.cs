@@ -162,11 +162,11 @@ public class WorldCamera : MonoBehaviour, ICamera
 	
 		switch (this.properties.CameraModel)
 		{
-		case CameraModelType.OLD:
+		case CameraProperties.CameraModelType.OLD:
 			ProcessCameraPropertiesOldWay();
 			break;
 		
-		case CameraModelType.CUSTOM:
+		case CameraProperties.CameraModelType.CUSTOM:
 			this.properties.ProcessCustomCameraModel(this.transform);
 			break;
 		}

@@ -54,7 +54,7 @@ public class WorldEntity : Entity
 	/// </summary>
 	private void SetWalkingSpeed()
 	{
-		if (UnitType == BoardEntityType.UNIT_NONE) {
+		if (UnitType == BoardEntityType.Undefined) {
 			movementProperties = MovementSettings.Instance.worldSkeleton;
 		} else {
 			UnitProperties unitProperties = new UnitProperties(UnitSettings.Instance.getUnitProperties(UnitType.ToString()));

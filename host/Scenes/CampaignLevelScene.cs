@@ -1,0 +1,70 @@
+// The one builder every campaign level shares: a world map with its floor, the respawn point, the
+// cameras, the GUI root, the scene's settings and texts, and slots that later issues fill (one of
+// each map trigger, the battle arena, the GUI hub's panels).
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class CampaignLevelScene
+	{
+		/// <summary>The parts of a level a later builder adds to.</summary>
+		public sealed class Level
+		{
+			public AllScenes Scene;
+			public GameObject World;        // the map's root
+			public GameObject Floor;        // layer 13, what taps and spawns land on
+			public GameObject StartPoint;   // tagged Respawn, named "StartPoint"
+			public GameObject Triggers;     // map triggers go under it
+			public GameObject Arena;        // the battle arena's place (BattleArenaLevelHelper)
+			public Camera MainCamera;       // tagged MainCamera
+			public GameObject Gui;          // the NGUI panel of the GUI root
+			public Camera GuiCamera;
+		}
+
+		public static void Build(AllScenes scene)
+		{
+			Persistent.Settings();
+			Persistent.EnsureGameMaster(scene);
+			Host.Build.Add<LanguageManager>(Host.Build.Go("LanguageManager"));
+			Host.Build.Add<FollowingCharacterFactory>(Host.Build.Go("FollowingCharacterFactory"),
+				("cedricPrefabName", GameData.CedricPrefabName));
+
+			var level = new Level { Scene = scene };
+
+			GameObject cam = Host.Build.Go("Main Camera");
+			cam.tag = "MainCamera";
+			cam.transform.position = new Vector3(0f, 12f, -10f);
+			cam.transform.rotation = Quaternion.Euler(50f, 0f, 0f);
+			level.MainCamera = Host.Build.Add<Camera>(cam);
+			level.MainCamera.fieldOfView = 40f;
+			level.MainCamera.farClipPlane = 200f;
+			level.MainCamera.cullingMask = ~(1 << Host.Build.UILayer);
+
+			level.World = Host.Build.Go("World");
+			level.Floor = Host.Build.Go("Floor", level.World);
+			level.Floor.layer = Host.Build.FloorLayer;
+			BoxCollider floor = Host.Build.Add<BoxCollider>(level.Floor);
+			floor.size = new Vector3(200f, 1f, 200f);
+			floor.center = new Vector3(0f, -0.5f, 0f);
+
+			level.StartPoint = Host.Build.Go("StartPoint", level.World, new Vector3(0f, 0f, 0f));
+			level.StartPoint.tag = "Respawn";
+			level.Triggers = Host.Build.Go("Triggers", level.World);
+			level.Arena = Host.Build.Go("BattleArena", level.World, new Vector3(0f, 0f, 100f));
+
+			Camera guiCamera;
+			level.Gui = Host.Build.UIRoot("GUI", out guiCamera, new Vector3(0f, 100f, 0f));
+			level.GuiCamera = guiCamera;
+
+			AddGui(level);
+			AddTriggers(level);
+			AddArena(level);
+		}
+
+		// Filled by later issues (in their own files): the GUI hub (GameGUIController) and its panels,
+		// one map trigger of each kind, the battle arena.
+		static partial void AddGui(Level level);
+		static partial void AddTriggers(Level level);
+		static partial void AddArena(Level level);
+	}
+}

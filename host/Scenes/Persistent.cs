@@ -1,0 +1,72 @@
+// Objects several scenes hold: the settings spawner, and the GameMaster object that is kept across
+// scene loads.
+using UnityEngine;
+
+namespace Host
+{
+	public static class Persistent
+	{
+		/// <summary>
+		/// The scene's SettingObjectLoader with every settings prefab; make it the scene's first object
+		/// so the settings singletons wake before the objects that read them.
+		/// </summary>
+		public static SettingObjectLoader Settings()
+		{
+			GameObject go = Host.Build.Go("SettingObjectLoader");
+			return Host.Build.Add<SettingObjectLoader>(go, ("settingObjectsPrefabs", Prefabs.SettingsForLoader()));
+		}
+
+		/// <summary>
+		/// The "GameMaster" object, kept across loads by PreserveObject: GameMaster with its inspector
+		/// values, StoredData and PlayerData. Made only when no GameMaster lives yet (the main menu makes
+		/// it; a scene started directly with --scene makes it too, then targeting itself when it is a
+		/// gameplay scene, so GameMaster sets it up as if loaded from the menu).
+		/// </summary>
+		public static GameMaster EnsureGameMaster(AllScenes scene)
+		{
+			if (GameMaster.Instance != null)
+				return GameMaster.Instance;
+			foreach (GameObject existing in Engine.AllGameObjects)
+			{
+				// Made earlier in this same build (its Awake has not run yet).
+				GameMaster made = existing.GetComponent<GameMaster>();
+				if (made != null)
+					return made;
+			}
+
+			AllScenes target = GameData.GameLevelToLoad;
+			bool direct = scene != AllScenes.Level_01_Preloader && scene != AllScenes.Level_02_MainMenu && scene != AllScenes.Level_03_SceneLoader;
+			if (direct && new LevelNames().IsAGameplayLevel(scene.ToString()))
+				target = scene;
+
+			GameObject go = Host.Build.Go("GameMaster");
+			Host.Build.Add<PreserveObject>(go);
+			GameMaster gm = Host.Build.Add<GameMaster>(go,
+				("gameLevelToLoad", target),
+				("levelNames", new LevelNames()),
+				("loadLevelFromSave", GameData.LoadLevelFromSave),
+				("playerPaladinPrefab", Prefabs.Load(Prefabs.HeroesFolder + "Paladin")),
+				("playerMagePrefab", Prefabs.Load(Prefabs.HeroesFolder + "Mage")),
+				("playerElfPrefab", Prefabs.Load(Prefabs.HeroesFolder + "Elf")));
+			Host.Build.Add<StoredData>(go);
+			Host.Build.Add<PlayerData>(go);
+
+			// Started straight in this scene: the state GameMaster.LoadLevel would have set on the way.
+			LevelNames names = new LevelNames();
+			if (direct && names.IsACampaignLevel(scene.ToString()))
+			{
+				GameSavedData.NotifyCampaignLevelStarted();
+				gm.SetGameState(GameMaster.GameState.WORLD_MAP);
+			}
+			else if (direct && names.IsAIntroLevel(scene.ToString()))
+			{
+				gm.SetGameState(GameMaster.GameState.INTRO);
+			}
+			else if (scene == AllScenes.TestScene_Multiplayer)
+			{
+				gm.SetGameState(GameMaster.GameState.FIGHT);
+			}
+			return gm;
+		}
+	}
+}

@@ -1,0 +1,4 @@
+public interface INamedObject
+{
+	string Name { get; }
+}

@@ -1,0 +1,3 @@
+public interface IObjectsDatabase<T> where T : INamedObject
+{
+}

@@ -1,0 +1,5 @@
+public interface IQTEResult
+{
+	void UpdateAfterTurn();
+	bool HasWithdrawn();
+}

@@ -1,0 +1,7 @@
+public interface IQueuedAction
+{
+	BoardEntity Owner { get; }
+
+	bool isOwnerReady();
+	void performAction();
+}

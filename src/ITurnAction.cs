@@ -1,0 +1,6 @@
+public interface ITurnAction
+{
+	ITurnDescription TurnDescription { get; }
+
+	void PerformTurnActions(BoardEntity _entity);
+}

@@ -1,0 +1,4 @@
+public interface ITurnDescription
+{
+	void PerformTurn(BoardEntity _entity);
+}

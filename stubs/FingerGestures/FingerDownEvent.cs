@@ -1,0 +1,4 @@
+// Stand-in for FingerGestures' FingerDownEvent (sent as OnFingerDown).
+public class FingerDownEvent : FingerEvent
+{
+}
