@@ -6,6 +6,10 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+// [NonSerialized] and [Serializable] are what Unity's serializer reads too; the runtime marks them obsolete
+// only for its own formatters.
+#pragma warning disable SYSLIB0050
+
 namespace Host
 {
 	public static class Blank

@@ -20,6 +20,9 @@ namespace Host
 		public const bool LoadLevelFromSave = true;
 		public const AllScenes GameLevelToLoad = AllScenes.Level_04_Prologue;
 
+		/// <summary>Achievement GUIDs (GameCenterAchievementKeyBindings): this prefix and the AchievementKeys name.</summary>
+		public const string AchievementGuidPrefix = "com.weldedex.achievement.";
+
 		/// <summary>The follower FollowingCharacterFactory spawns, a prefab under Resources/Characters/Followers.</summary>
 		public const string CedricPrefabName = "Cedric";
 

@@ -18,7 +18,7 @@ namespace Host
 
 		/// <summary>
 		/// The "GameMaster" object, kept across loads by PreserveObject: GameMaster with its inspector
-		/// values, StoredData and PlayerData. Made only when no GameMaster lives yet (the main menu makes
+		/// values, StoredData, PlayerData and the achievement manager with its key bindings. Made only when no GameMaster lives yet (the main menu makes
 		/// it; a scene started directly with --scene makes it too, then targeting itself when it is a
 		/// gameplay scene, so GameMaster sets it up as if loaded from the menu).
 		/// </summary>
@@ -50,6 +50,12 @@ namespace Host
 				("playerElfPrefab", Prefabs.Load(Prefabs.HeroesFolder + "Elf")));
 			Host.Build.Add<StoredData>(go);
 			Host.Build.Add<PlayerData>(go);
+			// Achievements: the key bindings (a GUID per AchievementKeys value, in the enum's order) and
+			// the Game Center manager that reports through Social.
+			Host.Build.Add<GameCenterAchievementKeyBindings>(go,
+				("GUIDs", System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(
+					System.Enum.GetNames(typeof(AchievementKeys)), n => GameData.AchievementGuidPrefix + n))));
+			Host.Build.Add<Weldedex.Achievements.GameCenterAchievementManager>(go);
 
 			// Started straight in this scene: the state GameMaster.LoadLevel would have set on the way.
 			LevelNames names = new LevelNames();

@@ -179,6 +179,11 @@ namespace UnityEngine
 			}
 		}
 
+		internal static void ResetTriggers()
+		{
+			touching.Clear();
+		}
+
 		static void SendTrigger(string message, Collider trigger, Collider other)
 		{
 			Deliver(trigger.gameObject, message, other);

@@ -146,6 +146,12 @@ namespace UnityEngine
 			return keywords.Contains(keyword);
 		}
 
+		internal static void ResetGlobals()
+		{
+			keywords.Clear();
+			s_GlobalMaximumLOD = int.MaxValue;
+		}
+
 		public static int globalMaximumLOD { get { return s_GlobalMaximumLOD; } set { s_GlobalMaximumLOD = value; } }
 
 		// 2000 (geometry) unless the host sets another, e.g. 3000 for a transparent shader.

@@ -129,6 +129,9 @@ namespace UnityEngine
 			loading = false;
 			pendingLevel = -1;
 			QuitRequested = false;
+			EngineSideState.Reset();
+			global::FingerGestures.ResetFingers();
+			global::MasterAudio.ClearLog();
 		}
 
 		static void MarkDestroyed(GameObject go)

@@ -1,0 +1,99 @@
+// The rules of PlayerStats (J28/J29): spending stat points up to the cap, level from XP, the per-hero
+// PlayerPrefs keys and the hero taken from the level.
+using UnityEngine;
+using Xunit;
+
+public class PlayerStatsRulesTest : RuleTest
+{
+	private static readonly string[] KeyNames =
+		{ "Gold", "XP", "Level", "StatPoints", "HealthLevel", "LeadershipLevel", "AttackLevel", "DefenseLevel", "MagicLevel" };
+
+	// A hero whose nine saved values are first, first + 1, ... in KeyNames order.
+	private static PlayerStats Hero(PlayerCharacterType hero, int first)
+	{
+		var stats = new PlayerStats
+		{
+			CurrentCharacter = hero, Gold = first, XP = first + 1, Level = first + 2, CurrentStatPoints = first + 3,
+			HealthLevel = first + 4, LeadershipLevel = first + 5
+		};
+		RuleTestSupport.SetField(stats, "attackLevel", first + 6);
+		RuleTestSupport.SetField(stats, "defenseLevel", first + 7);
+		RuleTestSupport.SetField(stats, "magicLevel", first + 8);
+		return stats;
+	}
+
+	private static int[] Values(PlayerStats s)
+	{
+		return new[] { s.Gold, s.XP, s.Level, s.CurrentStatPoints, s.HealthLevel, s.LeadershipLevel, s.AttackLevel, s.DefenseLevel, s.MagicLevel };
+	}
+
+	[Theory]
+	[InlineData(HeroCardModel.MageStat.DEFENSE, 2, 3, 4, 1)]
+	[InlineData(HeroCardModel.MageStat.MAGIC, 2, 3, 4, 1)]
+	[InlineData(HeroCardModel.MageStat.ATTACK, 2, 10, 10, 2)]  // at the cap the point is kept
+	[InlineData(HeroCardModel.MageStat.DEFENSE, 2, 10, 10, 2)]
+	[InlineData(HeroCardModel.MageStat.MAGIC, 2, 10, 10, 2)]
+	[InlineData(HeroCardModel.MageStat.DEFENSE, 0, 3, 3, 0)]   // no point to spend
+	public void IncrementStatSpendsAPointBelowTheCapOfTen(HeroCardModel.MageStat stat, int points, int level, int expectedLevel, int expectedPoints)
+	{
+		RuleTestSupport.AddLevelUpSettings(new[] { 100 }, 1);
+		var stats = new PlayerStats { CurrentStatPoints = points };
+		string field = stat.ToString().ToLowerInvariant() + "Level";
+		RuleTestSupport.SetField(stats, field, level);
+
+		stats.IncrementStat(stat);
+
+		Assert.Equal((expectedLevel, expectedPoints), ((int)RuleTestSupport.GetField(stats, field), stats.CurrentStatPoints));
+	}
+
+	[Theory]
+	[InlineData(AllScenes.Level_05_Act1_chapter_1, 6, 12)]  // thresholds 100, 200, ... 1000
+	[InlineData(AllScenes.Level_08_Act2_chapter_1, 4, 8)]   // thresholds times 1.5
+	[InlineData(AllScenes.Level_11_Act3_chapter_1, 3, 6)]   // thresholds times 2
+	public void XpGivesTheLevelOfTheXpTableAndPointsForEachLevelGained(AllScenes scene, int level, int statPoints)
+	{
+		RuleTestSupport.StartLevel(scene, PlayerCharacterType.Paladin);
+		RuleTestSupport.AddLevelUpSettings(new[] { 100, 200, 300, 400, 500, 600, 700, 800, 900, 1000 }, 2);
+
+		PlayerData.Instance.addXP(600);
+
+		Assert.Equal((level, statPoints), (PlayerData.Instance.Stats.Level, PlayerData.Instance.Stats.CurrentStatPoints));
+	}
+
+	[Fact]
+	public void SaveWritesEveryValueUnderTheHeroPrefixOnly()
+	{
+		Hero(PlayerCharacterType.Elf, 11).saveData();
+
+		for (int i = 0; i < KeyNames.Length; i++)
+		{
+			Assert.Equal(11 + i, PlayerPrefs.GetInt("Elf_Player_" + KeyNames[i]));
+			Assert.False(PlayerPrefs.HasKey("Paladin_Player_" + KeyNames[i]));
+		}
+	}
+
+	[Fact]
+	public void LoadReadsTheCurrentHerosSaveAndNotAnotherHeros()
+	{
+		Hero(PlayerCharacterType.Elf, 11).saveData();
+		Hero(PlayerCharacterType.Paladin, 51).saveData();
+		var loaded = new PlayerStats { CurrentCharacter = PlayerCharacterType.Elf };
+
+		loaded.loadData();
+
+		Assert.Equal(new[] { 11, 12, 13, 14, 15, 16, 17, 18, 19 }, Values(loaded));
+	}
+
+	[Theory]
+	[InlineData(PlayerCharacterType.Elf, PlayerCharacterType.Elf)]
+	[InlineData(null, PlayerCharacterType.Empty)]  // a level without a HeroSetupForLevel
+	public void DefaultDataTakesTheHeroOfTheLoadedLevel(PlayerCharacterType? levelHero, PlayerCharacterType expected)
+	{
+		RuleTestSupport.StartLevel(AllScenes.Level_06_Act1_chapter_2, levelHero);
+		var stats = new PlayerStats();
+
+		stats.loadDefaultData();
+
+		Assert.Equal(expected, stats.CurrentCharacter);
+	}
+}
