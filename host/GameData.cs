@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Host
 {
-	public static class GameData
+	public static partial class GameData
 	{
 		#region Start-up and menu
 
@@ -19,6 +19,9 @@ namespace Host
 		/// </summary>
 		public const bool LoadLevelFromSave = true;
 		public const AllScenes GameLevelToLoad = AllScenes.Level_04_Prologue;
+
+		/// <summary>How long the cutscene scenes (Intro, act2, act3) play before they load the next level.</summary>
+		public const float CutsceneLength = 10f;
 
 		/// <summary>Achievement GUIDs (GameCenterAchievementKeyBindings): this prefix and the AchievementKeys name.</summary>
 		public const string AchievementGuidPrefix = "com.weldedex.achievement.";

@@ -31,6 +31,26 @@ namespace Host
 			RunReader(new StringReader(script ?? ""));
 		}
 
+		/// <summary>
+		/// Runs a script and returns everything printed meanwhile (the echoes, the game's log lines,
+		/// `screen`'s output); Console.Out is restored afterwards.
+		/// </summary>
+		public string RunCaptured(string script)
+		{
+			TextWriter before = System.Console.Out;
+			var captured = new StringWriter();
+			System.Console.SetOut(captured);
+			try
+			{
+				RunScript(script);
+			}
+			finally
+			{
+				System.Console.SetOut(before);
+			}
+			return captured.ToString();
+		}
+
 		/// <summary>Runs the commands read from a reader (a script file or standard input) until `quit` or its end.</summary>
 		public void RunReader(TextReader reader)
 		{
@@ -65,6 +85,12 @@ namespace Host
 			catch (System.FormatException e)
 			{
 				Out.WriteLine("Error: " + command + ": " + e.Message);
+			}
+			catch (System.Exception e)
+			{
+				// The engine logs what the game throws inside a frame; anything reaching here is the
+				// command's own failure (e.g. a throwing click receiver outside a frame).
+				Out.WriteLine("Error: " + command + ": " + e.GetType().Name + ": " + e.Message);
 			}
 			if (!Finished && Engine.QuitRequested)
 			{

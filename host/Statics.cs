@@ -23,10 +23,13 @@ namespace Host
 		static readonly Assembly GameAssembly = typeof(GameMaster).Assembly;
 
 		/// <summary>
-		/// Every static field of the game (src/) gets back its value at program start: singletons and
-		/// events go back to null, numbers and flags to their first values, and static lists and
-		/// dictionaries (even readonly ones) back to their first contents. The first call only records
-		/// those values.
+		/// Every static field of the game (src/) as a new process has it: singletons, other game
+		/// objects and events go back to null; numbers, flags and strings to their first values; static
+		/// lists and dictionaries (readonly ones too) to their first contents, and emptied when they hold
+		/// engine objects (all destroyed by Engine.Reset). The first values are read at the first call,
+		/// so make it before game code changes them (HostSetup.Setup does; tests that run game code
+		/// without the host are not harmed, since what they leave in singletons, events and object lists
+		/// is dropped).
 		/// </summary>
 		public static void Reset()
 		{
@@ -51,18 +54,20 @@ namespace Host
 					}
 					initial[f] = start;
 				}
-				return;
 			}
 
 			foreach (var pair in initial)
 			{
 				FieldInfo f = pair.Key;
 				Start start = pair.Value;
+				System.Type t = f.FieldType;
+				bool dropped = typeof(UnityEngine.Object).IsAssignableFrom(t) || typeof(System.Delegate).IsAssignableFrom(t)
+					|| (t.IsClass && !t.IsArray && t.Assembly == GameAssembly && start.Items == null && start.Entries == null);
 				if (!f.IsInitOnly)
 				{
 					try
 					{
-						f.SetValue(null, start.Value);
+						f.SetValue(null, dropped ? null : start.Value);
 					}
 					catch (System.FieldAccessException)
 					{
@@ -71,16 +76,32 @@ namespace Host
 				if (start.Items != null && start.Value is IList list)
 				{
 					list.Clear();
-					foreach (object item in start.Items)
-						list.Add(item);
+					if (!HoldsEngineObjects(t))
+					{
+						foreach (object item in start.Items)
+							list.Add(item);
+					}
 				}
 				else if (start.Entries != null && start.Value is IDictionary dict)
 				{
 					dict.Clear();
-					foreach (DictionaryEntry e in start.Entries)
-						dict[e.Key] = e.Value;
+					if (!HoldsEngineObjects(t))
+					{
+						foreach (DictionaryEntry e in start.Entries)
+							dict[e.Key] = e.Value;
+					}
 				}
 			}
+		}
+
+		static bool HoldsEngineObjects(System.Type collection)
+		{
+			foreach (System.Type arg in collection.IsGenericType ? collection.GetGenericArguments() : System.Type.EmptyTypes)
+			{
+				if (typeof(UnityEngine.Object).IsAssignableFrom(arg))
+					return true;
+			}
+			return false;
 		}
 
 		static bool TryGet(FieldInfo f, out object value)

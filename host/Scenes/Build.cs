@@ -93,23 +93,10 @@ namespace Host
 			return label;
 		}
 
-		/// <summary>
-		/// Gives a label its text key as the scene did: through the game's ReadLocalizedText when it
-		/// exists (it writes LanguageManager's text into the label), else the key shows as the text.
-		/// </summary>
+		/// <summary>Gives a label its text key as the scene did: the game's ReadLocalizedText writes LanguageManager's text into it.</summary>
 		public static void Localize(UILabel label, string key)
 		{
-			System.Type reader = GameType("ReadLocalizedText");
-			if (reader != null)
-			{
-				Component c = label.gameObject.AddComponent(reader);
-				if (!Fields.TrySet(c, "key", key) && !Fields.TrySet(c, "textKey", key) && !Fields.TrySet(c, "_key", key))
-					label.text = key;
-			}
-			else
-			{
-				label.text = key;
-			}
+			Add<ReadLocalizedText>(label.gameObject, ("key", key));
 		}
 
 		public static UISprite Sprite(GameObject parent, string name, string spriteName, Vector2 at)

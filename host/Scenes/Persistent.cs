@@ -18,9 +18,10 @@ namespace Host
 
 		/// <summary>
 		/// The "GameMaster" object, kept across loads by PreserveObject: GameMaster with its inspector
-		/// values, StoredData, PlayerData and the achievement manager with its key bindings. Made only when no GameMaster lives yet (the main menu makes
-		/// it; a scene started directly with --scene makes it too, then targeting itself when it is a
-		/// gameplay scene, so GameMaster sets it up as if loaded from the menu).
+		/// values, StoredData, PlayerData, and the achievement manager with its key bindings. Made only
+		/// when no GameMaster lives yet (the main menu makes it; a scene started directly with --scene
+		/// makes it too, then targeting itself when it is a gameplay scene, so GameMaster sets it up as
+		/// if loaded from the menu).
 		/// </summary>
 		public static GameMaster EnsureGameMaster(AllScenes scene)
 		{
@@ -57,11 +58,13 @@ namespace Host
 					System.Enum.GetNames(typeof(AchievementKeys)), n => GameData.AchievementGuidPrefix + n))));
 			Host.Build.Add<Weldedex.Achievements.GameCenterAchievementManager>(go);
 
-			// Started straight in this scene: the state GameMaster.LoadLevel would have set on the way.
+			// Started straight in this scene: the state GameMaster.LoadLevel would have set on the way. A
+			// campaign level is entered as from the level before it (LoadLevel with progress), so its
+			// start data is given.
 			LevelNames names = new LevelNames();
 			if (direct && names.IsACampaignLevel(scene.ToString()))
 			{
-				GameSavedData.NotifyCampaignLevelStarted();
+				GameSavedData.ClearLevelPlayed();
 				gm.SetGameState(GameMaster.GameState.WORLD_MAP);
 			}
 			else if (direct && names.IsAIntroLevel(scene.ToString()))

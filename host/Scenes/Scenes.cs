@@ -34,8 +34,11 @@ namespace Host
 				case AllScenes.Level_12_Act3_chapter_3:
 					return () => CampaignLevelScene.Build(scene);
 				default:
-					// Intro, the hot-seat scene, the act cutscenes, the outros and the credits: filled by
-					// later issues.
+					AllScenes next;
+					float seconds;
+					if (CutsceneScenes.TryGetNext(scene, out next, out seconds))
+						return () => CutsceneScenes.Build(scene, next, seconds);
+					// The hot-seat scene, the outros and the credits: filled by later issues.
 					return () => EmptyScene.Build(scene);
 			}
 		}

@@ -355,6 +355,10 @@ namespace UnityEngine
 			{
 				value = e.intParameter;
 			}
+			else if (param.IsEnum)
+			{
+				value = System.Enum.ToObject(param, e.intParameter);
+			}
 			else if (param == typeof(AnimationEvent))
 			{
 				value = e;
