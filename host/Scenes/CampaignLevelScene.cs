@@ -19,6 +19,7 @@ namespace Host
 			public Camera MainCamera;       // tagged MainCamera
 			public GameObject Gui;          // the NGUI panel of the GUI root
 			public Camera GuiCamera;
+			public GameGUIController Hub;   // the GUI root, built first by AddGui; the other slots set their panels on it
 		}
 
 		public static void Build(AllScenes scene)
@@ -57,14 +58,25 @@ namespace Host
 			level.GuiCamera = guiCamera;
 
 			AddGui(level);
-			AddTriggers(level);
-			AddArena(level);
+			AddWorld(level);
+			AddBattle(level);
+			AddDialogue(level);
+			AddShop(level);
+			AddServices(level);
+			AddTutorials(level);
 		}
 
-		// Filled by later issues (in their own files): the GUI hub (GameGUIController) and its panels,
-		// one map trigger of each kind, the battle arena.
+		// Each slot is filled in its own file: the GUI hub with HUD, pause, popups, fade and rate-app,
+		// level loader and cutscene triggers (AddGui); cameras, walking, map triggers and NPCs (AddWorld);
+		// the arena, battle GUI, battle popup and fight NPC (AddBattle); the dialogue GUI and trigger
+		// (AddDialogue); the shop and its trigger (AddShop); audio, character card and debug tools
+		// (AddServices); the tutorials (AddTutorials).
 		static partial void AddGui(Level level);
-		static partial void AddTriggers(Level level);
-		static partial void AddArena(Level level);
+		static partial void AddWorld(Level level);
+		static partial void AddBattle(Level level);
+		static partial void AddDialogue(Level level);
+		static partial void AddShop(Level level);
+		static partial void AddServices(Level level);
+		static partial void AddTutorials(Level level);
 	}
 }
