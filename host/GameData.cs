@@ -20,8 +20,8 @@ namespace Host
 		public const bool LoadLevelFromSave = true;
 		public const AllScenes GameLevelToLoad = AllScenes.Level_04_Prologue;
 
-		/// <summary>How long the cutscene scenes (Intro, act2, act3) play before they load the next level.</summary>
-		public const float CutsceneLength = 10f;
+		/// <summary>How long the cutscene scenes (Intro, act2, act3, the outros) play before they move on.</summary>
+		public const float CutsceneLength = 4f;
 
 		/// <summary>Achievement GUIDs (GameCenterAchievementKeyBindings): this prefix and the AchievementKeys name.</summary>
 		public const string AchievementGuidPrefix = "com.weldedex.achievement.";

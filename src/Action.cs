@@ -9,7 +9,7 @@ public enum Action : int
 	EFFECT_REQUIRE_TILE = 6,
 	CANCEL_ATTACK = 7,
 	SPECIAL_ATTACK = 8,
-	END_TURN = 9,
+	END_TURN = SKIP,
 	ACTION_B = 10,
-	CAST = 11
+	CAST = SKIP
 }

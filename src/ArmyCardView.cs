@@ -201,6 +201,14 @@ public class ArmyCardView : View
 		}
 
 		thirdUnit.SetActive(true);
+
+		hpLabel.text = armyModel.getCurrentUnitHP().ToString();
+		defenseLabel.text = armyModel.getCurrentUnitDefense().ToString();
+		attackLabel.text = armyModel.getCurrentUnitAttack().ToString();
+		dexterityLabel.text = armyModel.getCurrentUnitDexterity().ToString();
+		luckLabel.text = armyModel.getCurrentUnitLuck().ToString();
+		refreshBonusParameter(armyModel.BonusAttack, bonusAttackLabel);
+		refreshBonusParameter(armyModel.BonusDefense, bonusDefenseLabel);
 	}
 
 	/*==============================================================================================

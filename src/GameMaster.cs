@@ -623,9 +623,9 @@ public class GameMaster : MonoBehaviour
 
     void OnLevelWasLoaded(int _levelIndex)
     {       
-        // Leaving gameplay scenes clears the hot-seat and test flags so they don't leak into the
-        // next session.
-        if (!GameLevelNames.IsAGameplayLevel(Application.loadedLevelName)) {
+        // Heading out of gameplay scenes clears the hot-seat and test flags so they don't leak into
+        // the next session (the scene loader on the way to a gameplay scene keeps them).
+        if (!GameLevelNames.IsAGameplayLevel(LevelToLoad)) {
             Instance.HotSeats = false;
             Instance.TestGame = false;
         }
@@ -655,7 +655,7 @@ public class GameMaster : MonoBehaviour
             levelReloading = false;
             isRestartingLevel = false;
     
-            if(LevelToLoad.Equals(GameLevelNames.HotSeat))
+            if(Application.loadedLevelName.Equals(GameLevelNames.HotSeat))
             {
                 currentGameState = GameState.FIGHT;
             }

@@ -70,7 +70,7 @@ namespace Host
 		}
 
 		/// <summary>The CharacterController a walking character stands on (feet at the object's origin).</summary>
-		static CharacterController Walker(GameObject go, float radius)
+		internal static CharacterController Walker(GameObject go, float radius)
 		{
 			CharacterController cc = Build.Add<CharacterController>(go);
 			cc.radius = radius;
@@ -84,7 +84,7 @@ namespace Host
 		/// a head bone, and the collider a board entity switches with Enable/Disable (a trigger, so it
 		/// never blocks its own CharacterController; rays still hit it).
 		/// </summary>
-		static GameObject Mesh(GameObject owner)
+		internal static GameObject Mesh(GameObject owner)
 		{
 			GameObject mesh = Build.Go("Mesh", owner);
 			Build.Add<Animator>(mesh);

@@ -34,7 +34,7 @@ namespace Host
 				("tutorialShieldIconName", "TutorialShield"))),
 			("WorldPathfindingSettings", () => Simple<WorldPathfindingSettings>("WorldPathfindingSettings")),
 			("AccelerometerSettings", () => Simple<AccelerometerSettings>("AccelerometerSettings")),
-			("SoundsSettings", () => Simple<SoundsSettings>("SoundsSettings")),
+			("SoundsSettings", SoundsSettingsPrefab),
 		};
 
 		static GameObject Simple<T>(string name, params (string, object)[] fields) where T : Component
@@ -42,6 +42,19 @@ namespace Host
 			GameObject go = Build.Go(name);
 			Build.Add<T>(go, fields);
 			return go;
+		}
+
+		static GameObject SoundsSettingsPrefab()
+		{
+			var fields = new List<(string, object)>();
+			foreach (var (field, group) in GameData.SoundGroups)
+				fields.Add((field, group));
+			fields.Add(("removingShieldSoundDelay", GameData.RemovingShieldSoundDelay));
+			fields.Add(("playlistMenu", Fields.New<ScenePlaylists>(("scene", AllScenes.Level_02_MainMenu), ("scenePlaylist", GameData.MenuPlaylist))));
+			fields.Add(("defaultLevelPlaylist", Fields.New<ScenePlaylists>(("scenePlaylist", GameData.DefaultLevelPlaylist), ("battlePlaylist", GameData.DefaultBattlePlaylist))));
+			fields.Add(("levelPlaylists", GameData.LevelsWithPlaylists.Select(s => Fields.New<ScenePlaylists>(
+				("scene", s), ("scenePlaylist", s + "_Music"), ("battlePlaylist", s + "_Battle"))).ToList()));
+			return Simple<SoundsSettings>("SoundsSettings", fields.ToArray());
 		}
 
 		static GameObject BattleSettingsPrefab()

@@ -64,6 +64,7 @@ namespace Host
 			AddShop(level);
 			AddServices(level);
 			AddTutorials(level);
+			LevelGui.CompleteHub(level);
 		}
 
 		// Each slot is filled in its own file: the GUI hub with HUD, pause, popups, fade and rate-app,

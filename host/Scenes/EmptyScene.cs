@@ -1,5 +1,5 @@
-// The scenes of AllScenes whose content later issues build (Intro, the hot-seat scene, the act
-// cutscenes, the outros, the credits): for now a camera and the scene's settings.
+// The fallback for a scene of AllScenes without a builder of its own: a camera and the scene's
+// settings.
 using UnityEngine;
 
 namespace Host

@@ -1,5 +1,6 @@
-// Level_02_MainMenu: the GameMaster object (kept across loads), the settings, the texts, and the
-// menu's model, view and controller with the NGUI buttons, sliders and checkbox wired to them.
+// Level_02_MainMenu: the GameMaster object, the audio and the debug node (kept across loads), the
+// settings, the texts, and the menu's model, view and controller with the NGUI buttons, sliders and
+// checkbox wired to them.
 using UnityEngine;
 
 namespace Host
@@ -29,6 +30,11 @@ namespace Host
 			Persistent.Settings();
 			Persistent.EnsureGameMaster(AllScenes.Level_02_MainMenu);
 			Host.Build.Add<LanguageManager>(Host.Build.Go("LanguageManager"));
+			// The audio (kept across loads; its music picker plays SoundsSettings' menu playlist here)
+			// and the permanent debug node, made by the first scene that has them.
+			Services.EnsureSound();
+			Services.EnsureMusic();
+			Services.EnsureDebugTools();
 
 			GameObject cam = Host.Build.Go("Main Camera");
 			cam.tag = "MainCamera";
@@ -43,7 +49,16 @@ namespace Host
 			// Left column: the game.
 			Host.Build.Button(menu, "NewGame", new Vector2(0f, 0.6f), menu, NewGameMethod, "MainMenu_NewGame");
 			Host.Build.Button(menu, "Continue", new Vector2(0f, 0.45f), menu, ContinueMethod, "MainMenu_Continue");
-			Host.Build.Button(menu, "HotSeat", new Vector2(0f, 0.3f), menu, HotSeatMethod, "MainMenu_MoreGames");
+			GameObject hotSeat = Host.Build.Button(menu, "HotSeat", new Vector2(0f, 0.3f), menu, HotSeatMethod, "MainMenu_MoreGames");
+			// Its caption is longer in Polish: the label's scale follows the language.
+			Host.Build.Add<LocalizationDependentScale>(hotSeat.transform.Find("Label").gameObject,
+				("scalePerLocalizationPairs", new[]
+				{
+					Fields.New<LocalizationDependentScale.ScaleForLocalization>(("language", LocalizationDependentScale.Localizations.English), ("targetScale", GameData.HotSeatLabelScaleEnglish)),
+					Fields.New<LocalizationDependentScale.ScaleForLocalization>(("language", LocalizationDependentScale.Localizations.Polish), ("targetScale", GameData.HotSeatLabelScalePolish)),
+				}));
+			// HotSeatsData, which the hot-seat button starts the game through, and FightTests.
+			MultiplayerScene.SideHolders(null);
 			Host.Build.Button(menu, "Options", new Vector2(0f, 0.15f), model, OptionsMethod, "MainMenu_Options");
 			Host.Build.Button(menu, "Credits", new Vector2(0f, 0f), model, CreditsMethod, "MainMenu_Credits");
 			Host.Build.Button(menu, "Quit", new Vector2(0f, -0.15f), menu, QuitMethod, "MainMenu_Quit");

@@ -9,7 +9,12 @@ namespace Host
 	public static class Scenes
 	{
 		// Scenes outside AllScenes (registered after it, so the build indices of AllScenes keep).
-		static readonly List<(string name, System.Action build)> extra = new List<(string, System.Action)>();
+		// The expansion-data gate starts the Android build and is followed by its preloader.
+		static readonly List<(string name, System.Action build)> extra = new List<(string, System.Action)>
+		{
+			(PreloaderScene.ExpansionGateScene, PreloaderScene.BuildExpansionGate),
+			(PreloaderScene.AfterGateScene, PreloaderScene.Build),
+		};
 
 		/// <summary>The builder of each scene of AllScenes.</summary>
 		public static System.Action BuilderFor(AllScenes scene)
@@ -33,12 +38,19 @@ namespace Host
 				case AllScenes.Level_12_Act3_chapter_2:
 				case AllScenes.Level_12_Act3_chapter_3:
 					return () => CampaignLevelScene.Build(scene);
+				case AllScenes.TestScene_Multiplayer:
+					return MultiplayerScene.Build;
+				case AllScenes.Outr_stayed:
+				case AllScenes.Outr_wake_up:
+					return () => CutsceneScenes.BuildOutro(scene);
+				case AllScenes.End_Credits:
+					return CutsceneScenes.BuildCredits;
 				default:
 					AllScenes next;
 					float seconds;
 					if (CutsceneScenes.TryGetNext(scene, out next, out seconds))
 						return () => CutsceneScenes.Build(scene, next, seconds);
-					// The hot-seat scene, the outros and the credits: filled by later issues.
+					// A scene without a builder of its own: its settings and a camera.
 					return () => EmptyScene.Build(scene);
 			}
 		}

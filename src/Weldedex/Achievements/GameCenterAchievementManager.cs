@@ -8,7 +8,7 @@ namespace Weldedex.Achievements
 	/// class and sent again by its retry loop, as a SetLarger of the whole stat so nothing is counted
 	/// twice.
 	/// </summary>
-	public class GameCenterAchievementManager : AchievementManager
+	public class GameCenterAchievementManager : AchievementManager, AchievementManager.IResetable
 	{
 		private static readonly string StatKeyPrefix = "ACH_";
 
@@ -31,6 +31,8 @@ namespace Weldedex.Achievements
 		{
 			base.Awake();
 			Instance = this;
+			// Set before OnEnable, which starts the retry loop only once the bindings are known.
+			KeyBinding = AchievementKeysBindings.Instance;
 		}
 
 		public override void SetStatsValue(AchievementKeys key, int value = 1)
@@ -53,6 +55,20 @@ namespace Weldedex.Achievements
 		{
 			SaveStat(key, LoadStat(key) + value);
 			Report(key);
+		}
+
+		/// <summary>
+		/// Forgets every achievement's stat and every request waiting for a retry.
+		/// </summary>
+		public void ResetAchivements()
+		{
+			foreach (AchievementKeys key in System.Enum.GetValues(typeof(AchievementKeys)))
+			{
+				StoredData.RemoveKey(StatKeyPrefix + key.ToString());
+				StoredData.RemoveKey(key.ToString());
+				StoredData.RemoveKey(key.ToString() + RequestTypeKeySuffix);
+			}
+			Weldedex.DebugTools.Logger.Log("D:Achievements reset");
 		}
 
 		private int LoadStat(AchievementKeys key)

@@ -1,0 +1,48 @@
+// TestScene_Multiplayer's inspector data: the two sides HotSeatsData holds for the hot-seat game and
+// the two FightTests holds for the quick test fight (player side first, then the enemy side).
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class GameData
+	{
+		#region Hot seat and test fight
+
+		/// <summary>HotSeatsData.player1: the paladin with peasants and crossbowmen.</summary>
+		public static readonly FightSide HotSeatPlayer1 = new FightSide
+		{
+			Mage = BoardEntityType.PlayerPaladin,
+			MageLevel = 1,
+			Units = { (BoardEntityType.Pesant, 4), (BoardEntityType.Crossbowman, 2) },
+		};
+
+		/// <summary>HotSeatsData.player2: the necromancer with skeletons.</summary>
+		public static readonly FightSide HotSeatPlayer2 = new FightSide
+		{
+			Mage = BoardEntityType.EnemyMage,
+			MageLevel = 1,
+			Units = { (BoardEntityType.EnemyUndead, 4), (BoardEntityType.EnemyUndead, 3) },
+		};
+
+		/// <summary>FightTests.player1: the paladin with templars.</summary>
+		public static readonly FightSide TestFightPlayer1 = new FightSide
+		{
+			Mage = BoardEntityType.PlayerPaladin,
+			MageLevel = 1,
+			Units = { (BoardEntityType.Templar, 3) },
+		};
+
+		/// <summary>FightTests.player2: the necromancer with skeletons, played by the AI.</summary>
+		public static readonly FightSide TestFightPlayer2 = new FightSide
+		{
+			Mage = BoardEntityType.EnemyMage,
+			MageLevel = 1,
+			Units = { (BoardEntityType.EnemyUndead, 3) },
+		};
+
+		/// <summary>Map elements the hot-seat and test fights place (none: the board stays bare).</summary>
+		public const int HotSeatMapElements = 0;
+
+		#endregion
+	}
+}

@@ -1,0 +1,68 @@
+// The board unit prefabs BoardUnitsCreator instantiates (Resources "Characters/<Type>", one for every
+// BoardEntityType with a class: the units and the mages), and the board's own prefabs (field markers,
+// attack arrow, unit marker). Registered by RegisterUnits, which the battle builders call (the engine
+// accepts prefab registrations at any time; a path already registered is kept).
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class Prefabs
+	{
+		public const string CharactersFolder = "Characters/";
+
+		/// <summary>The layer of a board unit's root (its CharacterController): none of the game's rays ask for it.</summary>
+		public const int UnitRootLayer = 11;
+
+		/// <summary>Registers "Characters/&lt;Type&gt;" for every board entity type the game has a class for.</summary>
+		public static void RegisterUnits()
+		{
+			foreach (BoardEntityType type in System.Enum.GetValues(typeof(BoardEntityType)))
+			{
+				if (type == BoardEntityType.Undefined || Build.GameType(type.ToString()) == null)
+					continue;
+				string path = CharactersFolder + type;
+				if (registered.Contains(path))
+					continue;
+				BoardEntityType t = type;
+				Register(path, () => BoardUnit(t));
+			}
+		}
+
+		/// <summary>
+		/// A board unit: the component named after its type (GetComponent("&lt;Type&gt;")) on a
+		/// CharacterController, its model "Mesh" first (the collider a tap selects, on the units layer
+		/// 10, child of the entity as BoardInputController expects), animated through
+		/// EntityAnimationController. Mages also summon their hidden units (UnitSummonVisualsController).
+		/// </summary>
+		static GameObject BoardUnit(BoardEntityType type)
+		{
+			GameObject go = Build.Go(type.ToString());
+			go.layer = UnitRootLayer;
+			GameObject mesh = Mesh(go);
+			mesh.layer = Build.UnitsLayer;
+			Walker(go, 0.4f);
+			Component entity = go.AddComponent(Build.GameType(type.ToString()));
+			Fields.Set(entity, "mesh", mesh);
+			GameObject chest = Build.Go("Chest", mesh, new Vector3(0f, 1.2f, 0f));
+			Fields.Set(entity, "chestTransform", chest.transform);
+			GameObject mark = Build.Go("SelectionMark", go);
+			Fields.Set(entity, "selectionMark", Build.Add<EntityMark>(mark));
+			Build.Add<EntityAnimationController>(go, ("animator", mesh.GetComponent<Animator>()));
+			if (entity is Mage)
+			{
+				Build.Add<UnitSummonVisualsController>(go, ("animationTime", 0.5f));
+				if (entity is PlayerMage)
+					Fields.Set(entity, "validUnitTypes", new System.Collections.Generic.List<BoardEntityType>());
+			}
+			return go;
+		}
+
+		/// <summary>A board marker (field, arrow, unit marker): blank art under a root of that name.</summary>
+		public static GameObject BoardMarker(string name)
+		{
+			GameObject go = Build.Go(name);
+			Build.Go("Mesh", go);
+			return go;
+		}
+	}
+}

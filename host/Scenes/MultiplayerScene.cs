@@ -1,0 +1,76 @@
+// TestScene_Multiplayer: the hot-seat and test-fight battle scene. It holds HotSeatsData and
+// FightTests with their two sides each, the cameras, the GUI root with the battle GUI, and the battle
+// arena (switched on from the start: there is no world map), all built with the campaign's builders.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host
+{
+	public static class MultiplayerScene
+	{
+		/// <summary>The last built scene's arena (for tests).</summary>
+		public static BattleSetup.Arena LastArena;
+
+		public static void Build()
+		{
+			Persistent.Settings();
+			Persistent.EnsureGameMaster(AllScenes.TestScene_Multiplayer);
+			Host.Build.Add<LanguageManager>(Host.Build.Go("LanguageManager"));
+			SideHolders(null);
+			Cameras();
+
+			// The GUI root (fade, pause, popups) as a level has it; the level's map triggers and
+			// cutscenes go under an inactive object, since this scene has no world to walk.
+			var level = new CampaignLevelScene.Level { Scene = AllScenes.TestScene_Multiplayer };
+			level.World = Host.Build.Go("NoWorld");
+			level.World.SetActive(false);
+			level.Triggers = Host.Build.Go("Triggers", level.World);
+			Camera guiCamera;
+			level.Gui = Host.Build.UIRoot("GUI", out guiCamera, new Vector3(0f, 100f, 0f));
+			level.GuiCamera = guiCamera;
+			LevelGui.Build(level);
+			Fields.Set(level.Hub, "battleGUI", BattleSetup.BuildBattleGui(level.Hub.gameObject));
+			LevelGui.CompleteHub(level);
+
+			GameObject arenaRoot = Host.Build.Go("BattleArena", null, new Vector3(0f, 0f, 100f));
+			LastArena = BattleSetup.BuildArena(arenaRoot, true);
+			// FightCamera aims at the arena's centre and moves its box collider (layer 2: taps go through).
+			GameObject centre = arenaRoot.transform.Find("ArenaCenter").gameObject;
+			if (centre.GetComponent<BoxCollider>() == null)
+			{
+				centre.layer = 2;
+				Host.Build.Add<BoxCollider>(centre);
+			}
+		}
+
+		/// <summary>
+		/// HotSeatsData and FightTests, each with its two sides (FightPropertiesNPC on "Player1" and
+		/// "Player2"). The main menu holds them too: its hot-seat button reaches HotSeatsData.Instance.
+		/// </summary>
+		public static void SideHolders(GameObject parent)
+		{
+			GameObject hotSeats = Host.Build.Go("HotSeatsData", parent);
+			Host.Build.Add<HotSeatsData>(hotSeats,
+				("player1", BattleSetup.FightProperties(Host.Build.Go("Player1", hotSeats), GameData.HotSeatPlayer1)),
+				("player2", BattleSetup.FightProperties(Host.Build.Go("Player2", hotSeats), GameData.HotSeatPlayer2)),
+				("maxElementsCount", GameData.HotSeatMapElements));
+
+			GameObject tests = Host.Build.Go("FightTests", parent);
+			Host.Build.Add<FightTests>(tests,
+				("player1", BattleSetup.FightProperties(Host.Build.Go("Player1", tests), GameData.TestFightPlayer1)),
+				("player2", BattleSetup.FightProperties(Host.Build.Go("Player2", tests), GameData.TestFightPlayer2)),
+				("maxElementsCount", GameData.HotSeatMapElements));
+		}
+
+		/// <summary>CameraManager and the main camera QualityCameraSettings spawns (the world's camera prefab).</summary>
+		static void Cameras()
+		{
+			WorldPrefabs.RegisterAll();
+			Host.Build.Add<CameraManager>(Host.Build.Go("CameraManager"));
+			var perQuality = new List<QualityCameraSettings.QualityToCamera>();
+			foreach (QualityProfiler.QualityLevel q in System.Enum.GetValues(typeof(QualityProfiler.QualityLevel)))
+				perQuality.Add(Fields.New<QualityCameraSettings.QualityToCamera>(("quality", q), ("cameraPrefabName", WorldPrefabs.MainCameraName)));
+			Host.Build.Add<QualityCameraSettings>(Host.Build.Go("QualityCameraSettings"), ("qualityLevelCameras", perQuality));
+		}
+	}
+}

@@ -1,0 +1,76 @@
+// Issue 21 from the main menu: the music and sound sliders with the menu's playlist (J32), the
+// quality button (J33), the language flags (J31) and the free-camera checkbox.
+using Host;
+using UnityEngine;
+using Xunit;
+
+public class SettingsTest : HostTest
+{
+	static string Label(string path)
+	{
+		return Runner.FindActive(path).GetComponent<UILabel>().text;
+	}
+
+	[Fact]
+	public void SlidersSetTheVolumesEverywhereAndANewStartShowsThem()
+	{
+		Start();
+		string output = Run("wait 2\nslide MusicSlider 0.8\nslide SoundSlider 0.3");
+		Assert.Contains("PlaylistController.ChangePlaylist " + GameData.MenuPlaylist, output);
+		Assert.Equal(0.8f, MasterAudio.PlaylistMasterVolume, 3);
+		Assert.Equal(0.3f, MasterAudio.MasterVolumeLevel, 3);
+		Assert.Equal(0.3f, NGUITools.soundVolume, 3);
+		foreach (AudioSource source in GameObject.Find("SoundController").GetComponentsInChildren<AudioSource>())
+			Assert.Equal(source.name.Contains("Music") ? 0.8f : 0.3f, source.volume, 3);
+		Assert.Equal(0.8f, PlayerPrefs.GetFloat(GameAudioSettings.MUSIC_VOLUME_KEY), 3);
+
+		Restart();
+		Run("wait 2");
+		Assert.Equal(0.8f, Runner.FindActive("MusicSlider").GetComponent<UISlider>().sliderValue, 3);
+		Assert.Equal(0.3f, Runner.FindActive("SoundSlider").GetComponent<UISlider>().sliderValue, 3);
+	}
+
+	[Fact]
+	public void QualityButtonTogglesMediumAndHighOnMobile()
+	{
+		Start();
+		Run("wait 2");
+		Assert.Equal("Medium", Label("MainMenu/QualityLevel"));
+		string output = Run("click Quality");
+		Assert.Contains("Quality settings changed to 1: High.", output);
+		Assert.Equal("High", Label("MainMenu/QualityLevel"));
+		Assert.Equal(2000, Shader.globalMaximumLOD);
+		Assert.True(Shader.IsKeywordEnabled("QUALITY_VERY_HIGH"));
+		Assert.False(Shader.IsKeywordEnabled("QUALITY_MEDIUM"));
+		Assert.Equal((int)QualityProfiler.QualityLevel.High, PlayerPrefs.GetInt("QUALITY_LEVEL_SAVED_DATA"));
+
+		Run("click Quality");
+		Assert.Equal("Medium", Label("MainMenu/QualityLevel"));
+		Assert.Equal(1500, Shader.globalMaximumLOD);
+		Assert.Equal((int)QualityProfiler.QualityLevel.Medium, PlayerPrefs.GetInt("QUALITY_LEVEL_SAVED_DATA"));
+	}
+
+	[Fact]
+	public void PolishFlagReloadsTheMenuInPolishAndIsKept()
+	{
+		Start();
+		Run("wait 2\nclick Polish\nwait 8");
+		Assert.Equal("Level_02_MainMenu", Application.loadedLevelName);
+		Assert.Equal("Nowa gra", Label("NewGame/Label"));
+		Assert.Equal("Flag_Polish", Runner.FindActive("MainMenu/LanguageIcon").GetComponent<UISprite>().spriteName);
+		Assert.Equal(GameData.HotSeatLabelScalePolish, Runner.FindActive("HotSeat/Label").transform.localScale.x);
+
+		Restart();
+		Run("wait 2");
+		Assert.Equal("Nowa gra", Label("NewGame/Label"));
+	}
+
+	[Fact]
+	public void FreeCameraSettingSurvivesANewGame()
+	{
+		Start();
+		Run("wait 2\ncheck FreeCamera false\nclick NewGame");
+		Assert.Equal(0, PlayerPrefs.GetInt(SettingDependentState.Key.USE_FREE_CAMERA.ToString(), -1));
+		Assert.False(CameraSettings.Instance.ShouldUseFreeCamera());
+	}
+}
