@@ -19,7 +19,10 @@ namespace Host
 		/// <summary>The battle camera (copied onto the main camera in a fight), relative to the board centre.</summary>
 		public static readonly Vector3 BattleCameraOffset = new Vector3(0f, 14f, -14f);
 		public static readonly Vector3 BattleCameraAngles = new Vector3(45f, 0f, 0f);
-		public const float BattleCameraFieldOfView = 50f;
+		public const float BattleCameraFieldOfView = 60f;
+
+		/// <summary>FightCamera's battlegroundZPosition (its default): the local z it gives the arena centre.</summary>
+		public const float FightCameraBattlegroundZ = 10.5f;
 
 		/// <summary>One side of a fight, as FightPropertiesNPC held it in the inspector.</summary>
 		public sealed class FightSide
@@ -45,7 +48,7 @@ namespace Host
 		{
 			Mage = BoardEntityType.EnemyMage,
 			MageLevel = 1,
-			Units = { (BoardEntityType.EnemyUndead, 4), (BoardEntityType.EnemyUndead, 3) },
+			Units = { (BoardEntityType.Undead, 4), (BoardEntityType.Undead, 3) },
 		};
 
 		#endregion

@@ -16,12 +16,12 @@ namespace Host
 			Units = { (BoardEntityType.Pesant, 4), (BoardEntityType.Crossbowman, 2) },
 		};
 
-		/// <summary>HotSeatsData.player2: the necromancer with skeletons.</summary>
+		/// <summary>HotSeatsData.player2: the necromancer with skeletons and ghosts.</summary>
 		public static readonly FightSide HotSeatPlayer2 = new FightSide
 		{
 			Mage = BoardEntityType.EnemyMage,
 			MageLevel = 1,
-			Units = { (BoardEntityType.EnemyUndead, 4), (BoardEntityType.EnemyUndead, 3) },
+			Units = { (BoardEntityType.Undead, 4), (BoardEntityType.Ghost, 2) },
 		};
 
 		/// <summary>FightTests.player1: the paladin with templars.</summary>
@@ -37,7 +37,7 @@ namespace Host
 		{
 			Mage = BoardEntityType.EnemyMage,
 			MageLevel = 1,
-			Units = { (BoardEntityType.EnemyUndead, 3) },
+			Units = { (BoardEntityType.Undead, 3) },
 		};
 
 		/// <summary>Map elements the hot-seat and test fights place (none: the board stays bare).</summary>

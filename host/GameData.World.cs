@@ -13,7 +13,7 @@ namespace Host
 		public static readonly Vector3 RockSize = new Vector3(1f, 2f, 2f);
 
 		/// <summary>Ground spots the player taps: one in the open, one behind the rock.</summary>
-		public static readonly Vector3 WalkSpot = new Vector3(6f, 0f, 9f);
+		public static readonly Vector3 WalkSpot = new Vector3(5f, 0f, 8f);
 		public static readonly Vector3 BehindRock = new Vector3(14f, 0f, 0f);
 
 		public const float TriggerRadius = 1f;
@@ -33,6 +33,12 @@ namespace Host
 		public static readonly Vector3 RuinsPosition = new Vector3(4f, 0f, -10f);
 		public static readonly Vector3 FixedCameraTriggerPosition = new Vector3(28f, 0f, 4f);
 		public static readonly Vector3 FixedCameraOffset = new Vector3(1.5f, 8f, 2.5f);
+
+		/// <summary>The small triggers at the far edge: a well's animator, the hero's animation, a bush's collider.</summary>
+		public static readonly Vector3 WellPosition = new Vector3(30f, 0f, -1f);
+		public static readonly Vector3 PlayAnimationPosition = new Vector3(30f, 0f, 6.5f);
+		public static readonly Vector3 BushTriggerPosition = new Vector3(30f, 0f, -10f);
+		public static readonly Vector3 BushPosition = new Vector3(32f, 0f, -10f);
 
 		/// <summary>The patrolling guard and the points it walks between.</summary>
 		public static readonly Vector3 GuardPosition = new Vector3(24f, 0f, -5f);

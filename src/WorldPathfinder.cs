@@ -121,7 +121,7 @@ public class WorldPathfinder : MonoBehaviour {
 			for(int _indexX = 0; _indexX <= _doubleLength; _indexX++)
 			{
 				BoardNode _node = new BoardNode(_indexX,_indexZ);
-				Vector3 _position = _startNode+_xOffset+_zOffset+Vector3.up;
+				Vector3 _position = _startNode+_xOffset+_zOffset;
 				_node.WorldPosition = _position;
 				nodesField[_indexX, _indexZ] = _node;
 				_xOffset += _rightStep;

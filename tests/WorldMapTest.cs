@@ -137,6 +137,16 @@ public class WorldMapTest : HostTest
 	}
 
 	[Fact]
+	public void ATriggerThatPushesBackLeavesTheHeroJustOutsideIt()
+	{
+		StartLevel();
+		// The shop's stall pushes the hero out by the overlap (its radius plus the hero's 0.6).
+		Run("tapat " + WorldShop.TriggerName + "\nwait 4");
+		Vector3 stall = At(WorldShop.TriggerName);
+		Assert.InRange(Flat(Hero, stall), Host.GameData.ShopTriggerRadius + 0.4f, Host.GameData.ShopTriggerRadius + 0.8f);
+	}
+
+	[Fact]
 	public void TheChestOpensGivesItsGoldInThePopupAndStaysOpenAfterAReload()
 	{
 		StartLevel();

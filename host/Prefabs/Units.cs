@@ -26,6 +26,16 @@ namespace Host
 				BoardEntityType t = type;
 				Register(path, () => BoardUnit(t));
 			}
+
+			// The heroes are the player's board mage: like every mage they summon their hidden units
+			// at the battle's start. (To move into Hero() in Characters.cs: the hero prefabs are
+			// loaded before any battle builder runs, so the component is added to the loaded assets.)
+			foreach (string hero in new[] { "Paladin", "Mage", "Elf" })
+			{
+				GameObject asset = Resources.Load(HeroesFolder + hero) as GameObject;
+				if (asset != null && asset.GetComponent<UnitSummonVisualsController>() == null)
+					asset.AddComponent<UnitSummonVisualsController>();
+			}
 		}
 
 		/// <summary>

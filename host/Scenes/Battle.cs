@@ -8,7 +8,7 @@
 //       Camera CameraManager copies in a fight), "EffectsDatabase" (active from the start), and
 //       "Battle" (the arena object GameMaster activates; battleActive makes it active at once, as the
 //       hot-seat scene needs) holding "Terrain" (BattleTerrain), "BattleMaster" (BattleMaster,
-//       BoardInputController, EntityMarksController, BoardAttackArrows, BoardUnitMarker and the
+//       BoardInputController, BoardEntityMover, EntityMarksController, BoardAttackArrows, BoardUnitMarker and the
 //       BattleActionCameras children), "Board" (BoardUnitsCreator, BoardUnitsController,
 //       BoardElementsRandomizer, BoardHelper; its "Plane" child on layer 9 is what taps on cells hit),
 //       "BoardField" (BoardField with its three marker templates) and "Spells" (SpellsLoader,
@@ -98,7 +98,13 @@ namespace Host
 			a.BattleCamera.farClipPlane = 200f;
 			a.BattleCamera.cullingMask = ~(1 << Build.UILayer);
 			a.BattleCamera.enabled = false;
-			GameObject centre = Build.Go("ArenaCenter", parent, boardCentre);
+			// The arena centre is the fight camera's target: FightCamera sets its local z to its
+			// battlegroundZPosition and moves its collider's centre, so it sits that far ahead of its
+			// anchor, on the board's centre.
+			GameObject anchor = Build.Go("ArenaCenterAnchor", parent, boardCentre - new Vector3(0f, 0f, GameData.FightCameraBattlegroundZ));
+			GameObject centre = Build.Go("ArenaCenter", anchor, new Vector3(0f, 0f, GameData.FightCameraBattlegroundZ));
+			centre.layer = 2;
+			Build.Add<BoxCollider>(centre).isTrigger = true;
 
 			// Active from the start: the character card and the dialogue outcomes read it on the map.
 			GameObject dbGo = Build.Go("EffectsDatabase", parent);
@@ -130,6 +136,7 @@ namespace Host
 			GameObject masterGo = Build.Go("BattleMaster", a.Battle);
 			a.Master = Build.Add<BattleMaster>(masterGo, ("board", a.Board));
 			Build.Add<BoardInputController>(masterGo);
+			Build.Add<BoardEntityMover>(masterGo);
 			Build.Add<EntityMarksController>(masterGo);
 			Build.Add<BoardAttackArrows>(masterGo, ("attackArrowObject", Marker("AttackArrow", masterGo)));
 			Build.Add<BoardUnitMarker>(masterGo, ("marker", Marker("UnitMarker", masterGo)));

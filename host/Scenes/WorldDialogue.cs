@@ -14,7 +14,7 @@ namespace Host
 	{
 		static partial void AddDialogue(Level level)
 		{
-			WorldDialogue.Add(level);
+			//WorldDialogue.Add(level);
 		}
 	}
 

@@ -1,7 +1,8 @@
 // The world map of a campaign level: the cameras (CameraManager, the level's CameraSettings, the main
 // camera QualityCameraSettings spawns, the free camera's inputs), an obstacle the tap-to-walk path
 // goes around, one of each map trigger of this area under level.Triggers (checkpoint, teleport,
-// camera, custom camera, set-active, visuality, treasure), a patrolling guard and a stalker that
+// camera, custom camera, set-active, visuality, treasure, static and play animation, sphere collider
+// change; the stalker's attention trigger), a patrolling guard and a stalker that
 // follows the hero. Ann and the follower come from their prefabs (GameMaster and the factory spawn them).
 using System.Collections.Generic;
 using UnityEngine;
@@ -181,6 +182,22 @@ namespace Host
 			Host.Build.Add<CustomCameraTrigger>(fixedCamera,
 				("propertiesHolder", holder),
 				("returnToOldCameraWhenExit", true));
+
+			// Static animation: the well's animator knows while the hero is near.
+			GameObject well = TriggerObject("WellTrigger", parent, GameData.WellPosition, GameData.TriggerRadius);
+			Animator wellAnimator = Host.Build.Add<Animator>(Host.Build.Go("Well", well));
+			Host.Build.Add<StaticAnimationTrigger>(well, ("animator", wellAnimator));
+
+			// Play animation: the hero attacks the air.
+			GameObject play = TriggerObject("PlayAnimationTrigger", parent, GameData.PlayAnimationPosition, GameData.TriggerRadius);
+			Host.Build.Add<PlayAnimationTrigger>(play, ("animToPlay", EntityAnimation.ATTACK));
+
+			// Sphere collider change: the bush's solid collider turns into a small trigger.
+			GameObject bush = Host.Build.Go("Bush", level.World, GameData.BushPosition);
+			bush.layer = CollisionLayer;
+			Host.Build.Add<SphereCollider>(bush).radius = 1f;
+			GameObject bushTrigger = TriggerObject("BushTrigger", parent, GameData.BushTriggerPosition, GameData.TriggerRadius);
+			Host.Build.Add<SphereColliderChangeTrigger>(bushTrigger, ("targetCollider", bush.GetComponent<SphereCollider>()));
 
 			Chest(parent);
 		}
