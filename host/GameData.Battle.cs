@@ -9,12 +9,15 @@ namespace Host
 	{
 		#region Battle arena and fight NPC
 
-		/// <summary>The fight trigger on the world map: ahead of the start point (+z), x -4..4, z 14..20.</summary>
+		/// <summary>The fight trigger on the world map: ahead of the start point (+z), a sphere spanning z 14..20.</summary>
 		public static readonly Vector3 FightTriggerCentre = new Vector3(0f, 0f, 17f);
-		public static readonly Vector3 FightTriggerSize = new Vector3(8f, 3f, 6f);
+		public const float FightTriggerRadius = 3f;
 
-		/// <summary>Where the board lies, relative to the level's arena; its world width/depth equal BoardSize (1 unit a cell).</summary>
-		public static readonly Vector3 BoardCentre = Vector3.zero;
+		/// <summary>
+		/// Where the board lies, relative to the arena's root: under the arena centre the fight camera
+		/// aims at. Its world width and depth are BoardSize (one unit a cell).
+		/// </summary>
+		public static readonly Vector3 BoardCentre = new Vector3(0f, 0f, FightCameraBattlegroundZ);
 
 		/// <summary>The battle camera (copied onto the main camera in a fight), relative to the board centre.</summary>
 		public static readonly Vector3 BattleCameraOffset = new Vector3(0f, 14f, -14f);

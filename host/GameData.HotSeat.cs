@@ -8,20 +8,20 @@ namespace Host
 	{
 		#region Hot seat and test fight
 
-		/// <summary>HotSeatsData.player1: the paladin with peasants and crossbowmen.</summary>
+		/// <summary>HotSeatsData.player1: a necromancer with death angels and skeletons.</summary>
 		public static readonly FightSide HotSeatPlayer1 = new FightSide
 		{
-			Mage = BoardEntityType.PlayerPaladin,
+			Mage = BoardEntityType.PlayerMage,
 			MageLevel = 1,
-			Units = { (BoardEntityType.Pesant, 4), (BoardEntityType.Crossbowman, 2) },
+			Units = { (BoardEntityType.DeathAngel, 4), (BoardEntityType.Undead, 3) },
 		};
 
-		/// <summary>HotSeatsData.player2: the necromancer with skeletons and ghosts.</summary>
+		/// <summary>HotSeatsData.player2: a necromancer with a few ghosts.</summary>
 		public static readonly FightSide HotSeatPlayer2 = new FightSide
 		{
 			Mage = BoardEntityType.EnemyMage,
 			MageLevel = 1,
-			Units = { (BoardEntityType.Undead, 4), (BoardEntityType.Ghost, 2) },
+			Units = { (BoardEntityType.Ghost, 1) },
 		};
 
 		/// <summary>FightTests.player1: the paladin with templars.</summary>

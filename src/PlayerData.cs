@@ -41,9 +41,13 @@ public class PlayerData : MonoBehaviour, IStoreable
 		get { return spellsData; }
 	}
 
+	/// <summary>
+	/// A copy, as PlayerCardsNames: EffectsDatabase.getSpells removes the names it finds from the
+	/// list it is given.
+	/// </summary>
 	public List<string> PlayerSpells
 	{
-		get { return spellsData.PlayerSpells; }
+		get { return new List<string>(spellsData.PlayerSpells); }
 	}
 
 	public List<UnitStackedData> Units

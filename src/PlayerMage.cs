@@ -33,8 +33,8 @@ public class PlayerMage : Mage
         base.updateEntityProperties(mageProperties);
         properties.setStackedUnits(1);
 
-        // Spells share the player data list, while cards get a fresh list, so shuffling never
-        // reorders the saved card list.
+        // Spells and cards get copies of the player data lists, so shuffling never reorders the
+        // saved card list.
         spells = PlayerData.Instance.PlayerSpells;
         cards = PlayerData.Instance.PlayerCards.Select(x => x.Name).ToList();
 

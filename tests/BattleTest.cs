@@ -1,69 +1,270 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 /// <summary>
 /// Issue 13: enter a fight through the battle popup, the battle's set-up, arranging units and the
-/// player's turns, driven through the host's runner in a campaign level.
+/// player's turns, driven through the host's runner in a campaign level (act 2's first chapter: the
+/// necromancer with 6 skeletons and 3 ghosts against the level's fight NPC, a mage with 4 and 3
+/// skeletons).
 /// </summary>
 public class BattleTest : HostTest
 {
 	const string Level = "Level_08_Act2_chapter_1";
-	readonly ITestOutputHelper log;
 
-	public BattleTest(ITestOutputHelper log)
-	{
-		this.log = log;
-	}
-
-	/// <summary>The hero steps into the fight trigger (triggers fire on the next frame).</summary>
+	/// <summary>The hero steps into the fight trigger from the start point's side (triggers fire on the next frame).</summary>
 	static void WalkIntoFight()
 	{
 		GameObject npc = Host.Runner.FindActive("FightNPC");
-		GameMaster.Instance.Player.transform.position = npc.transform.position;
+		GameMaster.Instance.Player.transform.position = npc.transform.position - Vector3.forward * (Host.GameData.FightTriggerRadius - 0.5f);
 	}
 
-	string RunLogged(string script)
+	static BoardEntity Unit(string name)
 	{
-		string output = Run(script);
-		log.WriteLine(output);
-		return output;
+		return BattleMaster.Instance.UnitsController.getAllUnits().First(u => u.name == name);
+	}
+
+	static BoardEntity Current
+	{
+		get { return BattleMaster.Instance.UnitsController.getCurrentUnit(); }
+	}
+
+	/// <summary>Attacks from the popup and runs until the units stand on the board, before the first turn.</summary>
+	void AttackUntilUnitsSpawned()
+	{
+		Run("click AttackButton");
+		for (int i = 0; i < 300; i++)
+		{
+			if (BattleMaster.Instance != null && BattleMaster.Instance.UnitsController != null
+				&& BattleMaster.Instance.UnitsController.getAllUnits().Count > 0)
+				return;
+			Run("frames 1");
+		}
+		Assert.Fail("the battle did not start");
+	}
+
+	/// <summary>The level, the popup, attack; arrange places units before the first turn.</summary>
+	void EnterFight(System.Action arrange = null)
+	{
+		Start(Level);
+		Run("wait 1");
+		WalkIntoFight();
+		Run("wait 1");
+		AttackUntilUnitsSpawned();
+		arrange?.Invoke();
+		Run("wait 3");
+	}
+
+	/// <summary>Test rig: puts a unit on another cell before the battle's first turn.</summary>
+	static void Place(string name, int x, int y)
+	{
+		BoardEntity unit = Unit(name);
+		unit.Properties.setBoardPosition(new Vector2(x, y));
+		unit.setTilePosition(new Vector2(x, y));
+	}
+
+	/// <summary>A tap on a board cell, at its screen point through the fight camera.</summary>
+	string TapCell(int x, int y)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(BoardHelper.GridToWorldPosition(x, y));
+		return Run("tap " + p.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + p.y.ToString(System.Globalization.CultureInfo.InvariantCulture));
 	}
 
 	[Fact]
-	public void Scratch()
+	public void TheTriggerOpensThePopupRetreatPushesTheHeroBackAttackStartsTheFight()
 	{
 		Start(Level);
-		RunLogged("wait 1");
+		Run("wait 1");
 		WalkIntoFight();
-		RunLogged("wait 1\nclick AttackButton\nwait 4");
-		BoardEntity unit = BattleMaster.Instance.UnitsController.getCurrentUnit();
-		foreach (BoardEntity e in BattleMaster.Instance.UnitsController.getAllUnits())
-			log.WriteLine("unit " + e.name + " " + e.GetType().Name + " tag " + e.tag + " at " + e.Properties.BoardPosition + " " + e.transform.position + " active " + e.gameObject.activeInHierarchy + " hp " + e.Properties.HP + " stack " + e.Properties.getCurrentStackedUnits() + " dex " + e.Properties.DexterityPoints);
-		log.WriteLine("current " + unit.name + " at " + unit.Properties.BoardPosition + " state " + BattleMaster.Instance.BattleFSM.CurrentBattleState);
-		Vector2 from = unit.Properties.BoardPosition;
-		Vector3 p = ScreenPointOfCell((int)from.x + 2, (int)from.y);
-		RaycastHit hit;
-		Camera mc = CameraManager.Instance.MainCamera;
-		log.WriteLine("maincam " + mc.name + " " + mc.transform.position + " main " + Camera.main.name + " " + Camera.main.transform.position + " p " + p);
-		log.WriteLine("board hit " + Physics.Raycast(mc.ScreenPointToRay(p), out hit, 100, 1 << 9) + " " + hit.point);
-		log.WriteLine("fsm unit? " + BattleMaster.Instance.BattleFSM.isUnitSelectionRequired() + " field? " + BattleMaster.Instance.BattleFSM.isFieldSelectionRequired());
-		Camera ui = Host.Runner.FindActive("GUI/Camera").GetComponent<Camera>();
-		log.WriteLine("ui hit " + Physics.Raycast(ui.ScreenPointToRay(p), out hit, 100, 1 << 5) + " " + (hit.collider != null ? hit.collider.name : "-"));
-		RunLogged("tap " + p.x + " " + p.y);
-		log.WriteLine("after tap " + unit.Properties.BoardPosition + " " + unit.transform.position);
-		log.WriteLine("unit hit " + Physics.Raycast(mc.ScreenPointToRay(p), out hit, 100, 1 << 10) + " " + (hit.collider != null ? hit.collider.transform.parent.name : "-"));
-		RunLogged("wait 0.5");
-		log.WriteLine("after 0.5 " + unit.Properties.BoardPosition + " " + unit.transform.position + " moving " + unit.IsMoving() + " cc " + unit.GetComponent<CharacterController>().enabled + " active " + unit.gameObject.activeInHierarchy + " canMove " + unit.IsMovementEnabled() + " vel " + unit.MovementProperties.MaxVelocity);
-		RunLogged("wait 3");
-		log.WriteLine("now " + unit.name + " at " + unit.Properties.BoardPosition + " " + unit.transform.position);
-		RunLogged("screen\nwhere RedStack(Clone)\nwhere EnemyUnit_01\nwhere GreenStack(Clone)");
+		string popup = Run("wait 1\nscreen");
+		Assert.Contains("state FIGHT_POPUP", popup);
+		Assert.Contains("BattlePopup/Mage/Portrait Portrait_EnemyMage", popup);
+		Assert.Contains("BattlePopup/Mage/Level \"1\"", popup);
+		Assert.Contains("BattlePopup/Unit1/Portrait Portrait_Undead", popup);
+		Assert.Contains("BattlePopup/Unit1/Stack \"4\"", popup);
+		Assert.Contains("BattlePopup/Unit2/Stack \"3\"", popup);
+		Assert.DoesNotContain("BattlePopup/Unit3/", popup);
+		// 6 skeletons (10) and 3 ghosts (25) against 7 skeletons and a level 1 mage: 135 / 80.
+		Assert.Contains("BattlePopup/Difficulty \"Moderate\"", popup);
+		Assert.DoesNotContain("HUD/CharacterCardButton", popup);
+
+		string retreat = Run("click RetreatButton\nwait 1\nscreen");
+		Assert.Contains("state WORLD_MAP", retreat);
+		Assert.DoesNotContain("BattlePopup/", retreat);
+		Assert.Contains("HUD/CharacterCardButton", retreat);
+		Vector3 hero = GameMaster.Instance.Player.transform.position;
+		Assert.True(Vector3.Distance(hero, Host.GameData.FightTriggerCentre) > Host.GameData.FightTriggerRadius,
+			"the hero still stands in the trigger at " + hero);
+
+		WalkIntoFight();
+		Run("wait 1");
+		AttackUntilUnitsSpawned();
+		string fight = Run("screen");
+		Assert.Contains("state FIGHT", fight);
+		Assert.DoesNotContain("HUD/CharacterCardButton", fight);
+		Assert.True(Host.CampaignLevelScene.LastArena.Battle.activeInHierarchy);
+		// The world is frozen; the hero stands on the board as the player's mage.
+		Assert.False(GameObject.Find("Guard") is GameObject guard && guard.GetComponent<Entity>().IsMovementEnabled());
+		Assert.Equal(new Vector2(0f, 11f), GameMaster.Instance.Player.GetComponent<PlayerMage>().Properties.BoardPosition);
+		Assert.Contains("BattleGUI/Message \"The battle begins!\"", Run("wait 3\nscreen"));
 	}
 
-	/// <summary>Where a board cell is on screen (through the fight camera).</summary>
-	static Vector3 ScreenPointOfCell(int x, int y)
+	[Fact]
+	public void TheBoardBothArmiesAndTheTurnQueueBySpeedAreSetUp()
 	{
-		return Camera.main.WorldToScreenPoint(BoardHelper.GridToWorldPosition(x, y));
+		EnterFight();
+		BoardNode[,] grid = BoardField.Instance.GetCurrentGrid();
+		Assert.Equal(15, grid.GetLength(0));
+		Assert.Equal(12, grid.GetLength(1));
+
+		// The saved army and the NPC's, with UnitSettings' stats for their stacks; the player's
+		// mage gives its units its dexterity bonus.
+		var units = BattleMaster.Instance.UnitsController.getAllUnits().ToDictionary(u => u.name);
+		Assert.Equal(new[] { "EnemyMage", "EnemyUnit_01", "EnemyUnit_02", "Player", "PlayerUnit_01", "PlayerUnit_02" }, units.Keys.OrderBy(k => k));
+		Assert.Equal(BoardEntityType.Undead, units["PlayerUnit_01"].Properties.Type);
+		Assert.Equal(6 * 12, units["PlayerUnit_01"].Properties.HP);
+		Assert.Equal(BoardEntityType.Ghost, units["PlayerUnit_02"].Properties.Type);
+		Assert.Equal(3 * 10, units["PlayerUnit_02"].Properties.HP);
+		int bonus = LevelUpSettings.Instance.getDexterityBonus();
+		Assert.Equal(6 + bonus, units["PlayerUnit_02"].Properties.DexterityPoints);
+		Assert.Equal(4 * 12, units["EnemyUnit_01"].Properties.HP);
+		Assert.Equal(2, units["EnemyUnit_01"].Properties.DexterityPoints);
+		Assert.Equal(new Vector2(14f, 2f), units["EnemyUnit_01"].Properties.BoardPosition);
+		Assert.Equal(new Vector2(0f, 4f), units["PlayerUnit_01"].Properties.BoardPosition);
+
+		// The queue by dexterity, fastest first, shown in the queue view; the ghost's turn begins.
+		List<BoardEntity> queue = BattleMaster.Instance.UnitsController.getAvailableUnits();
+		for (int i = 1; i < queue.Count; i++)
+			Assert.True(queue[i - 1].Properties.DexterityPoints >= queue[i].Properties.DexterityPoints);
+		Assert.Same(units["PlayerUnit_02"], Current);
+		string screen = Run("screen");
+		Assert.Contains("UnitQueue/QueueSlot1/Unit Portrait_Ghost", screen);
+		Assert.Contains("UnitQueue/QueueSlot1/Stack/Label \"3\"", screen);
+		Assert.Contains("UnitQueue/QueueSlot2/Unit Portrait_Undead", screen);
+		Assert.Contains("UnitQueue/QueueSlot2/Stack/Label \"6\"", screen);
+		Assert.Contains("BattleGUI/HP/Label \"30\"", screen);
+		Assert.Contains("BattleGUI/Manna/Label \"20\"", screen);
+		Assert.Contains("UnitStacks/GreenStack(Clone)/Label \"6\"", screen);
+		Assert.Contains("UnitStacks/RedStack(Clone)/Label \"4\"", screen);
+		Assert.Contains("BattleGUI/SkipButton/Label \"Skip\"", screen);
+	}
+
+	[Fact]
+	public void WithTheArrangeUnitsCardThePlayerPlacesHisUnitsInTheFirstColumns()
+	{
+		Start(Level);
+		PlayerData.Instance.addCard("ArrangeUnits");
+		Run("wait 1");
+		WalkIntoFight();
+		Run("wait 1");
+		AttackUntilUnitsSpawned();
+		string arranging = Run("wait 3\nscreen");
+		Assert.IsType<ArrangeUnitsState>(BattleMaster.Instance.BattleFSM.CurrentBattleState);
+		Assert.Contains("BattleGUI/Message \"Arrange your units before the battle.\"", arranging);
+		Assert.Contains("BattleGUI/NextArrangeUnitButton", arranging);
+
+		// The skeletons first, then the ghosts; a cell beyond the zone is refused.
+		Assert.Same(Unit("PlayerUnit_01"), Current);
+		TapCell(6, 5);
+		Assert.Equal(new Vector2(0f, 4f), Unit("PlayerUnit_01").Properties.BoardPosition);
+		TapCell(1, 1);
+		Assert.Equal(new Vector2(1f, 1f), Unit("PlayerUnit_01").Properties.BoardPosition);
+		Assert.Equal(BoardHelper.GridToWorldPosition(1, 1), Unit("PlayerUnit_01").transform.position);
+		Run("wait 1.1");
+		Assert.Same(Unit("PlayerUnit_02"), Current);
+		TapCell(1, 10);
+		Assert.Equal(new Vector2(1f, 10f), Unit("PlayerUnit_02").Properties.BoardPosition);
+
+		// Every unit placed: the fight begins after two seconds.
+		Run("wait 3");
+		Assert.IsType<InBattleState>(BattleMaster.Instance.BattleFSM.CurrentBattleState);
+		Assert.Same(Unit("PlayerUnit_02"), Current);
+	}
+
+	[Fact]
+	public void ATapMovesTheUnitAlongItsPathAndATapOnAFoeInReachAttacksIt()
+	{
+		// A skeleton band stands next to the ghost's cell.
+		EnterFight(() => Place("EnemyUnit_02", 1, 8));
+		BoardEntity ghost = Unit("PlayerUnit_02");
+		BoardEntity foe = Unit("EnemyUnit_02");
+		Assert.Same(ghost, Current);
+		int hp = foe.Properties.HP;
+
+		Random.seed = 7;
+		string attack = Run("tapat EnemyUnit_02\nwait 3\nscreen");
+		Assert.True(foe.Properties.HP < hp, "the foe's HP stayed " + foe.Properties.HP);
+		int lost = hp - foe.Properties.HP;
+		Assert.Equal((foe.Properties.HP + 11) / 12, foe.Properties.getCurrentStackedUnits());
+		Assert.Matches("BattleGUI/Message \".*took " + lost + " damage", attack);
+
+		// The skeletons' turn: a tap on a free cell in range walks them there.
+		BoardEntity skeletons = Unit("PlayerUnit_01");
+		Assert.Same(skeletons, Current);
+		Vector2 start = skeletons.Properties.BoardPosition;
+		TapCell(2, 4);
+		Run("wait 0.3");
+		Vector3 halfway = skeletons.transform.position;
+		Assert.True(halfway.x > BoardHelper.GridToWorldPosition(0, 4).x && halfway.x < BoardHelper.GridToWorldPosition(2, 4).x,
+			"not on its way: " + halfway);
+		Run("wait 2");
+		Assert.Equal(new Vector2(2f, 4f), skeletons.Properties.BoardPosition);
+		Assert.Equal(BoardHelper.GridToWorldPosition(2, 4).x, skeletons.transform.position.x, 1);
+		Assert.NotSame(skeletons, Current);
+		Assert.Equal(BoardNodeState.FREE, BoardField.Instance.GetNodeState((int)start.x, (int)start.y));
+		Assert.Equal(BoardNodeState.UNIT, BoardField.Instance.GetNodeState(2, 4));
+	}
+
+	[Fact]
+	public void SkipCancelAttackLongPressTimerAndUndoFromTheirButtons()
+	{
+		EnterFight(() => Place("EnemyUnit_02", 3, 8));
+		BoardEntity ghost = Unit("PlayerUnit_02");
+		Assert.Same(ghost, Current);
+
+		// A foe the ghost can reach from several sides: the sides are offered and the attack can be cancelled.
+		string sides = Run("tapat EnemyUnit_02\nscreen");
+		Assert.Contains("BattleGUI/CancelAttackButton", sides);
+		string cancelled = Run("click CancelAttackButton\nscreen");
+		Assert.DoesNotContain("BattleGUI/CancelAttackButton", cancelled);
+		Assert.Same(ghost, Current);
+
+		// A long press on a unit shows what it is.
+		Vector3 p = Host.Runner.ScreenPointOf(Host.Runner.FindActive("EnemyUnit_02"));
+		string point = p.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + p.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
+		string held = Run("draw " + string.Join(" ", Enumerable.Repeat(point, 20)) + "\nscreen"); System.Console.WriteLine("HELD " + held);
+		Assert.Contains("BattleGUI/Message \"Skeleton, -  Attack:3, Defence:1, HP:12\"", held);
+		Assert.Same(ghost, Current);
+
+		// Skip passes the turn on; the turn timer does when it runs out.
+		Run("click SkipButton\nwait 0.5");
+		Assert.Same(Unit("PlayerUnit_01"), Current);
+		Run("wait " + (BattleSettings.Instance.turnTime + 1f).ToString(System.Globalization.CultureInfo.InvariantCulture));
+		Assert.NotSame(Unit("PlayerUnit_01"), Current);
+
+		// Undo leaves the fight, the army as it was before it.
+		string undone = Run("click UndoFightButton\nwait 4\nscreen");
+		Assert.Contains("state WORLD_MAP", undone);
+		Assert.DoesNotContain("BattleGUI/", undone);
+		Assert.Equal(new[] { 6, 3 }, PlayerData.Instance.Units.Select(u => u.StackedUnits));
+	}
+
+	[Fact]
+	public void RetryOnTheResultsScreenSetsTheSameFightUpAgain()
+	{
+		EnterFight();
+		// Test rig: the enemy side falls at once; the ghost's skip ends the turn and the fight.
+		foreach (string name in new[] { "EnemyUnit_01", "EnemyUnit_02", "EnemyMage" })
+			Unit(name).performHit(Unit(name).Properties.HP);
+		string won = Run("click SkipButton\nwait 1\nscreen");
+		Assert.Contains("BattleResults/RetryButton", won);
+
+		Run("click RetryButton\nwait 4");
+		Assert.Equal(GameMaster.GameState.FIGHT, GameMaster.Instance.GetGameState());
+		Assert.Equal(new Vector2(14f, 4f), Unit("EnemyUnit_02").Properties.BoardPosition);
+		Assert.Equal(3 * 12, Unit("EnemyUnit_02").Properties.HP);
+		Assert.Same(Unit("PlayerUnit_02"), Current);
+		Assert.IsType<InBattleState>(BattleMaster.Instance.BattleFSM.CurrentBattleState);
 	}
 }

@@ -47,9 +47,12 @@ public class DialogueTest : HostTest
 		Assert.Contains(Text("Request_1"), poor);
 		Assert.Contains(Text("Poor"), poor);
 		Assert.DoesNotContain(Text("Thanks"), poor);
+		Transform dialogueView = CameraManager.Instance.DialogueCamera.transform;
+		Assert.Equal(dialogueView.position, CameraManager.Instance.MainCamera.transform.position);
 		string end = Run("click Next\nwait 1\nscreen");
 		Assert.Contains("Dialogue end", end);
 		Assert.Contains("state WORLD_MAP", end);
+		Assert.NotEqual(dialogueView.position, CameraManager.Instance.MainCamera.transform.position);
 		Assert.DoesNotContain(GameData.DialogueRewardCard, PlayerData.Instance.PlayerCardsNames);
 		Assert.False(bridge.activeSelf);
 

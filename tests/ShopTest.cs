@@ -79,7 +79,7 @@ public class ShopTest : HostTest
 	}
 
 	[Fact]
-	public void TheStockBoughtStaysLowerAfterAReload()
+	public void TheUnitAndTheLowerStockStayAfterAReload()
 	{
 		int stock = Stock(OpenShop(100));
 		Run("click " + Unit + "\nwait 0.5\nclick Back\nwait 1");
@@ -89,5 +89,7 @@ public class ShopTest : HostTest
 		string shop = Run("tapat " + WorldShop.TriggerName + "\nwait 3\nscreen");
 		Assert.Contains("scene " + Level, shop);
 		Assert.Equal(stock - 1, Stock(shop));
+		Assert.Equal(1, Stack("Pesant"));
+		Assert.Equal(100 - Price, PlayerData.Instance.Stats.Gold);
 	}
 }

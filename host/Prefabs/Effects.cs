@@ -12,6 +12,16 @@ namespace Host
 		static partial void AddSpellsAndCards(Arena arena)
 		{
 			Effects.Fill(arena.Effects, arena.Effects.gameObject);
+			// The gesture helper: the emitter it moves along a spell's points (copied at its Start)
+			// and the camera that turns a finger's screen point into the emitter's place.
+			if (arena.SpellRenderer != null)
+			{
+				GameObject emitter = Build.Go("SpellHelperEmitter", arena.SpellRenderer.gameObject);
+				Build.Go("Particles", emitter);
+				emitter.SetActive(false);
+				Fields.Set(arena.SpellRenderer, "spellHelperEmitter", emitter);
+				Fields.Set(arena.SpellRenderer, "spellRenderingCamera", arena.BattleCamera);
+			}
 		}
 
 		/// <summary>The spellbook's contents: the spell and card graphics its slots show, and the slots' click messages.</summary>

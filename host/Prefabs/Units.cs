@@ -58,6 +58,17 @@ namespace Host
 			GameObject mark = Build.Go("SelectionMark", go);
 			Fields.Set(entity, "selectionMark", Build.Add<EntityMark>(mark));
 			Build.Add<EntityAnimationController>(go, ("animator", mesh.GetComponent<Animator>()));
+			if (entity is Undead)
+			{
+				// The skeleton keeps its object on death: its regular model gives way to a heap of bones.
+				GameObject death = Build.Go("DeathModel", mesh);
+				Build.Add<MeshRenderer>(Build.Go("Bones", death));
+				Animation fall = Build.Add<Animation>(death);
+				fall.clip = new AnimationClip("Collapse", 1f);
+				death.SetActive(false);
+				Fields.Set(entity, "regularModel", mesh.transform.Find("Body").gameObject);
+				Fields.Set(entity, "deathModel", death);
+			}
 			if (entity is Mage)
 			{
 				Build.Add<UnitSummonVisualsController>(go, ("animationTime", 0.5f));

@@ -54,7 +54,7 @@ namespace Host
 				Debug.LogWarning("Host: no GUI hub; the battle GUI and popup are not built");
 			}
 
-			BattleSetup.FightNpc(level.Triggers, "FightNPC", GameData.FightTriggerCentre, GameData.FightTriggerSize, GameData.LevelFightNPC, arena);
+			BattleSetup.FightNpc(level.Triggers, "FightNPC", GameData.FightTriggerCentre, GameData.FightTriggerRadius, GameData.LevelFightNPC, arena);
 		}
 	}
 
@@ -98,11 +98,9 @@ namespace Host
 			a.BattleCamera.farClipPlane = 200f;
 			a.BattleCamera.cullingMask = ~(1 << Build.UILayer);
 			a.BattleCamera.enabled = false;
-			// The arena centre is the fight camera's target: FightCamera sets its local z to its
-			// battlegroundZPosition and moves its collider's centre, so it sits that far ahead of its
-			// anchor, on the board's centre.
-			GameObject anchor = Build.Go("ArenaCenterAnchor", parent, boardCentre - new Vector3(0f, 0f, GameData.FightCameraBattlegroundZ));
-			GameObject centre = Build.Go("ArenaCenter", anchor, new Vector3(0f, 0f, GameData.FightCameraBattlegroundZ));
+			// The arena centre is the fight camera's target, on the board's centre: FightCamera sets
+			// its local z to its battlegroundZPosition and moves its box collider's centre.
+			GameObject centre = Build.Go("ArenaCenter", parent, boardCentre);
 			centre.layer = 2;
 			Build.Add<BoxCollider>(centre).isTrigger = true;
 
@@ -219,17 +217,16 @@ namespace Host
 
 		/// <summary>
 		/// A fight NPC on the map: "NAME" with FightNPC, FightPropertiesNPC and a FightTrigger (a
-		/// box trigger on layer 2) at centre. Its spells and cards are looked up in the database when
-		/// the spells slot has filled it.
+		/// sphere trigger on layer 2, so the hero is pushed back out of it radially) at centre. Its
+		/// spells and cards are looked up in the database when the spells slot has filled it.
 		/// </summary>
-		public static FightNPC FightNpc(GameObject parent, string name, Vector3 centre, Vector3 size, GameData.FightSide side, Arena arena)
+		public static FightNPC FightNpc(GameObject parent, string name, Vector3 centre, float radius, GameData.FightSide side, Arena arena)
 		{
 			GameObject go = Build.Go(name, parent, centre);
 			go.layer = 2;
-			BoxCollider box = Build.Add<BoxCollider>(go);
-			box.isTrigger = true;
-			box.size = size;
-			box.center = new Vector3(0f, size.y * 0.5f, 0f);
+			SphereCollider sphere = Build.Add<SphereCollider>(go);
+			sphere.isTrigger = true;
+			sphere.radius = radius;
 			FightPropertiesNPC props = FightProperties(go, side);
 			var spells = new List<Spell>();
 			var cards = new List<Card>();
@@ -301,7 +298,6 @@ namespace Host
 			GameObject cancel = Build.Button(go, "CancelAttackButton", new Vector2(0.6f, -0.85f), go, "cancelAttack", "Battle_CancelAttack");
 			GameObject special = Build.Button(go, "UseSpecialButton", new Vector2(0f, -0.85f), go, "useSpecial", "Battle_UseSpecial");
 			GameObject undo = Build.Button(go, "UndoFightButton", new Vector2(-1.2f, 0.85f), go, "undoFight", "Battle_Undo");
-			Build.Button(go, "RetryFightButton", new Vector2(-0.6f, 0.85f), go, "retryFight", "Battle_Retry");
 			GameObject pause = Build.Button(go, "PauseButton", new Vector2(1.3f, 0.85f), go, "pause", "Battle_Pause");
 			GameObject arrange = Build.Button(go, "NextArrangeUnitButton", new Vector2(1.2f, -0.65f), go, "nextUnitArrangeUnit", "Battle_NextUnit");
 			arrange.SetActive(false);

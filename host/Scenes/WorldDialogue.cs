@@ -14,7 +14,7 @@ namespace Host
 	{
 		static partial void AddDialogue(Level level)
 		{
-			//WorldDialogue.Add(level);
+			WorldDialogue.Add(level);
 		}
 	}
 
@@ -73,8 +73,11 @@ namespace Host
 			GameObject models = Host.Build.Go("DialogueModels", space);
 			foreach (string speaker in GameData.DialogueSpeakers)
 			{
+				// A model: its mesh (the renderer the view lights) and the Animator the talk animation drives.
 				GameObject model = Host.Build.Go(speaker, models);
-				Prefabs.Mesh(model);
+				GameObject mesh = Host.Build.Go("Mesh", model);
+				Host.Build.Add<Animator>(mesh);
+				Host.Build.Add<SkinnedMeshRenderer>(mesh);
 			}
 			models.SetActive(false);
 			return space;

@@ -11,7 +11,7 @@ namespace Host
 	{
 		static partial void AddShop(Level level)
 		{
-			//WorldShop.Add(level);
+			WorldShop.Add(level);
 		}
 	}
 

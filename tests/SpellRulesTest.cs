@@ -1,0 +1,81 @@
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+/// <summary>
+/// Issue 16's rules of a cast (GesturesHandler, SpellsController.processEffect, EffectsController):
+/// a gesture must match one of the hero's spells, the spell must be paid for and must have a target,
+/// else the cast fails with its message and costs nothing; and the less of the turn's timeline is
+/// used when the spell is drawn, the stronger it is.
+/// </summary>
+public class SpellRulesTest : SpellFightTest
+{
+	public SpellRulesTest(ITestOutputHelper log) : base(log)
+	{
+	}
+
+	[Theory]
+	[InlineData("no match", 20, null)]
+	[InlineData("no mana", 3, "SpellcastFail/Label \"Not enough mana for Fireball.\"")]
+	[InlineData("no target", 20, "SpellcastFail/Label \"No target for Heal.\"")]
+	public void ACastThatCannotGoOnCostsNothing(string reason, int mpAfter, string message)
+	{
+		string draw = DrawSpell("Fireball");
+		switch (reason)
+		{
+			case "no match":
+				FightUntilHeroTurn(new[] { "Fireball", "Heal" });
+				draw = "draw 300 300 600 300";   // a stroke like no spell's
+				break;
+			case "no mana":
+				FightUntilHeroTurn(new[] { "Fireball", "Heal" });
+				Hero.MageProperties.MP = 3;     // Fireball costs 5
+				break;
+			case "no target":
+				// Heal is for the hero's own units, and the hero leads none.
+				Start(Prologue);
+				PlayerPrefs.SetInt("WalkTutorialPassed", 1);
+				PlayerPrefs.SetInt(TutorialController.TUTORIAL_PLAYED, 1);
+				RunLogged("wait 1");
+				PlayerData.Instance.Spells.AddSpell("Heal");
+				PlayerData.Instance.removeAllUnits();
+				PlayerData.Instance.saveData();
+				GameMaster.Instance.Player.transform.position = Host.Runner.FindActive("FightNPC").transform.position;
+				RunLogged("wait 1\nclick AttackButton\nwait 6");
+				PlayOnToHeroTurn();
+				draw = DrawSpell("Heal");
+				break;
+		}
+
+		string output = RunLogged(draw + "\nwait 1\nscreen");
+
+		Assert.Equal(mpAfter, Hero.MageProperties.MP);
+		Assert.DoesNotContain("SpellcastSuccess/Label", output);
+		if (message != null)
+			Assert.Contains(message, output);
+		else
+			Assert.DoesNotContain("SpellcastFail/Label", output);
+		Assert.False(BattleMaster.Instance.BattleFSM.isUnitSelectionRequired(), "no target is asked for");
+	}
+
+	[Theory]
+	[InlineData(0)]
+	[InlineData(10)]
+	public void TheSpellIsStrongerTheLessOfTheTurnTimelineIsUsed(int waitBeforeDrawing)
+	{
+		FightUntilHeroTurn(new[] { "Fireball" });
+		RunLogged("wait " + waitBeforeDrawing);
+		var timeline = (UIFilledSprite)Host.Fields.Get(GameGUIController.Instance.BattleGUI.GetComponent<BattleGUIView>(), "timeline");
+		float left = timeline.fillAmount;
+		RunLogged(DrawSpell("Fireball") + "\nwait 1");
+		BoardEntity target = FirstEnemyUnit;
+		int hp = target.Properties.HP;
+
+		RunLogged("tapat " + target.name + "\nwait 3");
+
+		// Fireball's 12 points times the hero's spellpower (1 at magic level 0) times 1 + the part
+		// of the timeline left when the gesture was recognised (a few frames after `left`).
+		int damage = hp - target.Properties.HP;
+		Assert.InRange(damage, (int)(12f * (1f + left - 0.02f)), (int)(12f * (1f + left)));
+	}
+}
