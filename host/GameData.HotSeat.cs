@@ -16,11 +16,12 @@ namespace Host
 			Units = { (BoardEntityType.DeathAngel, 4), (BoardEntityType.Undead, 3) },
 		};
 
-		/// <summary>HotSeatsData.player2: a necromancer with a few ghosts.</summary>
+		/// <summary>HotSeatsData.player2: a weaker necromancer with a ghost.</summary>
 		public static readonly FightSide HotSeatPlayer2 = new FightSide
 		{
 			Mage = BoardEntityType.EnemyMage,
 			MageLevel = 1,
+			MageHP = 12,
 			Units = { (BoardEntityType.Ghost, 1) },
 		};
 

@@ -93,6 +93,23 @@ namespace Host
 
 		#endregion
 
+		#region Tutorials
+
+		/// <summary>
+		/// The prologue's army fight tutorial fight ("TutorialFightNPC", fight mode Tutorial2, where
+		/// ArmyFightTutorial runs): left of the level's fight NPC, a necromancer with two skeleton bands.
+		/// </summary>
+		public static readonly Vector3 ArmyTutorialFightCentre = new Vector3(-12f, 0f, 17f);
+		public static readonly FightSide ArmyTutorialFight = new FightSide
+		{
+			Mage = BoardEntityType.EnemyMage,
+			MageLevel = 1,
+			Units = { (BoardEntityType.EnemyUndead, 2), (BoardEntityType.EnemyUndead, 2) },
+			Mode = FightPropertiesNPC.FightMode.Tutorial2,
+		};
+
+		#endregion
+
 		#region Cards
 
 		/// <summary>One card prefab's inspector. ArrangeUnits is the fixed card: it applies at the battle's start (ArrangeUnitsState).</summary>

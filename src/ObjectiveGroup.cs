@@ -97,7 +97,7 @@ public class ObjectiveGroup
 	public bool isThreatFor(BoardEntity _entity)
 	{
 		if(groupStrength > _entity.getAiStrength() && 
-			BattleCalculator.GetDistanceBetweenEntities(new Vector2(rootNodeX, rootNodeY), new Vector2(width, height), _entity.Properties.BoardPosition, _entity.Properties.BoardPosition) < 6)
+			BattleCalculator.GetDistanceBetweenEntities(new Vector2(rootNodeX, rootNodeY), new Vector2(width + 1, height + 1), _entity.Properties.BoardPosition, _entity.Properties.BoardSize) < 6)
 		{			
 			return true;
 		}

@@ -193,11 +193,14 @@ public class BattleTest : HostTest
 		int hp = foe.Properties.HP;
 
 		Random.seed = 7;
-		string attack = Run("tapat EnemyUnit_02\nwait 3\nscreen");
+		string attack = Run("tapat EnemyUnit_02/Mesh/Chest\nwait 1\nscreen");
 		Assert.True(foe.Properties.HP < hp, "the foe's HP stayed " + foe.Properties.HP);
 		int lost = hp - foe.Properties.HP;
 		Assert.Equal((foe.Properties.HP + 11) / 12, foe.Properties.getCurrentStackedUnits());
-		Assert.Matches("BattleGUI/Message \".*took " + lost + " damage", attack);
+		Assert.Contains("BattleGUI/Message \"Skeleton took " + lost + " damage", attack);
+		Assert.Contains("TextPopper/TextPopperBase(Clone) \"-" + lost + " HP\"", attack);
+		Assert.Contains("UnitStacks/RedStack(Clone)/Label \"" + foe.Properties.getCurrentStackedUnits() + "\"", attack);
+		Run("wait 2");
 
 		// The skeletons' turn: a tap on a free cell in range walks them there.
 		BoardEntity skeletons = Unit("PlayerUnit_01");
@@ -224,16 +227,17 @@ public class BattleTest : HostTest
 		Assert.Same(ghost, Current);
 
 		// A foe the ghost can reach from several sides: the sides are offered and the attack can be cancelled.
-		string sides = Run("tapat EnemyUnit_02\nscreen");
+		string sides = Run("tapat EnemyUnit_02/Mesh/Chest\nscreen");
 		Assert.Contains("BattleGUI/CancelAttackButton", sides);
 		string cancelled = Run("click CancelAttackButton\nscreen");
 		Assert.DoesNotContain("BattleGUI/CancelAttackButton", cancelled);
 		Assert.Same(ghost, Current);
 
-		// A long press on a unit shows what it is.
-		Vector3 p = Host.Runner.ScreenPointOf(Host.Runner.FindActive("EnemyUnit_02"));
+		// A long press on a unit shows what it is (once the fight camera has settled back).
+		Run("wait 3");
+		Vector3 p = Host.Runner.ScreenPointOf(Host.Runner.FindActive("EnemyUnit_02/Mesh/Chest"));
 		string point = p.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + p.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
-		string held = Run("draw " + string.Join(" ", Enumerable.Repeat(point, 20)) + "\nscreen"); System.Console.WriteLine("HELD " + held);
+		string held = Run("draw " + string.Join(" ", Enumerable.Repeat(point, 20)) + "\nscreen");
 		Assert.Contains("BattleGUI/Message \"Skeleton, -  Attack:3, Defence:1, HP:12\"", held);
 		Assert.Same(ghost, Current);
 

@@ -1,22 +1,19 @@
+// Issue 18: the hot-seat battle from the main menu (both sides played by hand, the win, done back to
+// the menu, the profile untouched) and the test fight FightTests starts (the enemy side played by the AI).
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class HotSeatTest : HostTest
 {
-	readonly ITestOutputHelper log;
-	public HotSeatTest(ITestOutputHelper log) { this.log = log; }
+	static BoardUnitsController Units { get { return BattleMaster.Instance.UnitsController; } }
 
-	string R(string s) { string o = Run(s); log.WriteLine(string.Join("\n", o.Split('\n').Where(l => !l.Contains("MasterAudio.") && !l.StartsWith("sprite") && !l.StartsWith("label")))); return o; }
-
-	void Dump()
+	static string At(Vector3 p)
 	{
-		var uc = BattleMaster.Instance.UnitsController;
-		foreach (var u in uc.getAllUnits())
-			log.WriteLine(u.name + " " + u.GetType().Name + " grid " + u.Properties.BoardPosition + " hp " + u.Properties.HP + " stack " + u.Properties.getCurrentStackedUnits() + " alive " + u.isAlive());
-		log.WriteLine("current " + uc.getCurrentUnit()?.name + " state " + BattleMaster.Instance.BattleFSM.CurrentBattleState);
+		return p.x.ToString(CultureInfo.InvariantCulture) + " " + p.y.ToString(CultureInfo.InvariantCulture);
 	}
 
 	static Vector3 CellOnScreen(Vector2 cell)
@@ -24,59 +21,117 @@ public class HotSeatTest : HostTest
 		return Camera.main.WorldToScreenPoint(BoardHelper.GridToWorldPosition(cell));
 	}
 
-	string Tap(Vector3 p) { return R("tap " + p.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + p.y.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
+	static bool ResultsShown()
+	{
+		return Host.Runner.FindActiveOrNull("BattleResults") != null;
+	}
 
-	static bool ResultsShown() { return Host.Runner.FindActiveOrNull("BattleResults") != null; }
-
-	// One action of the current unit: player 1's death angels go for player 2's units, then its
-	// mage; every other unit and both mages skip.
+	/// <summary>
+	/// One turn as the players at the table play it: player 1's death angels tap a foe (player 2's
+	/// units first, then its mage) and strike it when in reach, else fly to the lit cell nearest to
+	/// it; every other unit and both mages skip.
+	/// </summary>
 	void PlayTurn()
 	{
-		var uc = BattleMaster.Instance.UnitsController;
-		BoardEntity cur = uc.getCurrentUnit();
-		if (cur is DeathAngel && cur.isPlayerUnit())
+		BoardEntity current = Units.getCurrentUnit();
+		if (!(current is DeathAngel && current.isPlayerUnit()))
 		{
-			List<BoardEntity> foes = uc.getEnemyUnits().Where(e => e.isAlive()).ToList();
-			BoardEntity target = foes.FirstOrDefault(e => !(e is Mage)) ?? foes.First();
-			Vector2 before = cur.Properties.BoardPosition;
-			R("tapat " + target.name + "/Mesh\nwait 0.5");
-			if (Host.Runner.FindActiveOrNull("CancelAttackButton") != null)
-			{
-				// Choose the side to strike from: the first arrow tile.
-				Vector2 t = target.Properties.BoardPosition;
-				foreach (var d in new[] { new Vector2(-1, 0), new Vector2(0, -1), new Vector2(0, 1), new Vector2(1, 0), new Vector2(-1, -1), new Vector2(-1, 1) })
-				{
-					Vector2 c = t + d;
-					if (BoardAttackArrows.Instance.tileHasArrow((int)c.x, (int)c.y)) { Tap(CellOnScreen(c)); break; }
-				}
-			}
-			else if (uc.getCurrentUnit() == cur && !cur.IsMoving() && cur.Properties.BoardPosition == before && BattleMaster.Instance.BattleFSM.isFieldSelectionRequired())
-			{
-				List<BoardNode> area = BoardField.Instance.GetWalkableArea(cur);
-				Vector2 goal = target.Properties.BoardPosition;
-				BoardNode best = area.OrderBy(n => Vector2.Distance(new Vector2(n.X, n.Y), goal)).First();
-				Tap(CellOnScreen(new Vector2(best.X, best.Y)));
-			}
-			R("wait 3");
+			Run("click SkipButton\nwait 1.5");
+			return;
 		}
-		else
+		List<BoardEntity> foes = Units.getEnemyUnits().Where(e => e.isAlive()).ToList();
+		if (foes.Count == 0)
 		{
-			R("click SkipButton\nwait 1.5");
+			Run("wait 1");
+			return;
 		}
+		BoardEntity target = foes.FirstOrDefault(e => !(e is Mage)) ?? foes.First();
+		Vector2 before = current.Properties.BoardPosition;
+		Run("tapat " + target.name + "/Mesh/Chest\nwait 1.2");
+		if (Host.Runner.FindActiveOrNull("CancelAttackButton") != null)
+		{
+			// Sides to strike from are offered: the first arrowed cell next to the foe.
+			Vector2 at = target.Properties.BoardPosition;
+			Vector2 side = new[] { new Vector2(-1f, 0f), new Vector2(0f, -1f), new Vector2(0f, 1f), new Vector2(1f, 0f) }.Select(d => at + d)
+				.First(c => BoardAttackArrows.Instance.tileHasArrow((int)c.x, (int)c.y));
+			Run("tap " + At(CellOnScreen(side)));
+		}
+		else if (Units.getCurrentUnit() == current && current.Properties.BoardPosition == before && !current.IsMoving())
+		{
+			Vector2 goal = target.Properties.BoardPosition;
+			BoardNode cell = BoardField.Instance.GetWalkableArea(current).OrderBy(n => Vector2.Distance(new Vector2(n.X, n.Y), goal)).First();
+			Run("tap " + At(CellOnScreen(new Vector2(cell.X, cell.Y))));
+		}
+		Run("wait 3");
+	}
+
+	static string[] Profile(string prefsFile)
+	{
+		return File.ReadAllLines(prefsFile).Where(l => l.Contains("_Player")).OrderBy(l => l).ToArray();
 	}
 
 	[Fact]
-	public void Scratch()
+	public void HotSeatBothSidesPlayByHandTheWinnerSeesTheResultsAndDoneReturnsToTheMenuProfileUntouched()
+	{
+		// A saved paladin with some XP and an army.
+		File.WriteAllText(PrefsFile, "i\tPaladin_Player_XP\t150\ni\tPaladin_Player_Level\t1\ni\tPaladin_PlayerUnits_Total\t1\n"
+			+ "s\tPaladin_PlayerUnits_Unit_01\tPesant\ni\tPaladin_PlayerUnits_UnitStacked_01\t5\n");
+		string[] profile = Profile(PrefsFile);
+		Start();
+		Run("wait 2");
+
+		string fight = Run("click HotSeat\nwait 8\nscreen");
+		Assert.Contains("scene TestScene_Multiplayer", fight);
+		Assert.Contains("state FIGHT", fight);
+		Assert.Contains("UnitQueue/QueueSlot1/Unit Portrait_Ghost", fight);
+
+		// Player 2's ghost moves first and nobody plays it but the player at the table: it waits.
+		BoardEntity ghost = Units.getCurrentUnit();
+		Assert.Equal("EnemyUnit_01", ghost.name);
+		Run("wait 5");
+		Assert.Same(ghost, Units.getCurrentUnit());
+		Assert.Equal(new Vector2(14f, 3f), ghost.Properties.BoardPosition);
+
+		Random.seed = 5;
+		bool enemyMageTurnShown = false;
+		for (int i = 0; i < 60 && !ResultsShown(); i++)
+		{
+			if (Units.getCurrentUnit() is EnemyMage)
+				enemyMageTurnShown |= Run("screen").Contains("BattleGUI/Message \"Your turn: draw a spell or use a card.\"");
+			PlayTurn();
+		}
+		// Player 2's mage got a player's mage turn too.
+		Assert.True(enemyMageTurnShown, "player 2's mage never got a player's turn");
+		string results = Run("wait 5\nscreen");
+		Assert.Contains("BattleResults/DoneFightButton", results);
+		Assert.Contains("BattleResults/Star1 Star", results);
+
+		string menu = Run("click DoneFightButton\nwait 8\nscreen");
+		Assert.Contains("scene Level_02_MainMenu", menu);
+		Assert.Contains("state MENU", menu);
+		Assert.False(GameMaster.Instance.HotSeats);
+		Assert.Equal(profile, Profile(PrefsFile));
+	}
+
+	[Fact]
+	public void TheTestFightStartsTheSameSceneWithTheEnemySidePlayedByTheAI()
 	{
 		Start();
-		R("wait 2\nclick HotSeat\nwait 8");
-		Dump();
-		for (int i = 0; i < 40 && !ResultsShown(); i++)
-		{
-			log.WriteLine("-- turn of " + BattleMaster.Instance.UnitsController.getCurrentUnit()?.name);
-			PlayTurn();
-			Dump();
-		}
-		R("screen");
+		Run("wait 2");
+		// A debug call: nothing in the menu starts it.
+		FightTests.Instance.setupTestGame();
+		string fight = Run("wait 8\nscreen");
+		Assert.Contains("scene TestScene_Multiplayer", fight);
+		Assert.Contains("state FIGHT", fight);
+		Assert.True(GameMaster.Instance.TestGame);
+		Assert.False(GameMaster.Instance.HotSeats);
+
+		// The player's templars and mage skip; the skeletons then walk on their own.
+		BoardEntity skeletons = Units.getEnemyUnits().First(e => e is Undead);
+		Vector2 start = skeletons.Properties.BoardPosition;
+		for (int i = 0; i < 6 && !(Units.getCurrentUnit().isEnemySide()); i++)
+			Run("click SkipButton\nwait 1.5");
+		Run("wait 6");
+		Assert.NotEqual(start, skeletons.Properties.BoardPosition);
 	}
 }

@@ -34,9 +34,11 @@ public abstract class SpellFightTest : HostTest
 
 	/// <summary>
 	/// Starts the prologue (its walk tutorial passed, its mage tutorial too unless asked for), gives the
-	/// hero spells and cards through PlayerData, enters the fight and plays on to the hero's turn.
+	/// hero spells and cards through PlayerData (beforeFight: more changes to the hero), enters the
+	/// fight (onBoard: runs once the units stand on the board) and plays on to the hero's turn.
 	/// </summary>
-	protected void FightUntilHeroTurn(string[] spells, string[] cards = null, bool mageTutorial = false)
+	protected void FightUntilHeroTurn(string[] spells, string[] cards = null, bool mageTutorial = false,
+		System.Action beforeFight = null, System.Action onBoard = null)
 	{
 		Start(Prologue);
 		PlayerPrefs.SetInt("WalkTutorialPassed", 1);
@@ -47,9 +49,12 @@ public abstract class SpellFightTest : HostTest
 			PlayerData.Instance.Spells.AddSpell(spell);
 		foreach (string card in cards ?? new string[0])
 			PlayerData.Instance.addCard(card);
+		beforeFight?.Invoke();
 		PlayerData.Instance.saveData();
 		GameMaster.Instance.Player.transform.position = Host.Runner.FindActive("FightNPC").transform.position;
-		RunLogged("wait 1\nclick AttackButton\nwait 6");
+		RunLogged("wait 1\nclick AttackButton\nwait 3");
+		onBoard?.Invoke();
+		RunLogged("wait 3");
 		PlayOnToHeroTurn();
 	}
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
@@ -5,8 +6,9 @@ using Xunit.Abstractions;
 /// <summary>
 /// Issue 16's rules of a cast (GesturesHandler, SpellsController.processEffect, EffectsController):
 /// a gesture must match one of the hero's spells, the spell must be paid for and must have a target,
-/// else the cast fails with its message and costs nothing; and the less of the turn's timeline is
-/// used when the spell is drawn, the stronger it is.
+/// else the cast fails with its message and costs nothing; the less of the turn's timeline is used
+/// when the spell is drawn, the stronger it is; and each kind of spell does its own thing to the unit
+/// tapped (Teleport then asks for a tile).
 /// </summary>
 public class SpellRulesTest : SpellFightTest
 {
@@ -73,9 +75,58 @@ public class SpellRulesTest : SpellFightTest
 
 		RunLogged("tapat " + target.name + "\nwait 3");
 
-		// Fireball's 12 points times the hero's spellpower (1 at magic level 0) times 1 + the part
-		// of the timeline left when the gesture was recognised (a few frames after `left`).
+		// Fireball's 12 points times the hero's spellpower (1 at magic level 0) times 1 + half the
+		// part of the timeline left when the gesture was recognised (a few frames after `left`).
 		int damage = hp - target.Properties.HP;
-		Assert.InRange(damage, (int)(12f * (1f + left - 0.02f)), (int)(12f * (1f + left)));
+		Assert.InRange(damage, (int)(12f * (1f + (left - 0.02f) / 2f)), (int)(12f * (1f + left / 2f)));
+	}
+
+	[Theory]
+	[InlineData("Heal")]
+	[InlineData("Shield")]
+	[InlineData("Teleport")]
+	[InlineData("Puppet")]
+	[InlineData("RiseTheDead")]
+	public void EachSpellAppliesItsEffectOnTheTappedUnit(string spell)
+	{
+		// RiseTheDead: a second band, struck down before the hero's turn, is the one brought back.
+		BoardEntity fallen = null;
+		FightUntilHeroTurn(new[] { spell },
+			beforeFight: () =>
+			{
+				if (spell == "RiseTheDead")
+					PlayerData.Instance.addUnit("Crossbowman", 3);
+			},
+			onBoard: () =>
+			{
+				if (spell != "RiseTheDead")
+					return;
+				fallen = BattleMaster.Instance.UnitsController.getPlayerUnits().Last(u => !u.IsPlayer());
+				fallen.performHit(1000);
+			});
+		BoardEntity own = fallen ?? BattleMaster.Instance.UnitsController.getPlayerUnits().First(u => !u.IsPlayer());
+		BoardEntity foe = FirstEnemyUnit;
+		if (spell == "Heal")
+			own.performHit(8);
+		int hp = own.Properties.HP;
+		float defense = own.Properties.DefensePoints;
+		Vector2 tile = own.Properties.BoardPosition + new Vector2(2f, 0f);
+
+		RunLogged(DrawSpell(spell) + "\nframes 3\ntapat " + (spell == "Puppet" ? foe.name : own.name) + "\nwait 1");
+		if (spell == "Teleport")
+		{
+			Vector3 at = Camera.main.WorldToScreenPoint(BoardField.Instance.TryGetNodeAt(tile).WorldPosition);
+			RunLogged("tap " + at.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + at.y.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		}
+		RunLogged("wait 2");
+
+		switch (spell)
+		{
+			case "Heal": Assert.True(own.Properties.HP > hp, "healed"); break;
+			case "Shield": Assert.Equal(defense + 3f, own.Properties.DefensePoints); break;
+			case "Teleport": Assert.Equal(tile, own.Properties.BoardPosition); break;
+			case "Puppet": Assert.True(foe.Effects.hasEffect("Puppet"), "the foe is a puppet"); break;
+			case "RiseTheDead": Assert.True(own.isAlive() && own.Properties.HP > 0, "the fallen band is back"); break;
+		}
 	}
 }

@@ -1,23 +1,111 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
 /// <summary>Issue 23: the prologue's tutorials, played through the host's runner.</summary>
-public class TutorialTest : HostTest
+public class TutorialTest : SpellFightTest
 {
-	const string Prologue = "Level_04_Prologue";
-	readonly ITestOutputHelper log;
-
-	public TutorialTest(ITestOutputHelper log)
+	public TutorialTest(ITestOutputHelper log) : base(log)
 	{
-		this.log = log;
 	}
 
-	string RunLogged(string script)
+	[Fact]
+	public void MageTutorialLeadsThroughTheFirstCastThenLevelsTheHeroUpOnce()
 	{
-		string output = Run(script);
-		log.WriteLine(output);
-		return output;
+		FightUntilHeroTurn(new[] { "Fireball", "Heal" }, null, mageTutorial: true);
+
+		// Only the tutorial's own prompt takes a tap: skipping is blocked.
+		string start = RunLogged("tapat SkipButton\nwait 1\nscreen");
+		Assert.Contains("Tutorial/ShowSpellbookArrow/Label \"Tap the spellbook to see your spells.\"", start);
+		Assert.IsType<PlayerMageTurn>(BattleMaster.Instance.BattleFSM.CurrentBattleState.CurrentTurnState);
+
+		Assert.Contains("Tutorial/ShowPickSpell/Label", RunLogged("click OpenSpellbook\nscreen"));
+		Assert.Contains("Tutorial/ShowRepeatSpell/Label", RunLogged("click PickSpell\nwait 1\nscreen"));
+		Assert.Contains("Tutorial/PickTarget/Label", RunLogged(DrawSpell("Fireball") + "\nwait 1\nscreen"));
+		Assert.Contains("Tutorial/SpellcastInfo/Label", RunLogged("tapat " + FirstEnemyUnit.name + "\nwait 4\nscreen"));
+		Assert.Contains("Tutorial/CastSpeedInfo/Label", RunLogged("click SpellcastInfoOK\nscreen"));
+		RunLogged("click CastSpeedInfoOK\nwait 2");
+		PlayOnToHeroTurn();
+		Assert.Contains("Tutorial/CastOwnSpell/Label", RunLogged("screen\nclick CastOwnSpellOK"));
+
+		// The fight is won (its enemies struck down), and the hero is back on the map.
+		foreach (BoardEntity enemy in BattleMaster.Instance.UnitsController.getEnemyUnits().ToList())
+			enemy.performHit(1000);
+		RunLogged("wait 1\nclick SkipButton\nwait 5\nclick DoneFightButton\nwait 3");
+		int level = PlayerData.Instance.Stats.Level;
+		Assert.Equal(Host.GameData.XpPerLevel[level - 1], PlayerData.Instance.Stats.XP);
+		Assert.Equal(1, PlayerPrefs.GetInt(TutorialController.TUTORIAL_PLAYED));
+
+		Assert.Contains("Popup/Header \"Level up! You are now level " + level + ".\"", RunLogged("screen"));
+		Assert.Contains("Tutorial/ShowOpenCharacterCard/Label", RunLogged("click GameGUI/Popup/Close\nwait 1\nscreen"));
+		string card = RunLogged("click OpenCharacterCard\nwait 1\nscreen");
+		Assert.Contains("CharacterCard/HeroCard/HeroTab/Level \"" + level + "\"", card);
+		Assert.Contains("Tutorial/StatsInfo/Label", card);
+		RunLogged("click Stat_magicPlus\nwait 1");
+		Assert.False(GameGUIController.Instance.Tutorial.IsInTutorial());
+		Assert.Null(Host.Runner.FindActiveOrNull("CharacterCard"));
+	}
+
+	[Fact]
+	public void ArmyFightTutorialPointsTheWayAndBlocksSkippingUntilTheUnitMoves()
+	{
+		Start(Prologue);
+		PlayerPrefs.SetInt("WalkTutorialPassed", 1);
+		PlayerPrefs.SetInt(TutorialController.TUTORIAL_PLAYED, 1);
+		RunLogged("wait 1");
+		GameMaster.Instance.Player.transform.position = Host.Runner.FindActive("TutorialFightNPC").transform.position;
+		RunLogged("wait 1\nclick AttackButton\nwait 6");
+		BoardEntity unit = BattleMaster.Instance.UnitsController.getCurrentUnit();
+		Assert.True(unit.isPlayerUnit());
+
+		string move = RunLogged("click SkipButton\nwait 1\nscreen");
+		Assert.Contains("Tutorial2/MoveActionLabel/Label \"Tap a tile to move your unit.\"", move);
+		Assert.Contains("Tutorial2/Arrow(Clone)/Sprite Tutorial_Arrow", move);
+		Assert.Same(unit, BattleMaster.Instance.UnitsController.getCurrentUnit());
+
+		// The arrow's tile: MovePoints - 1 columns ahead, a row up.
+		Vector2 to = unit.Properties.BoardPosition + new Vector2(unit.Properties.MovePoints - 1, 1f);
+		Vector3 tile = Camera.main.WorldToScreenPoint(BoardField.Instance.TryGetNodeAt(to).WorldPosition);
+		string shot = RunLogged("tap " + tile.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " "
+			+ tile.y.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\nwait 4\nscreen");
+
+		Assert.Equal(to, unit.Properties.BoardPosition);
+		Assert.DoesNotContain("Tutorial2/MoveActionLabel", shot);
+		Assert.Contains("Tutorial2/ShotActionLabel/Label \"Tap an enemy to shoot at it.\"", shot);
+		int arrows = shot.Split('\n').Count(l => l.Contains("Tutorial2/Arrow(Clone)/Sprite"));
+		Assert.Equal(BattleMaster.Instance.UnitsController.getEnemyUnits().Count, arrows);
+	}
+
+	[Theory]
+	[InlineData("CardsBookmark", "CardTutorial")]
+	[InlineData("UseSpecialButton", "SpecialUnitAbilityTutorial")]
+	public void ButtonTutorialPulsesItsButtonUntilItIsPressedOnce(string button, string pref)
+	{
+		Start(Prologue);
+		PlayerPrefs.SetInt("WalkTutorialPassed", 1);
+		PlayerPrefs.SetInt(TutorialController.TUTORIAL_PLAYED, 1);
+		RunLogged("wait 1");
+		PlayerData.Instance.addCard("Plague");
+		PlayerData.Instance.Stats.CurrentStatPoints = 1;
+		PlayerData.Instance.Stats.IncrementStat(HeroCardModel.MageStat.ATTACK);   // the units' specials need attack level 1
+		PlayerData.Instance.saveData();
+		GameMaster.Instance.Player.transform.position = Host.Runner.FindActive("FightNPC").transform.position;
+		RunLogged("wait 1\nclick AttackButton\nwait 6");
+		if (button == "CardsBookmark")
+		{
+			PlayOnToHeroTurn();
+			RunLogged("click SpellsButton\nwait 1");
+		}
+		TweenScale pulse = Host.Runner.FindActive(button).GetComponent<TweenScale>();
+		Assert.True(pulse.enabled && pulse.style == UITweener.Style.PingPong, "the button pulses");
+		Assert.Equal(0, PlayerPrefs.GetInt(pref));
+
+		RunLogged("click " + button + "\nwait 2");
+
+		// Done for good: saved, and the tutorial is gone, so no later fight pulses the button.
+		Assert.Equal(1, PlayerPrefs.GetInt(pref));
+		Assert.Null(Host.Runner.FindActive("Tutorials").transform.Find(pref).GetComponent<MonoBehaviour>());
 	}
 
 	[Fact]

@@ -64,6 +64,7 @@ namespace Host
 			AddShop(level);
 			AddServices(level);
 			AddTutorials(level);
+			AddBattleEnd(level);
 			LevelGui.CompleteHub(level);
 		}
 
@@ -79,5 +80,7 @@ namespace Host
 		static partial void AddShop(Level level);
 		static partial void AddServices(Level level);
 		static partial void AddTutorials(Level level);
+		// The fight NPC's outcomes (AddBattleEnd), once the fight NPC and the dialogue are built.
+		static partial void AddBattleEnd(Level level);
 	}
 }

@@ -1,7 +1,7 @@
 // The tutorials of a campaign level: the mage tutorial (TutorialController, its prompts and the
 // TutorialInputs laid over the battle GUI's buttons) and the army fight tutorial's view
-// (Tutorial2Controller) on the GUI hub; on the prologue also ArmyFightTutorial, the card and
-// special-unit button tutorials and the walk tutorial with its target.
+// (Tutorial2Controller) on the GUI hub; on the prologue also ArmyFightTutorial with its fight (fight
+// mode Tutorial2), the card and special-unit button tutorials and the walk tutorial with its target.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -120,6 +120,9 @@ namespace Host
 				Build.Sprite(go, "Background", "Button", Vector2.zero);
 				Build.LocalizedLabel(go, "Label", captionKey, Vector2.zero);
 			}
+			// Over the button it stands for, in front of it.
+			if (buttonMessage != null)
+				go.transform.position = new Vector3(buttonMessage.transform.position.x, buttonMessage.transform.position.y, go.transform.position.z);
 			TutorialInput input = Build.Add<TutorialInput>(go, ("ButtonMessage", buttonMessage));
 			go.SetActive(false);
 			return input;
@@ -188,7 +191,10 @@ namespace Host
 			// It drives the battle GUI whenever it runs: it lives in the arena, which is on only in a fight.
 			BattleSetup.Arena arena = CampaignLevelScene.LastArena;
 			if (battleGui != null && arena != null)
+			{
 				Build.Add<ArmyFightTutorial>(Build.Go("ArmyFightTutorial", arena.Battle));
+				BattleSetup.FightNpc(level.Triggers, "TutorialFightNPC", GameData.ArmyTutorialFightCentre, GameData.FightTriggerRadius, GameData.ArmyTutorialFight, arena);
+			}
 
 			// Each pulses its button until the button is pressed once: the button's second message ends it.
 			GameObject cardButton = BattleViewObject(battleGui, "cardsBookmark");

@@ -1,0 +1,160 @@
+// Issue 17: the end of a campaign fight, won (results, XP and level, army and cards written back, the
+// way back to the map, the fight NPC's outcomes with their popups, the save, the achievements as hits
+// land) and lost (the level reloads). The level's fight NPC gets the battle-end data's weak (or
+// overwhelming) enemy, so that the fight is decided by attacks within a few turns.
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+public class BattleEndTest : HostTest
+{
+	// The level's fight NPC as built, kept while a test gives it another enemy.
+	readonly GameData.FightSide levelFight = new GameData.FightSide();
+
+	void WithEnemy(GameData.FightSide enemy)
+	{
+		Copy(GameData.LevelFightNPC, levelFight);
+		Copy(enemy, GameData.LevelFightNPC);
+	}
+
+	static void Copy(GameData.FightSide from, GameData.FightSide to)
+	{
+		foreach (var f in typeof(GameData.FightSide).GetFields())
+			f.SetValue(to, f.GetValue(from));
+	}
+
+	public override void Dispose()
+	{
+		if (levelFight.Mage != BoardEntityType.Undefined)
+			Copy(levelFight, GameData.LevelFightNPC);
+		base.Dispose();
+	}
+
+	static BoardUnitsController Units { get { return BattleMaster.Instance.UnitsController; } }
+
+	static string At(Vector3 p)
+	{
+		return p.x.ToString(CultureInfo.InvariantCulture) + " " + p.y.ToString(CultureInfo.InvariantCulture);
+	}
+
+	static Vector3 CellOnScreen(Vector2 cell)
+	{
+		return Camera.main.WorldToScreenPoint(BoardHelper.GridToWorldPosition(cell));
+	}
+
+	/// <summary>The level; the hero steps into the fight trigger, the popup opens, attack. Returns where the hero stood.</summary>
+	Vector3 EnterFight(string level)
+	{
+		Start(level);
+		Run("wait 1");
+		GameObject npc = Runner.FindActive("FightNPC");
+		GameMaster.Instance.Player.transform.position = npc.transform.position + Vector3.right * (GameData.FightTriggerRadius - 0.5f);
+		Run("wait 1");
+		Vector3 stood = GameMaster.Instance.Player.transform.position;
+		Run("click AttackButton\nwait 4");
+		Assert.Equal(GameMaster.GameState.FIGHT, GameMaster.Instance.GetGameState());
+		Random.seed = 3;
+		return stood;
+	}
+
+	/// <summary>
+	/// One turn as the player plays it: his units tap the nearest foe (units first, then the mage)
+	/// and strike it when in reach, else walk to the lit cell nearest to it; his mage skips; the
+	/// enemy's turns are the AI's.
+	/// </summary>
+	string PlayTurn(bool attack)
+	{
+		BoardEntity current = Units.getCurrentUnit();
+		if (current == null || current.isEnemySide())
+			return Run("wait 1");
+		List<BoardEntity> foes = Units.getEnemyUnits().Where(e => e.isAlive()).ToList();
+		if (current.IsPlayer() || !attack || foes.Count == 0)
+			return Run("click SkipButton\nwait 1");
+		Vector2 from = current.Properties.BoardPosition;
+		BoardEntity target = foes.Where(e => !(e is Mage)).OrderBy(e => Vector2.Distance(e.Properties.BoardPosition, from)).FirstOrDefault() ?? foes.First();
+		string output = Run("tapat " + target.name + "/Mesh/Chest\nwait 1.2");
+		if (Runner.FindActiveOrNull("CancelAttackButton") != null)
+		{
+			// Sides to strike from are offered: the first arrowed cell next to the foe.
+			Vector2 at = target.Properties.BoardPosition;
+			Vector2 side = new[] { new Vector2(-1f, 0f), new Vector2(0f, -1f), new Vector2(0f, 1f), new Vector2(1f, 0f) }.Select(d => at + d)
+				.First(c => BoardAttackArrows.Instance.tileHasArrow((int)c.x, (int)c.y));
+			output += Run("tap " + At(CellOnScreen(side)));
+		}
+		else if (Units.getCurrentUnit() == current && current.Properties.BoardPosition == from && !current.IsMoving())
+		{
+			Vector2 goal = target.Properties.BoardPosition;
+			BoardNode cell = BoardField.Instance.GetWalkableArea(current).OrderBy(n => Vector2.Distance(new Vector2(n.X, n.Y), goal)).First();
+			output += Run("tap " + At(CellOnScreen(new Vector2(cell.X, cell.Y))));
+		}
+		return output + Run("wait 2.5");
+	}
+
+	[Fact]
+	public void AWonFightShowsTheResultsThenDoneGivesXpArmyCardsAndOutcomesBackOnTheMapAndSaves()
+	{
+		// Act 2: the necromancer with 6 skeletons and 3 ghosts, against a lone, frail necromancer.
+		WithEnemy(GameData.WeakFightNPC);
+		Vector3 stood = EnterFight("Level_08_Act2_chapter_1");
+		string fight = "";
+		for (int i = 0; i < 60 && Runner.FindActiveOrNull("BattleResults") == null; i++)
+			fight += PlayTurn(true);
+		// Achievements are reported as the hits land.
+		Assert.Contains("Social.ReportProgress com.weldedex.achievement.Deal_Damage_More_Than_300", fight);
+		Assert.Contains("Social.ReportProgress com.weldedex.achievement.Kill_At_Least_1000_Enemy_Units 0.1", fight);
+
+		// No losses: three stars; the mage's 20 XP times 10 reach level 1.
+		string results = Run("wait 5\nscreen");
+		Assert.Contains("BattleResults/XP \"200\"", results);
+		Assert.Contains("BattleResults/Level \"1\"", results);
+		Assert.Contains("BattleResults/Star3 Star", results);
+		Assert.Equal(0, PlayerData.Instance.Stats.XP);
+
+		string back = Run("click DoneFightButton\nwait 6\nscreen");
+		// Back on the map (the villager's thanks under way), the arena off.
+		Assert.Contains("state DIALOGUE", back);
+		Assert.DoesNotContain("BattleGUI/", back);
+		Assert.False(CampaignLevelScene.LastArena.Battle.activeInHierarchy);
+		Assert.True(Vector3.Distance(stood, GameMaster.Instance.Player.transform.position) < 0.5f,
+			"the hero is back at " + GameMaster.Instance.Player.transform.position + ", not where it stood, " + stood);
+		// XP, level and its stat points, the surviving army with the outcome's 2 skeletons: saved.
+		Assert.Equal(200, PlayerPrefs.GetInt("Mage_Player_XP"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Mage_Player_Level"));
+		Assert.Equal(2, PlayerPrefs.GetInt("Mage_Player_StatPoints"));
+		Assert.Equal("Undead", PlayerPrefs.GetString("Mage_PlayerUnits_Unit_01"));
+		Assert.Equal(8, PlayerPrefs.GetInt("Mage_PlayerUnits_UnitStacked_01"));
+		Assert.Equal(3, PlayerPrefs.GetInt("Mage_PlayerUnits_UnitStacked_02"));
+		// The outcomes: the treasure shows, the banner is gone, the villager's thanks and the popups.
+		Assert.NotNull(Runner.FindActiveOrNull(GameData.FightRewardObject));
+		Assert.Null(Runner.FindActiveOrNull(GameData.FightRemovedObject));
+		Assert.Contains("DialoguesGUI/TextSmall/Label \"You broke their band! The village is safe, thanks to you.\"", back);
+		Assert.Contains("UnlockedPopup/Header \"The way onward is open!\"", back);
+		Assert.Contains("state WORLD_MAP", Run("click Next\nscreen"));
+		Assert.Contains("UnlockedPopup/Header \"2 x Skeleton joined your army.\"", Run("click Close\nscreen"));
+		Assert.Contains("UnlockedPopup/Header \"New card: Strength\"", Run("click Close\nscreen"));
+		// The last popup closed: on to the next level, the card saved on the way.
+		Assert.Contains("scene Level_09_Act2_chapter_2", Run("click Close\nwait 6\nscreen"));
+		Assert.Equal("Strength_0", PlayerPrefs.GetString("Mage_PlayerCards_01"));
+	}
+
+	[Fact]
+	public void ALostFightReloadsTheLevel()
+	{
+		// Act 1's second chapter: the paladin alone, against a host of ghosts; he only skips.
+		WithEnemy(GameData.StrongFightNPC);
+		EnterFight("Level_06_Act1_chapter_2");
+		for (int i = 0; i < 40 && Application.loadedLevelName != "Level_03_SceneLoader"; i++)
+			PlayTurn(false);
+		Assert.Equal("Level_03_SceneLoader", Application.loadedLevelName);
+		Assert.Null(Runner.FindActiveOrNull("BattleResults"));
+
+		string reloaded = Run("wait 6\nscreen");
+		Assert.Contains("scene Level_06_Act1_chapter_2", reloaded);
+		Assert.Contains("state WORLD_MAP", reloaded);
+		Assert.NotNull(Runner.FindActiveOrNull("FightNPC"));
+		Assert.Equal(0, PlayerData.Instance.Stats.XP);
+	}
+}

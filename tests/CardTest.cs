@@ -1,0 +1,61 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+/// <summary>Issue 16, cards: the hero's battle cards, from the spellbook's cards tab or fixed.</summary>
+public class CardTest : SpellFightTest
+{
+	public CardTest(ITestOutputHelper log) : base(log)
+	{
+	}
+
+	[Fact]
+	public void PlayingACardShowsItsMessageAndHurtsEveryEnemyUnitOnce()
+	{
+		FightUntilHeroTurn(new[] { "Fireball" }, new[] { "Strength", "Plague" });
+
+		string tab = RunLogged("click SpellsButton\nclick CardsBookmark\nscreen");
+		Assert.Contains("StrengthCard/Name \"Strength\"", tab);
+		Assert.Contains("PlagueCard/Name \"Plague\"", tab);
+
+		var enemies = BattleMaster.Instance.UnitsController.getEnemyUnits();
+		int[] hpBefore = enemies.Select(e => e.Properties.HP).ToArray();
+		string slot = Host.Runner.FindActive("PlagueCard").transform.parent.name;
+		string played = RunLogged("click CardSlots/" + slot + "\nwait 1\nscreen\nwait 3");
+
+		Assert.Contains("CardcastSuccess/Label \"Card played: Plague\"", played);
+		// Plague's 3 points, times spellpower and the cast speed, once on each unit; the mage is spared.
+		int[] lost = enemies.Select((e, i) => hpBefore[i] - e.Properties.HP).ToArray();
+		for (int i = 0; i < enemies.Count; i++)
+		{
+			if (enemies[i].isEnemyUnitMage())
+				Assert.Equal(0, lost[i]);
+			else
+				Assert.InRange(lost[i], 3, 4);
+		}
+		Assert.Equal(new[] { "Strength" }, Hero.Cards);
+	}
+
+	[Fact]
+	public void TheFixedCardAppliesAtTheBattleStart()
+	{
+		Start(Prologue);
+		PlayerPrefs.SetInt("WalkTutorialPassed", 1);
+		PlayerPrefs.SetInt(TutorialController.TUTORIAL_PLAYED, 1);
+		RunLogged("wait 1");
+		PlayerData.Instance.addCard("ArrangeUnits");
+		PlayerData.Instance.saveData();
+		GameMaster.Instance.Player.transform.position = Host.Runner.FindActive("FightNPC").transform.position;
+
+		string output = RunLogged("wait 1\nclick AttackButton\nwait 3\nscreen");
+
+		Assert.Contains("Message \"Arrange your units before the battle.\"", output);
+		Assert.Contains("NextArrangeUnitButton/Label \"Next unit\"", output);
+		// The card's arrange zone is four columns deep (two without it).
+		var columns = Host.Runner.FindActive("BoardField").GetComponentsInChildren<Transform>()
+			.Where(t => t.name.EndsWith("Field(Clone)"))
+			.Select(t => BoardHelper.WorldToGridPosition(t.position).x).Distinct().ToList();
+		Assert.Equal(4, columns.Count);
+	}
+}
