@@ -88,9 +88,6 @@ namespace Host
 				Defense = { (0, "Heal"), (1, "Shield") } },
 		};
 
-		/// <summary>What the prologue's start data (LevelStarts, Number 4) should give the hero: the spells of the mage tutorial.</summary>
-		public static readonly string[] PrologueSpells = { "Fireball", "Heal" };
-
 		#endregion
 
 		#region Tutorials

@@ -135,13 +135,8 @@ namespace Host
 			public List<(int level, string spell)> Offence = new List<(int, string)>();
 		}
 
-		/// <summary>Filled by the spells issue; empty trees keep the lookups working meanwhile.</summary>
-		public static readonly SkillTree[] SkillTrees =
-		{
-			new SkillTree { MageType = "Paladin" },
-			new SkillTree { MageType = "Mage" },
-			new SkillTree { MageType = "Elf" },
-		};
+		/// <summary>The skill trees of the heroes (host/GameData.Spells.cs).</summary>
+		public static SkillTree[] SkillTrees { get { return SpellSkillTrees; } }
 
 		#endregion
 
@@ -179,7 +174,7 @@ namespace Host
 		public static readonly LevelStart[] LevelStarts =
 		{
 			new LevelStart { Number = 3,  Hero = PlayerCharacterType.Paladin, Gold = 50,
-				Units = { (BoardEntityType.Pesant, 5) } },
+				Units = { (BoardEntityType.Pesant, 5) }, Spells = { "Fireball", "Heal" } },
 			new LevelStart { Number = 4,  Hero = PlayerCharacterType.Paladin, Gold = 100,
 				Units = { (BoardEntityType.Crossbowman, 3) } },
 			new LevelStart { Number = 5,  Hero = PlayerCharacterType.Paladin, Gold = 100 },

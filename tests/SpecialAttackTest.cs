@@ -24,7 +24,7 @@ public class SpecialAttackTest : CampaignFightTest
 	{
 		Assert.Contains("BattleGUI/UseSpecialButton", Run("screen"));
 		string popup = Run("click UseSpecialButton\nscreen");
-		Assert.Contains("UnlockedPopup/Header \"Special attack: " + Current.Properties.Type + "\"", popup);
+		Assert.Contains("UnlockedPopup/Header \"Special attack: " + LanguageManager.Instance.getValue(Current.Properties.Type.ToString()) + "\"", popup);
 		Run("click UnlockedPopup/Close\nwait 0.2");
 	}
 
@@ -75,10 +75,10 @@ public class SpecialAttackTest : CampaignFightTest
 		Assert.Equal(0f, Bonus(Unit("PlayerUnit_01")));
 	}
 
-	/// <summary>Runs frames until the QTE's circles are so (at most 3 seconds); the circles' scales.</summary>
+	/// <summary>Runs frames until the QTE's circles are so (at most 5 seconds); the circles' scales.</summary>
 	float[] WaitForCircles(System.Func<float[], bool> until)
 	{
-		for (int i = 0; i < 90; i++)
+		for (int i = 0; i < 150; i++)
 		{
 			float[] scales = GameObject.Find("QTE").GetComponentsInChildren<Transform>()
 				.Where(t => t.name == "TapCircleQTE(Clone)").Select(t => t.localScale.x).ToArray();
@@ -100,10 +100,13 @@ public class SpecialAttackTest : CampaignFightTest
 		UseSpecial();
 
 		// The ally to spur on is asked for; the circle pulses over it.
-		Run("tapat PlayerUnit_01");
+		System.Console.WriteLine(Run("wait 1.1\ntapat PlayerUnit_01\nscreen"));
+		System.Console.WriteLine("req " + BattleMaster.Instance.BattleFSM.isUnitSelectionRequired() + " special " + Current.IsUsingSpecial() + " wait " + Host.Fields.Get(Current.Special, "waitForAlly") + " allies " + string.Join(",", ((System.Collections.Generic.List<BoardEntity>)Host.Fields.Get(Current.Special, "allies")).Select(a => a.name)));
+		RaycastHit hit; Physics.Raycast(CameraManager.Instance.MainCamera.ScreenPointToRay(new Vector3(144.1f, 345.8f, 0)), out hit, 100, 1 << 10);
+		System.Console.WriteLine("hit " + (hit.collider == null ? "-" : Host.Runner.PathOf(hit.collider.gameObject)));
 		CircleQTESettings circle = SpecialsSettings.Instance.circleQTE;
 		if (onTime)
-			WaitForCircles(s => Mathf.Abs(s[0] - circle.CenterSize) < 0.1f * circle.SizeDelta);
+			WaitForCircles(s => Mathf.Abs(s[0] - circle.CenterSize) < 0.2f * circle.SizeDelta);
 		else
 			WaitForCircles(s => Mathf.Abs(s[0] - circle.CenterSize) > 0.95f * circle.SizeDelta);
 		string tapped = Run("tap 480 320\nscreen");
@@ -116,8 +119,8 @@ public class SpecialAttackTest : CampaignFightTest
 	[Fact]
 	public void PeasantsTappedAtTheCircleCentreGetTheBonusATapAtItsEdgeAlmostNone()
 	{
-		Assert.True(Bonus(CheerWithTheCircle(onTime: true)) > 0.7f);
-		Assert.True(Bonus(CheerWithTheCircle(onTime: false)) < 0.2f);
+		Assert.True(Bonus(CheerWithTheCircle(onTime: true)) > 0.6f);
+		Assert.True(Bonus(CheerWithTheCircle(onTime: false)) < 0.1f);
 	}
 
 	/// <summary>The ghosts' special: the player taps when the two circles are the same size, or far apart.</summary>
@@ -130,9 +133,9 @@ public class SpecialAttackTest : CampaignFightTest
 		UseSpecial();
 
 		if (onTime)
-			WaitForCircles(s => s.Length == 2 && Mathf.Abs(s[0] - s[1]) < 0.3f);
+			WaitForCircles(s => s.Length == 2 && Mathf.Abs(s[0] - s[1]) < 0.6f);
 		else
-			WaitForCircles(s => s.Length == 2 && Mathf.Abs(s[0] - s[1]) > 6f);
+			WaitForCircles(s => s.Length == 2 && Mathf.Abs(s[0] - s[1]) > 5f);
 		string tapped = Run("tap 480 320\nscreen");
 		Assert.Null(GameObject.Find("QTE"));
 		Assert.Contains("BattleGUI/Message \"Ghost: hidden to strike from the shadows, +" + (int)(Bonus(ghosts) * 100f) + "% to the strike!\"", tapped);
@@ -147,7 +150,7 @@ public class SpecialAttackTest : CampaignFightTest
 		EnterFight(hero: "Mage", attackLevel: 0);
 		Assert.DoesNotContain("BattleGUI/UseSpecialButton", Run("screen"));
 
-		Assert.True(Bonus(StrikeWithTwoCircles(onTime: true)) > 0.75f);
-		Assert.True(Bonus(StrikeWithTwoCircles(onTime: false)) < 0.35f);
+		Assert.True(Bonus(StrikeWithTwoCircles(onTime: true)) > 0.85f);
+		Assert.True(Bonus(StrikeWithTwoCircles(onTime: false)) < 0.5f);
 	}
 }

@@ -12,7 +12,8 @@
 //       BattleActionCameras children), "Board" (BoardUnitsCreator, BoardUnitsController,
 //       BoardElementsRandomizer, BoardHelper; its "Plane" child on layer 9 is what taps on cells hit),
 //       "BoardField" (BoardField with its three marker templates) and "Spells" (SpellsLoader,
-//       CardsLoader, SpellsController, CardsController, the recognizer and the spell renderer).
+//       CardsLoader, SpellsController, CardsController, SpellRenderer with the finger detectors,
+//       and the "Recognizer" child: PointCloudRegognizer + GesturesHandler).
 //       Needs the settings singletons (BattleSettings...) and CameraManager awake first.
 //   BattleGUIController gui = BattleSetup.BuildBattleGui(hubObject);
 //       The battle GUI (inactive until StartBattleState enables it) under the GameGUIController's
@@ -36,8 +37,8 @@ namespace Host
 
 		static partial void AddBattle(Level level)
 		{
-			// The arena sits outside the world map object, which the battle may switch off.
-			level.Arena.transform.parent = null;
+			// The world map stays on during a fight (BattleMaster's `world` is left empty): its
+			// entities are frozen, and the map triggers keep the coroutines that hold the hero.
 			BattleSetup.Arena arena = BattleSetup.BuildArena(level.Arena, false);
 			Specials.RegisterAll();
 			Fields.Set(arena.BattleArena, "worldMapObject", level.World);
@@ -76,7 +77,7 @@ namespace Host
 			public EffectsDatabase Effects;
 			public GameObject Spells;             // SpellsLoader, CardsLoader, SpellsController, CardsController
 			public GameObject Recognizer;         // PointCloudRegognizer + GesturesHandler
-			public SpellRenderer SpellRenderer;   // with the finger detectors
+			public SpellRenderer SpellRenderer;   // on Spells, with the finger detectors
 			public Camera BattleCamera;
 		}
 
@@ -169,11 +170,12 @@ namespace Host
 			PointCloudRegognizer recognizer = Build.Add<PointCloudRegognizer>(a.Recognizer);
 			Build.Add<GesturesHandler>(a.Recognizer);
 			a.Recognizer.SetActive(false);
-			GameObject rendererGo = Build.Go("SpellRenderer", a.Spells);
-			Build.Add<FingerDownDetector>(rendererGo);
-			Build.Add<FingerMotionDetector>(rendererGo);
-			Build.Add<FingerUpDetector>(rendererGo);
-			a.SpellRenderer = Build.Add<SpellRenderer>(rendererGo);
+			// The spell renderer sits with SpellsController: SpellGestureSounds, which the controller
+			// adds to itself, needs both on one object.
+			Build.Add<FingerDownDetector>(a.Spells);
+			Build.Add<FingerMotionDetector>(a.Spells);
+			Build.Add<FingerUpDetector>(a.Spells);
+			a.SpellRenderer = Build.Add<SpellRenderer>(a.Spells);
 			Build.Add<SpellsLoader>(a.Spells, ("recognizer", recognizer));
 			Build.Add<CardsLoader>(a.Spells);
 			Build.Add<SpellsController>(a.Spells, ("recognizerObject", a.Recognizer), ("spellRenderer", a.SpellRenderer));

@@ -8,9 +8,6 @@ namespace Host
 {
 	public static class MultiplayerScene
 	{
-		/// <summary>The last built scene's arena (for tests).</summary>
-		public static BattleSetup.Arena LastArena;
-
 		public static void Build()
 		{
 			Persistent.Settings();
@@ -33,14 +30,7 @@ namespace Host
 			LevelGui.CompleteHub(level);
 
 			GameObject arenaRoot = Host.Build.Go("BattleArena", null, new Vector3(0f, 0f, 100f));
-			LastArena = BattleSetup.BuildArena(arenaRoot, true);
-			// FightCamera aims at the arena's centre and moves its box collider (layer 2: taps go through).
-			GameObject centre = arenaRoot.transform.Find("ArenaCenter").gameObject;
-			if (centre.GetComponent<BoxCollider>() == null)
-			{
-				centre.layer = 2;
-				Host.Build.Add<BoxCollider>(centre);
-			}
+			BattleSetup.BuildArena(arenaRoot, true);
 		}
 
 		/// <summary>
