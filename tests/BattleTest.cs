@@ -241,6 +241,13 @@ public class BattleTest : HostTest
 		Assert.Contains("BattleGUI/Message \"Skeleton, -  Attack:3, Defence:1, HP:12\"", held);
 		Assert.Same(ghost, Current);
 
+		// A drag moves the fight camera.
+		Vector3 before = Camera.main.transform.position;
+		var drag = Enumerable.Range(0, 16).Select(i => (700 - 15 * i) + " 300");
+		Run("draw " + string.Join(" ", drag));
+		Assert.True(Camera.main.transform.position.x > before.x + 0.5f, "the camera stayed at " + Camera.main.transform.position);
+		Assert.Same(ghost, Current);
+
 		// Skip passes the turn on; the turn timer does when it runs out.
 		Run("click SkipButton\nwait 0.5");
 		Assert.Same(Unit("PlayerUnit_01"), Current);

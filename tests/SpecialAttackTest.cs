@@ -102,6 +102,7 @@ public class SpecialAttackTest : CampaignFightTest
 		// The ally to spur on is asked for; the circle pulses over it.
 		System.Console.WriteLine(Run("wait 1.1\ntapat PlayerUnit_01\nscreen"));
 		System.Console.WriteLine("req " + BattleMaster.Instance.BattleFSM.isUnitSelectionRequired() + " special " + Current.IsUsingSpecial() + " wait " + Host.Fields.Get(Current.Special, "waitForAlly") + " allies " + string.Join(",", ((System.Collections.Generic.List<BoardEntity>)Host.Fields.Get(Current.Special, "allies")).Select(a => a.name)));
+		System.Console.WriteLine("paused " + GameMaster.Instance.IsPaused + " delay " + Host.Fields.Get(BoardInputController.Instance, "inputDelay") + " hovered " + string.Join(",", Engine.AllGameObjects.Where(g => g.activeInHierarchy && g.GetComponent<Collider>() != null && g.layer == 5).Select(g => Host.Runner.PathOf(g))));
 		RaycastHit hit; Physics.Raycast(CameraManager.Instance.MainCamera.ScreenPointToRay(new Vector3(144.1f, 345.8f, 0)), out hit, 100, 1 << 10);
 		System.Console.WriteLine("hit " + (hit.collider == null ? "-" : Host.Runner.PathOf(hit.collider.gameObject)));
 		CircleQTESettings circle = SpecialsSettings.Instance.circleQTE;
