@@ -1,5 +1,5 @@
 // The campaign flow's inspector data: the GUI fade, the rate-app store link, where each level's
-// level loaders lead, the map cutscene, and the scenes between levels.
+// level loaders lead, the map cutscenes, and the scenes between levels.
 using UnityEngine;
 
 namespace Host
@@ -53,6 +53,10 @@ namespace Host
 		public const string MapCutsceneQuestTag = "Host_Cutscene";
 		public const int MapCutsceneQuestSteps = 2;
 		public const int MapCutsceneRewardGold = 25;
+
+		/// <summary>The cutscene that opens the level's fight after it: where its trigger is, and its length.</summary>
+		public static readonly Vector3 FightCutsceneTriggerAt = new Vector3(5f, 0f, 14f);
+		public const float FightCutsceneLength = 1.5f;
 
 		/// <summary>The cutscene before the level loader's load.</summary>
 		public const float LoaderCutsceneLength = 1f;

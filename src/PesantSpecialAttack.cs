@@ -228,7 +228,7 @@ public class PesantSpecialAttack : IEntitySpecialAttack {
 
         // Skip is disabled so the player cannot interrupt the 3-second delay before the turn ends.
         GameGUIController.Instance.BattleGUI.disableSkip();
-        GameGUIController.Instance.BattleGUI.setMessage(String.Format(this.owner.Properties.SpecialsDescription.getLocalizedBattleMessage(), this.target.Properties.Name, percentage));
+        GameGUIController.Instance.BattleGUI.setMessage(String.Format(this.owner.Properties.SpecialsDescription.getLocalizedBattleMessage(), LanguageManager.Instance.getValue(this.target.Properties.Name), percentage));
 
         BattleMaster.Instance.BattleFSM.selectActionDelayed(Action.SKIP, 3.0f);
         SpecialAttackAchievements.Instance.Update(BoardEntityType.Pesant);

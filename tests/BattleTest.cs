@@ -64,11 +64,16 @@ public class BattleTest : HostTest
 		unit.setTilePosition(new Vector2(x, y));
 	}
 
+	static string Num(float v)
+	{
+		return v.ToString(System.Globalization.CultureInfo.InvariantCulture);
+	}
+
 	/// <summary>A tap on a board cell, at its screen point through the fight camera.</summary>
 	string TapCell(int x, int y)
 	{
 		Vector3 p = Camera.main.WorldToScreenPoint(BoardHelper.GridToWorldPosition(x, y));
-		return Run("tap " + p.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + p.y.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		return Run("tap " + Num(p.x) + " " + Num(p.y));
 	}
 
 	[Fact]
@@ -76,8 +81,10 @@ public class BattleTest : HostTest
 	{
 		Start(Level);
 		Run("wait 1");
-		WalkIntoFight();
-		string popup = Run("wait 1\nscreen");
+		// A tap on the ground inside the trigger's edge: the hero walks there (around the map's
+		// cutscene trigger on the straight way).
+		Vector3 target = Camera.main.WorldToScreenPoint(Host.GameData.FightTriggerCentre + new Vector3(2.8f, 0f, -0.5f));
+		string popup = Run("tap " + Num(target.x) + " " + Num(target.y) + "\nwait 6\nscreen");
 		Assert.Contains("state FIGHT_POPUP", popup);
 		Assert.Contains("BattlePopup/Mage/Portrait Portrait_EnemyMage", popup);
 		Assert.Contains("BattlePopup/Mage/Level \"1\"", popup);
@@ -105,7 +112,9 @@ public class BattleTest : HostTest
 		Assert.DoesNotContain("HUD/CharacterCardButton", fight);
 		Assert.True(Host.CampaignLevelScene.LastArena.Battle.activeInHierarchy);
 		// The world is frozen; the hero stands on the board as the player's mage.
-		Assert.False(GameObject.Find("Guard") is GameObject guard && guard.GetComponent<Entity>().IsMovementEnabled());
+		WorldEntity[] walkers = Object.FindObjectsOfType<WorldEntity>();
+		Assert.NotEmpty(walkers);
+		Assert.All(walkers, w => Assert.False(w.IsMovementEnabled(), w.name + " still walks"));
 		Assert.Equal(new Vector2(0f, 11f), GameMaster.Instance.Player.GetComponent<PlayerMage>().Properties.BoardPosition);
 		Assert.Contains("BattleGUI/Message \"The battle begins!\"", Run("wait 3\nscreen"));
 	}
@@ -236,7 +245,7 @@ public class BattleTest : HostTest
 		// A long press on a unit shows what it is (once the fight camera has settled back).
 		Run("wait 3");
 		Vector3 p = Host.Runner.ScreenPointOf(Host.Runner.FindActive("EnemyUnit_02/Mesh/Chest"));
-		string point = p.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + p.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
+		string point = Num(p.x) + " " + Num(p.y);
 		string held = Run("draw " + string.Join(" ", Enumerable.Repeat(point, 20)) + "\nscreen");
 		Assert.Contains("BattleGUI/Message \"Skeleton, -  Attack:3, Defence:1, HP:12\"", held);
 		Assert.Same(ghost, Current);
@@ -251,13 +260,17 @@ public class BattleTest : HostTest
 		// Skip passes the turn on; the turn timer does when it runs out.
 		Run("click SkipButton\nwait 0.5");
 		Assert.Same(Unit("PlayerUnit_01"), Current);
-		Run("wait " + (BattleSettings.Instance.turnTime + 1f).ToString(System.Globalization.CultureInfo.InvariantCulture));
+		Run("wait " + Num(BattleSettings.Instance.turnTime + 1f));
 		Assert.NotSame(Unit("PlayerUnit_01"), Current);
 
-		// Undo leaves the fight, the army as it was before it.
+		// Undo (the retreat) leaves the fight: the hero is back on the map by the fight NPC, the
+		// army as it was.
 		string undone = Run("click UndoFightButton\nwait 4\nscreen");
 		Assert.Contains("state WORLD_MAP", undone);
 		Assert.DoesNotContain("BattleGUI/", undone);
+		Assert.Contains("HUD/CharacterCardButton", undone);
+		Assert.False(Host.CampaignLevelScene.LastArena.Battle.activeInHierarchy);
+		Assert.True(Vector3.Distance(GameMaster.Instance.Player.transform.position, Host.GameData.FightTriggerCentre) < Host.GameData.FightTriggerRadius + 1.5f);
 		Assert.Equal(new[] { 6, 3 }, PlayerData.Instance.Units.Select(u => u.StackedUnits));
 	}
 

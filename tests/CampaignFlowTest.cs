@@ -7,13 +7,6 @@ using Xunit;
 /// </summary>
 public class CampaignFlowTest : HostTest
 {
-	/// <summary>What walking onto a map object does: the player's transform moved there (triggers fire on the next frame).</summary>
-	static void WalkOnto(string name)
-	{
-		GameObject target = Host.Runner.FindActive(name);
-		GameMaster.Instance.Player.transform.position = target.transform.position;
-	}
-
 	[Fact]
 	public void NewGameWipesTheSaveKeepsSettingsLoadsThroughTheLoaderAndSpawnsTheHero()
 	{
@@ -83,33 +76,41 @@ public class CampaignFlowTest : HostTest
 	}
 
 	[Fact]
-	public void RestartFromThePauseGuiBringsBackTheLevelStartProfile()
+	public void RestartFromTheFightsPauseGuiBringsBackTheLevelStartProfile()
 	{
-		Start("Level_04_Prologue");
-		Run("wait 2");
+		Start("Level_08_Act2_chapter_1");
+		Run("wait 1");
+		int startGold = PlayerData.Instance.Stats.Gold;
 		// Gold got during the level (as a chest or a fight would give it), saved.
 		PlayerData.Instance.addGold(100);
 		PlayerData.Instance.saveData();
-		Assert.Equal(150, PlayerPrefs.GetInt("Paladin_Player_Gold"));
-		// The battle GUI's pause button shows the pause GUI.
-		GameGUIController.Instance.PauseGUI.enable();
+		Assert.Equal(startGold + 100, PlayerPrefs.GetInt("Mage_Player_Gold"));
+		// Into the fight (as BattleTest enters it), then its pause button.
+		GameObject npc = Host.Runner.FindActive("FightNPC");
+		GameMaster.Instance.Player.transform.position = npc.transform.position - Vector3.forward * (Host.GameData.FightTriggerRadius - 0.5f);
+		Run("wait 1\nclick AttackButton\nwait 4\nclick PauseButton");
 
 		string output = Run("click RestartLevel\nwait 7\nscreen");
-		Assert.Contains("scene Level_04_Prologue", output);
-		Assert.Equal(50, PlayerPrefs.GetInt("Paladin_Player_Gold"));
-		Assert.Equal(50, PlayerData.Instance.Stats.Gold);
-		Assert.NotNull(GameObject.Find("Player"));
+		Assert.Contains("scene Level_08_Act2_chapter_1", output);
+		Assert.Contains("state WORLD_MAP", output);
+		Assert.Equal(startGold, PlayerPrefs.GetInt("Mage_Player_Gold"));
+		Assert.Equal(startGold, PlayerData.Instance.Stats.Gold);
+		// The hero walks again.
+		Vector3 from = GameMaster.Instance.Player.transform.position;
+		Run("tapat WalkSpot\nwait 1");
+		Assert.NotEqual(from, GameMaster.Instance.Player.transform.position);
 	}
 
 	[Fact]
 	public void TheLevelLoaderTriggerLoadsTheNextChapterWithItsStartDataAndAnn()
 	{
 		Start("Level_04_Prologue");
+		// The walk tutorial done, so a tap walks the hero.
+		PlayerPrefs.SetInt("WalkTutorialPassed", 1);
 		Run("wait 2");
 		// Cedric joins (as CharacterFollowingPlayerOutcome makes him) and keeps following in the next level.
 		FollowingCharacterFactory.Instance.CreateCedric();
-		WalkOnto("LevelLoaderTrigger");
-		string output = Run("wait 7\nscreen");
+		string output = Run("tapat LevelLoaderTrigger\nwait 11\nscreen");
 		Assert.Contains("scene Level_05_Act1_chapter_1", output);
 		Assert.NotNull(GameObject.Find("Cedric(Clone)"));
 		Assert.Contains("state WORLD_MAP", output);
@@ -125,15 +126,13 @@ public class CampaignFlowTest : HostTest
 	{
 		Start("Level_07_Act1_chapter_3");
 		Run("wait 2");
-		WalkOnto("LevelLoaderTrigger");
-		string act2 = Run("wait 6\nscreen");
+		string act2 = Run("tapat LevelLoaderTrigger\nwait 10\nscreen");
 		Assert.Contains("Social.ReportProgress com.weldedex.achievement.Finnish_Act_One", act2);
 		Assert.Contains("scene act2", act2);
 
 		Restart("Level_10_Act2_chapter_3");
 		Run("wait 2");
-		WalkOnto("LevelLoaderTrigger");
-		string act3 = Run("wait 6\nscreen");
+		string act3 = Run("tapat LevelLoaderTrigger\nwait 10\nscreen");
 		Assert.Contains("Social.ReportProgress com.weldedex.achievement.Finnish_Act_Two", act3);
 		Assert.Contains("scene act3", act3);
 	}
@@ -145,8 +144,7 @@ public class CampaignFlowTest : HostTest
 		Run("wait 2");
 		PlayerPrefs.SetFloat("KEY_MUSIC_VOLUME", 0.2f);
 		GameAudioSettings.Instance.Music.Volume = 0.2f;
-		WalkOnto("LevelLoaderTrigger");
-		string output = Run("wait 16\nscreen");
+		string output = Run("tapat LevelLoaderTrigger\nwait 20\nscreen");
 		Assert.Contains("scene End_Credits", output);
 		Assert.False(PlayerPrefs.HasKey("SpawnLevel"));
 		Assert.False(PlayerPrefs.HasKey("Elf_Player_Gold"));

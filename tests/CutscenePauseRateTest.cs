@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -9,11 +10,13 @@ using Xunit;
 /// </summary>
 public class CutscenePauseRateTest : HostTest
 {
-	/// <summary>What walking onto a map object does: the player's transform moved there (triggers fire on the next frame).</summary>
-	static void WalkOnto(string name)
+	/// <summary>A tap on the map object walks the hero there; runs frames until `arrived` holds (at most 10 s).</summary>
+	void WalkUntil(string name, Func<bool> arrived)
 	{
-		GameObject target = Host.Runner.FindActive(name);
-		GameMaster.Instance.Player.transform.position = target.transform.position;
+		Run("tapat " + name);
+		for (int i = 0; i < 300 && !arrived(); i++)
+			Run("frames 1");
+		Assert.True(arrived(), "the hero did not reach " + name + " (at " + GameMaster.Instance.Player.transform.position + ")");
 	}
 
 	const string HudLabel = "GameGUI/HUD/CharacterCardButton/Label";
@@ -26,7 +29,7 @@ public class CutscenePauseRateTest : HostTest
 		GameObject blocker = GameObject.Find("CutsceneBlocker");
 		Assert.True(blocker.activeSelf);
 		WorldEntity actor = GameObject.Find("Actor").GetComponent<WorldEntity>();
-		WalkOnto("CutsceneTrigger");
+		WalkUntil("CutsceneTrigger", () => !GameMaster.Instance.Player.IsMovementEnabled());
 
 		string during = Run("wait 0.5\nscreen");
 		Assert.DoesNotContain(HudLabel, during);
@@ -57,7 +60,7 @@ public class CutscenePauseRateTest : HostTest
 	{
 		Start("Level_05_Act1_chapter_1");
 		Run("wait 2");
-		WalkOnto("CutsceneLevelLoaderTrigger");
+		WalkUntil("CutsceneLevelLoaderTrigger", () => !GameMaster.Instance.Player.IsMovementEnabled());
 		string during = Run("wait 0.5\nscreen");
 		Assert.Contains("scene Level_05_Act1_chapter_1", during);
 		Assert.True(GameMaster.Instance.CinematicConroller.IsInCinematicMode);
@@ -65,6 +68,29 @@ public class CutscenePauseRateTest : HostTest
 		Assert.Contains("scene Level_03_SceneLoader", after);
 		Assert.Contains("scene Level_06_Act1_chapter_2", after);
 		Assert.NotNull(GameObject.Find("Player"));
+	}
+
+	[Fact]
+	public void ACutsceneBeforeAFightOpensTheFightWhenItEnds()
+	{
+		Start("Level_08_Act2_chapter_1");
+		Run("wait 1");
+		WalkUntil("FightCutsceneTrigger", () => !GameMaster.Instance.Player.IsMovementEnabled());
+		string during = Run("wait 0.5\nscreen");
+		Assert.True(GameMaster.Instance.CinematicConroller.IsInCinematicMode);
+		Assert.DoesNotContain("BattlePopup/", during);
+
+		// The popup without a retreat (CutscenePlayer.Stop shows it so), then the fight.
+		string popup = Run("wait 1.5\nscreen");
+		Assert.False(GameMaster.Instance.CinematicConroller.IsInCinematicMode);
+		Assert.Contains("BattlePopup/Mage/Portrait Portrait_EnemyMage", popup);
+		Assert.Contains("BattlePopup/AttackButton", popup);
+		Assert.DoesNotContain("RetreatButton", popup);
+
+		string fight = Run("click AttackButton\nwait 4\nscreen");
+		Assert.Contains("state FIGHT", fight);
+		Assert.NotEmpty(Units);
+		Assert.Contains("BattleGUI/PauseButton", fight);
 	}
 
 	[Fact]
@@ -102,30 +128,66 @@ public class CutscenePauseRateTest : HostTest
 		Assert.True(actor.IsMovementEnabled());
 	}
 
+	/// <summary>A campaign fight, as BattleTest enters it: the hero in the fight trigger, attack, the units on the board.</summary>
+	void EnterFight()
+	{
+		Start("Level_08_Act2_chapter_1");
+		Run("wait 1");
+		GameObject npc = Host.Runner.FindActive("FightNPC");
+		GameMaster.Instance.Player.transform.position = npc.transform.position - Vector3.forward * (Host.GameData.FightTriggerRadius - 0.5f);
+		Run("wait 1\nclick AttackButton\nwait 4");
+		Assert.Equal(GameMaster.GameState.FIGHT, GameMaster.Instance.GetGameState());
+	}
+
+	static List<BoardEntity> Units
+	{
+		get { return BattleMaster.Instance.UnitsController.getAllUnits(); }
+	}
+
+	[Fact]
+	public void ThePauseButtonOrEscapeFreezesTheBoardUntilResumeAndTheMainMenuLeavesTheFight()
+	{
+		EnterFight();
+		Assert.NotEmpty(Units);
+		Assert.All(Units, u => Assert.True(u.IsMovementEnabled()));
+
+		string paused = Run("click PauseButton\nscreen");
+		Assert.True(GameMaster.Instance.IsPaused);
+		Assert.All(Units, u => Assert.False(u.IsMovementEnabled()));
+		Assert.Contains("GameGUI/PauseGUI/Resume", paused);
+		Assert.DoesNotContain("GameGUI/BattleGUI/", paused);
+
+		string resumed = Run("click Resume\nscreen");
+		Assert.False(GameMaster.Instance.IsPaused);
+		Assert.All(Units, u => Assert.True(u.IsMovementEnabled()));
+		Assert.DoesNotContain("GameGUI/PauseGUI/", resumed);
+		Assert.Contains("GameGUI/BattleGUI/PauseButton", resumed);
+
+		string escaped = Run("key Escape\nframes 1\nscreen");
+		Assert.True(GameMaster.Instance.IsPaused);
+		Assert.All(Units, u => Assert.False(u.IsMovementEnabled()));
+		Assert.Contains("GameGUI/PauseGUI/Resume", escaped);
+
+		string menu = Run("click MainMenu\nwait 8\nscreen");
+		Assert.Contains("scene Level_02_MainMenu", menu);
+	}
+
 	[Fact]
 	public void TheRateAppTriggerAsksUntilThePlayerRates()
 	{
 		Start("Level_05_Act1_chapter_1");
 		Run("wait 2");
-		Vector3 start = GameMaster.Instance.Player.transform.position;
-		WalkOnto("RateAppTrigger");
-		string asked = Run("frames 2\nscreen");
+		string asked = Run("tapat RateAppTrigger\nwait 3.5\nscreen");
 		Assert.Contains("GameGUI/RateApp/Question \"Do you like the game? Rate it!\"", asked);
 
 		string later = Run("click Later\nscreen");
 		Assert.DoesNotContain("GameGUI/RateApp/", later);
 
-		GameMaster.Instance.Player.transform.position = start;
-		Run("frames 2");
-		WalkOnto("RateAppTrigger");
-		string again = Run("frames 2\nclick Rate\nscreen");
+		string again = Run("tapat StartPoint\nwait 3.5\ntapat RateAppTrigger\nwait 3.5\nclick Rate\nscreen");
 		Assert.Contains("OpenURL: " + Host.GameData.StoreUrl, again);
 		Assert.Equal(1, PlayerPrefs.GetInt(RateAppController.RATE_APP_ACCEPTED));
 
-		GameMaster.Instance.Player.transform.position = start;
-		Run("frames 2");
-		WalkOnto("RateAppTrigger");
-		string rated = Run("frames 2\nscreen");
+		string rated = Run("tapat StartPoint\nwait 3.5\ntapat RateAppTrigger\nwait 3.5\nscreen");
 		Assert.DoesNotContain("GameGUI/RateApp/", rated);
 	}
 

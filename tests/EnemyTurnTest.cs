@@ -34,6 +34,12 @@ public class EnemyTurnTest : CampaignFightTest
 		Assert.Equal(10 - 5, mage.MageProperties.MP);
 		Assert.Same(Unit("PlayerUnit_02"), Current);
 		Assert.Contains("BattleGUI/SkipButton/Label \"Skip\"", output);
+
+		// AISettings' map visualisation is on: the influence map shows the player's strength in
+		// blue and the enemy's in red.
+		Texture2D map = (Texture2D)BattleMaster.Instance.GetComponent<GUITexture>().texture;
+		Assert.True(map.GetPixel(0, 4).b > map.GetPixel(0, 4).r);
+		Assert.True(map.GetPixel(14, 11).r > map.GetPixel(14, 11).b);
 	}
 }
 
@@ -58,15 +64,17 @@ public abstract class CampaignFightTest : HostTest
 	/// <summary>
 	/// The level, the hero into the fight trigger, attack; arrange runs once the units stand on the
 	/// board, before the first turn. spells: the fight NPC's spells (its inspector list). A saved
-	/// attack level (the hero's, e.g. "Paladin") is written before the level loads.
+	/// attack level (the hero's, e.g. "Paladin") is written before the level loads; onMap runs on
+	/// the map before the fight.
 	/// </summary>
-	protected void EnterFight(System.Action arrange = null, string[] spells = null, string level = Level, string hero = null, int attackLevel = 0)
+	protected void EnterFight(System.Action arrange = null, string[] spells = null, string level = Level, string hero = null, int attackLevel = 0, System.Action onMap = null)
 	{
 		Host.HostSetup.Setup(PrefsFile);
 		if (hero != null)
 			PlayerPrefs.SetInt(hero + "_Player_AttackLevel", attackLevel);
 		Application.LoadLevel(level);
 		Run("wait 1");
+		onMap?.Invoke();
 		GameObject npc = Host.Runner.FindActive("FightNPC");
 		if (spells != null)
 			Host.Fields.Set(npc.GetComponent<FightPropertiesNPC>(), "availableSpells", spells.Select(s => EffectsDatabase.Instance.getSpell(s)).ToList());

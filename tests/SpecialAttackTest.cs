@@ -12,7 +12,6 @@ using Xunit;
 public class SpecialAttackTest : CampaignFightTest
 {
 	const string Act1 = "Level_05_Act1_chapter_1";   // the paladin with 3 crossbowmen
-	const string Prologue = "Level_04_Prologue";      // the paladin with 5 peasants
 
 	static float Bonus(BoardEntity unit)
 	{
@@ -94,17 +93,14 @@ public class SpecialAttackTest : CampaignFightTest
 	BoardEntity CheerWithTheCircle(bool onTime)
 	{
 		System.IO.File.Delete(PrefsFile);
-		EnterFight(level: Prologue, hero: "Paladin", attackLevel: 1);
-		BoardEntity peasants = Unit("PlayerUnit_01");
-		Assert.Same(peasants, Current);
+		// Peasants bought for the crossbowmen's army; they move after the crossbowmen.
+		EnterFight(level: Act1, hero: "Paladin", attackLevel: 1, onMap: () => PlayerData.Instance.addUnit("Pesant", 5));
+		BoardEntity peasants = BattleMaster.Instance.UnitsController.getPlayerUnits().Single(u => u.Properties.Type == BoardEntityType.Pesant);
+		RunUntilTurnOf(peasants.name);
 		UseSpecial();
 
 		// The ally to spur on is asked for; the circle pulses over it.
-		System.Console.WriteLine(Run("wait 1.1\ntapat PlayerUnit_01\nscreen"));
-		System.Console.WriteLine("req " + BattleMaster.Instance.BattleFSM.isUnitSelectionRequired() + " special " + Current.IsUsingSpecial() + " wait " + Host.Fields.Get(Current.Special, "waitForAlly") + " allies " + string.Join(",", ((System.Collections.Generic.List<BoardEntity>)Host.Fields.Get(Current.Special, "allies")).Select(a => a.name)));
-		System.Console.WriteLine("paused " + GameMaster.Instance.IsPaused + " delay " + Host.Fields.Get(BoardInputController.Instance, "inputDelay") + " hovered " + string.Join(",", Engine.AllGameObjects.Where(g => g.activeInHierarchy && g.GetComponent<Collider>() != null && g.layer == 5).Select(g => Host.Runner.PathOf(g))));
-		RaycastHit hit; Physics.Raycast(CameraManager.Instance.MainCamera.ScreenPointToRay(new Vector3(144.1f, 345.8f, 0)), out hit, 100, 1 << 10);
-		System.Console.WriteLine("hit " + (hit.collider == null ? "-" : Host.Runner.PathOf(hit.collider.gameObject)));
+		Run("tapat " + peasants.name);
 		CircleQTESettings circle = SpecialsSettings.Instance.circleQTE;
 		if (onTime)
 			WaitForCircles(s => Mathf.Abs(s[0] - circle.CenterSize) < 0.2f * circle.SizeDelta);
@@ -112,7 +108,7 @@ public class SpecialAttackTest : CampaignFightTest
 			WaitForCircles(s => Mathf.Abs(s[0] - circle.CenterSize) > 0.95f * circle.SizeDelta);
 		string tapped = Run("tap 480 320\nscreen");
 		Assert.Null(GameObject.Find("QTE"));
-		Assert.Contains("BattleGUI/Message \"Pesant: spurred on, +" + (int)(Bonus(peasants) * 100f) + "% to the attack!\"", tapped);
+		Assert.Contains("BattleGUI/Message \"Peasant: spurred on, +" + (int)(Bonus(peasants) * 100f) + "% to the attack!\"", tapped);
 		Assert.Equal(1, PlayerPrefs.GetInt("SpecialAttackUsed_Pesant"));
 		return peasants;
 	}
@@ -153,5 +149,135 @@ public class SpecialAttackTest : CampaignFightTest
 
 		Assert.True(Bonus(StrikeWithTwoCircles(onTime: true)) > 0.85f);
 		Assert.True(Bonus(StrikeWithTwoCircles(onTime: false)) < 0.5f);
+	}
+
+	/// <summary>
+	/// A point of the GUI's connect-points QTE, where its anchor puts it on screen once shown, held
+	/// two frames (a point shown this frame is placed on the next).
+	/// </summary>
+	static string PointOnScreen(int i)
+	{
+		UIAnchor anchor = GameGUIController.Instance.ConnectPoints.transform.Find(i.ToString()).GetComponent<UIAnchor>();
+		string p = Num(Screen.width * (0.5f + anchor.relativeOffset.x)) + " " + Num(Screen.height * (0.5f + anchor.relativeOffset.y));
+		return p + " " + p;
+	}
+
+	/// <summary>The death angels' special: one drag through the first `points` points in order.</summary>
+	BoardEntity TerrifyWithPoints(int points)
+	{
+		System.IO.File.Delete(PrefsFile);
+		EnterFight(hero: "Mage", attackLevel: 2, onMap: () => PlayerData.Instance.addUnit("DeathAngel", 2));
+		BoardEntity angels = BattleMaster.Instance.UnitsController.getPlayerUnits().Single(u => u.Properties.Type == BoardEntityType.DeathAngel);
+		RunUntilTurnOf(angels.name);
+		UseSpecial();
+
+		// The points appear on the GUI, the first at once.
+		string shown = Run("frames 2\nscreen");
+		Assert.Contains("ConnectPoints/1/Point ConnectPoint", shown);
+		Assert.Contains("BattleGUI/Message \"Connect the points!\"", shown);
+		Run("draw " + string.Join(" ", Enumerable.Range(1, points).Select(PointOnScreen)) + "\nframes 2");
+		Assert.False(GameGUIController.Instance.ConnectPoints.activeSelf);
+		return angels;
+	}
+
+	[Fact]
+	public void DeathAngelsConnectingThePointsPanicAFoeTooFewConnectedDoNothing()
+	{
+		BoardEntity angels = TerrifyWithPoints(6);
+		Assert.Equal(1, PlayerPrefs.GetInt("SpecialAttackUsed_DeathAngel"));
+
+		// Six points: the foe to terrify is asked for; 6 of 5 points, 2 turns at most, less for a
+		// band of 4: one turn.
+		BoardEntity foe = Unit("EnemyUnit_01");
+		string panic = Run("tapat EnemyUnit_01\nscreen");
+		Assert.Contains("BattleGUI/Message \"Skeleton: in panic for 1 turns!\"", panic);
+		Assert.True(foe.Properties.IsUnderPanic());
+
+		angels = TerrifyWithPoints(2);
+		Run("wait 1.5");
+		Assert.NotSame(angels, Current);
+		Assert.False(Unit("EnemyUnit_01").Properties.IsUnderPanic());
+		Assert.False(PlayerPrefs.HasKey("SpecialAttackUsed_DeathAngel"));
+	}
+
+	[Fact]
+	public void SkeletonsScrapingTheSymbolOffRaiseANewBand()
+	{
+		EnterFight(hero: "Mage", attackLevel: 1);
+		RunUntilTurnOf("PlayerUnit_01");
+		int units = BattleMaster.Instance.UnitsController.getPlayerUnits().Count;
+		UseSpecial();
+
+		// The symbol shows on the GUI's helper texture; strokes across it erase it.
+		Run("frames 2");
+		GameObject helper = GameGUIController.Instance.HelperTexture;
+		Assert.True(helper.activeInHierarchy);
+		Texture2D symbol = (Texture2D)helper.GetComponentInChildren<UITexture>().mainTexture;
+		Vector3 top = Host.Runner.ScreenPointOf(helper.transform.Find("PivotTop").gameObject);
+		Vector3 bottom = Host.Runner.ScreenPointOf(helper.transform.Find("PivotBottom").gameObject);
+		System.Func<float, float, string> at = (tx, ty) =>
+			Num(top.x + tx / symbol.width * (bottom.x - top.x)) + " " + Num(bottom.y + ty / symbol.height * (top.y - bottom.y));
+		string stroke = string.Join(" ", Enumerable.Range(0, 6).Select(k => at(10.5f + 2f * k, symbol.height / 2f + 0.5f)));
+		string scraped = Run("draw " + stroke + "\nscreen");
+
+		Assert.False(helper.activeInHierarchy);
+		Assert.Equal(0, symbol.GetPixels().Count(c => c.a > 0));
+		Assert.Contains("BattleGUI/Message \"Skeleton scrapes a deadly symbol!\"", scraped);
+		Assert.Equal(units + 1, BattleMaster.Instance.UnitsController.getPlayerUnits().Count);
+		BoardEntity risen = BattleMaster.Instance.UnitsController.getPlayerUnits().Last();
+		Assert.Equal(BoardEntityType.Undead, risen.Properties.Type);
+		Assert.Equal(2, risen.Properties.getCurrentStackedUnits());   // 40% of the 6 skeletons
+		Assert.Equal(1, PlayerPrefs.GetInt("SpecialAttackUsed_Undead"));
+	}
+
+	/// <summary>A tap on a board cell, where the main camera shows it.</summary>
+	string TapCell(int x, int y)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(BoardHelper.GridToWorldPosition(x, y));
+		return Run("tap " + Num(p.x) + " " + Num(p.y));
+	}
+
+	/// <summary>The elf crossbowmen's volley on the area around (13,3), holding both skeleton bands; its bubbles popped or let fly.</summary>
+	string VolleyWithAreaBubbles(bool pop)
+	{
+		System.IO.File.Delete(PrefsFile);
+		EnterFight(level: "Level_11_Act3_chapter_1", hero: "Elf", attackLevel: 1);
+		RunUntilTurnOf("PlayerUnit_01");
+		Assert.Equal(BoardEntityType.ElfCrossbowman, Current.Properties.Type);
+		UseSpecial();
+
+		// The centre tile is asked for; the bubbles rise over the area.
+		TapCell(13, 3);
+		Run("wait 1.2");
+		Assert.NotNull(Host.Runner.FindActiveOrNull("QTE/BubbleQTE(Clone)"));
+		var output = new System.Text.StringBuilder();
+		if (pop)
+		{
+			for (int i = 0; i < 5; i++)
+				output.Append(Run("tapat QTE/BubbleQTE(Clone)\nframes 13"));
+		}
+		else
+		{
+			Run("wait 2");
+		}
+		for (int i = 0; i < 150 && Host.Runner.FindActiveOrNull("QTE/BubbleQTE(Clone)") != null; i++)
+			Run("frames 1");
+		output.Append(Run("frames 2\nscreen"));
+		Assert.Equal(1, PlayerPrefs.GetInt("SpecialAttackUsed_ElfCrossbowman"));
+		output.Append(Run("wait 2"));
+		return output.ToString();
+	}
+
+	[Fact]
+	public void ElfCrossbowmenPoppingTheAreaBubblesShootAnArrowABubbleBubblesLetFlyShootNone()
+	{
+		string volley = VolleyWithAreaBubbles(pop: true);
+		Assert.Contains("BattleGUI/Message \"Piercing shot: 5 arrows!\"", volley);
+		Assert.Contains("EnemyUnit_01 hit with", volley);
+		Assert.Contains("EnemyUnit_02 hit with", volley);
+
+		string missed = VolleyWithAreaBubbles(pop: false);
+		Assert.Contains("BattleGUI/Message \"Piercing shot: 0 arrows!\"", missed);
+		Assert.DoesNotContain(" hit with", missed);
 	}
 }

@@ -108,6 +108,10 @@ namespace Host
 			s.doubleCircleQTE = Fields.New<DoubleCircleQTESettings>(
 				("CenterSizeOne", GameData.CircleCenterSize), ("CenterSizeTwo", GameData.CircleCenterSize + 1f));
 			s.scrapeQTE = Fields.New<ScrapeQTESettings>(("scrapeTemplateNames", GameData.ScrapeSymbols));
+			// The dust a fleeing peasant band leaves (RunAwayAction: an effect lasting its particles' duration).
+			GameObject dust = Build.Go("PesantRunningAwayParticles");   // a prefab of its own
+			Build.Add<ParticleSystem>(dust);
+			s.PesantRunningAwayParticles = dust;
 			return go;
 		}
 	}

@@ -1,7 +1,7 @@
 // The board unit prefabs BoardUnitsCreator instantiates (Resources "Characters/<Type>", one for every
-// BoardEntityType with a class: the units and the mages), and the board's own prefabs (field markers,
-// attack arrow, unit marker). Registered by RegisterUnits, which the battle builders call (the engine
-// accepts prefab registrations at any time; a path already registered is kept).
+// BoardEntityType with a class: the units and the mages) and the board obstacles the arena's
+// BoardElementsRandomizer copies. Registered by RegisterUnits, which the battle builders call (the
+// engine accepts prefab registrations at any time; a path already registered is kept).
 using UnityEngine;
 
 namespace Host
@@ -13,9 +13,28 @@ namespace Host
 		/// <summary>The layer of a board unit's root (its CharacterController): none of the game's rays ask for it.</summary>
 		public const int UnitRootLayer = 11;
 
-		/// <summary>Registers "Characters/&lt;Type&gt;" for every board entity type the game has a class for.</summary>
+		/// <summary>Host-only folder of the board obstacles BoardElementsRandomizer copies onto the board.</summary>
+		public const string BoardElementsFolder = "Host/BoardElements/";
+		/// <summary>The board obstacles' tag (SetupShieldIfTag raises a cover shield beside them) and layer (BoardField's collision rays).</summary>
+		public const string ObstacleTag = "BoardObstacle";
+		public const int ObstacleLayer = 12;
+		/// <summary>The board obstacles: name and size in cells.</summary>
+		public static readonly (string name, Vector2 size)[] BoardElements = { ("Rock", new Vector2(1f, 1f)), ("FallenLog", new Vector2(2f, 1f)) };
+
+		/// <summary>Registers "Characters/&lt;Type&gt;" for every board entity type the game has a class for, and the board obstacles.</summary>
 		public static void RegisterUnits()
 		{
+			foreach (var (name, size) in BoardElements)
+			{
+				string path = BoardElementsFolder + name;
+				if (!registered.Contains(path))
+				{
+					string n = name;
+					Vector2 s = size;
+					Register(path, () => BoardElementPrefab(n, s));
+				}
+			}
+
 			foreach (BoardEntityType type in System.Enum.GetValues(typeof(BoardEntityType)))
 			{
 				if (type == BoardEntityType.Undefined || Build.GameType(type.ToString()) == null)
@@ -36,6 +55,21 @@ namespace Host
 				if (asset != null && asset.GetComponent<UnitSummonVisualsController>() == null)
 					asset.AddComponent<UnitSummonVisualsController>();
 			}
+		}
+
+		/// <summary>An obstacle: BoardElement of that size with a collider over its cells, on the arena-collision layer.</summary>
+		static GameObject BoardElementPrefab(string name, Vector2 size)
+		{
+			GameObject go = Build.Go(name);
+			Build.Add<BoardElement>(go, ("size", size));
+			GameObject body = Build.Go("Body", go);
+			body.tag = ObstacleTag;
+			body.layer = ObstacleLayer;
+			BoxCollider box = Build.Add<BoxCollider>(body);
+			box.size = new Vector3(size.x * 0.9f, 1.2f, size.y * 0.9f);
+			box.center = new Vector3(0f, 0.6f, 0f);
+			Build.Add<MeshRenderer>(body);
+			return go;
 		}
 
 		/// <summary>
@@ -75,14 +109,6 @@ namespace Host
 				if (entity is PlayerMage)
 					Fields.Set(entity, "validUnitTypes", new System.Collections.Generic.List<BoardEntityType>());
 			}
-			return go;
-		}
-
-		/// <summary>A board marker (field, arrow, unit marker): blank art under a root of that name.</summary>
-		public static GameObject BoardMarker(string name)
-		{
-			GameObject go = Build.Go(name);
-			Build.Go("Mesh", go);
 			return go;
 		}
 	}

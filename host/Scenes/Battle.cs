@@ -8,13 +8,15 @@
 //       Camera CameraManager copies in a fight), "EffectsDatabase" (active from the start), and
 //       "Battle" (the arena object GameMaster activates; battleActive makes it active at once, as the
 //       hot-seat scene needs) holding "Terrain" (BattleTerrain), "BattleMaster" (BattleMaster,
-//       BoardInputController, BoardEntityMover, EntityMarksController, BoardAttackArrows, BoardUnitMarker and the
-//       BattleActionCameras children), "Board" (BoardUnitsCreator, BoardUnitsController,
-//       BoardElementsRandomizer, BoardHelper; its "Plane" child on layer 9 is what taps on cells hit),
+//       BoardInputController, BoardEntityMover, EntityMarksController, BoardAttackArrows,
+//       BoardUnitMarker), "ActionCameras" (BattleActionCameras and its camera settings), "Board"
+//       (BoardUnitsCreator, BoardUnitsController, BoardElementsRandomizer, BoardHelper; its "Plane"
+//       child on layer 9 is what taps on cells hit),
 //       "BoardField" (BoardField with its three marker templates) and "Spells" (SpellsLoader,
 //       CardsLoader, SpellsController, CardsController, SpellRenderer with the finger detectors,
-//       and the "Recognizer" child: PointCloudRegognizer + GesturesHandler).
-//       Needs the settings singletons (BattleSettings...) and CameraManager awake first.
+//       and the "Recognizer" child: PointCloudRegognizer + GesturesHandler). Also under parent:
+//       "ArenaCenter" (the fight camera's target, on the board's centre). Needs the settings
+//       singletons (BattleSettings...) and CameraManager awake first.
 //   BattleGUIController gui = BattleSetup.BuildBattleGui(hubObject);
 //       The battle GUI (inactive until StartBattleState enables it) under the GameGUIController's
 //       object, every widget set; also the TextPopperSpawner. Set it on the hub as "battleGUI".
@@ -62,6 +64,8 @@ namespace Host
 	public static partial class BattleSetup
 	{
 		public const int BoardLayer = 9;
+		/// <summary>The cover shields' layer: none of the board's own rays (cells 9, units 10, obstacles 12) ask for it.</summary>
+		public const int ShieldLayer = 14;
 
 		/// <summary>The parts of a built arena.</summary>
 		public sealed class Arena
@@ -123,12 +127,16 @@ namespace Host
 			plane.center = new Vector3(0f, -0.1f, 0f);
 			Build.Add<BoardUnitsCreator>(a.Board);
 			Build.Add<BoardUnitsController>(a.Board);
-			Build.Add<BoardElementsRandomizer>(a.Board, ("elements", new BoardElement[0]));
+			var elements = new List<BoardElement>();
+			foreach (var (name, _) in Prefabs.BoardElements)
+				elements.Add(Prefabs.Load(Prefabs.BoardElementsFolder + name).GetComponent<BoardElement>());
+			Build.Add<BoardElementsRandomizer>(a.Board, ("elements", elements.ToArray()));
 			Build.Add<BoardHelper>(a.Board, ("board", a.BoardPlane.transform));
 
 			GameObject fieldGo = Build.Go("BoardField", a.Battle);
 			GameObject empty = Marker("EmptyField", fieldGo);
 			GameObject taken = Marker("TakenField", fieldGo);
+			TakenFieldShield(taken);
 			GameObject special = Marker("SpecialField", fieldGo);
 			a.Field = Build.Add<BoardField>(fieldGo, ("emptyField", empty), ("takenField", taken), ("specialField", special));
 
@@ -180,6 +188,25 @@ namespace Host
 			Build.Add<CardsLoader>(a.Spells);
 			Build.Add<SpellsController>(a.Spells, ("recognizerObject", a.Recognizer), ("spellRenderer", a.SpellRenderer));
 			Build.Add<CardsController>(a.Spells);
+		}
+
+		/// <summary>
+		/// The cover shield of a taken cell: shown (and played) when an obstacle stands next to the
+		/// cell (SetupShieldIfTag); crossbow bolts at a unit behind it are weak (its "CoverShield" tag).
+		/// </summary>
+		static void TakenFieldShield(GameObject taken)
+		{
+			GameObject shield = Build.Go("Shield", taken);
+			shield.tag = "CoverShield";
+			shield.layer = ShieldLayer;
+			BoxCollider box = Build.Add<BoxCollider>(shield);
+			box.size = new Vector3(0.9f, 1.2f, 0.1f);
+			box.center = new Vector3(0f, 0.6f, 0f);
+			Animation raise = Build.Add<Animation>(shield);
+			raise.clip = new AnimationClip("ShieldRaise", 0.5f);
+			Build.Add<PlayAnimationOnShield>(shield);
+			shield.SetActive(false);
+			Build.Add<SetupShieldIfTag>(taken, ("objectToShow", shield), ("obstacleTag", Prefabs.ObstacleTag));
 		}
 
 		/// <summary>A marker template left inactive (the board copies it).</summary>

@@ -25,6 +25,10 @@ namespace Host
 		public const string RateMethod = "rate";
 		public const string LaterMethod = "later";
 
+		/// <summary>The cutscene whose end starts the level's fight (the battle builder's "FightNPC").</summary>
+		public const string FightCutsceneName = "FightCutscene";
+		public const string FightNpcName = "FightNPC";
+
 		public static void Build(CampaignLevelScene.Level level)
 		{
 			GameObject hubGo = Host.Build.Go("GameGUI", level.Gui);
@@ -128,8 +132,8 @@ namespace Host
 
 		/// <summary>
 		/// The map's level loaders (a plain one and one that plays a cutscene first), a cutscene
-		/// trigger whose cutscene reveals a quest step, shows a popup and removes a blocker, and a
-		/// rate-app trigger; triggers sit on layer 2 so taps on the floor go through them.
+		/// trigger whose cutscene reveals a quest step, shows a popup and removes a blocker, one whose
+		/// cutscene opens the level's fight, and a rate-app trigger; triggers sit on layer 2 so taps on the floor go through them.
 		/// </summary>
 		static void AddTriggers(CampaignLevelScene.Level level)
 		{
@@ -165,6 +169,12 @@ namespace Host
 
 			GameObject cutsceneTrigger = Trigger(level, "CutsceneTrigger", GameData.CutsceneTriggerAt);
 			Host.Build.Add<CutsceneTrigger>(cutsceneTrigger, ("cutsceneToPlay", cutscene));
+
+			// A cutscene that opens the level's fight after it (CompleteHub points it at the fight NPC).
+			CutscenePlayer fightCutscene = Cutscene(level, FightCutsceneName, GameData.FightCutsceneLength,
+				new[] { (0.1f, "BeginCinematicMode", (string)null), (GameData.FightCutsceneLength - 0.1f, "EndCinematicMode", (string)null) });
+			GameObject fightCutsceneTrigger = Trigger(level, "FightCutsceneTrigger", GameData.FightCutsceneTriggerAt);
+			Host.Build.Add<CutsceneTrigger>(fightCutsceneTrigger, ("cutsceneToPlay", fightCutscene));
 
 			GameObject rateApp = Trigger(level, "RateAppTrigger", GameData.RateAppTriggerAt);
 			Host.Build.Add<RateAppTrigger>(rateApp);
@@ -228,12 +238,18 @@ namespace Host
 		}
 
 		/// <summary>
-		/// Run at the end of a campaign level's build: every hub panel GameGUIController.Start (and
+		/// Run at the end of a campaign level's build: the fight cutscene gets the level's fight NPC
+		/// (built after AddGui) as the fight it starts; every hub panel GameGUIController.Start (and
 		/// the code around it) reaches that no builder set gets the plainest working stand-in, an
 		/// inactive controller with its model and view.
 		/// </summary>
 		public static void CompleteHub(CampaignLevelScene.Level level)
 		{
+			Transform fightCutscene = level.World.transform.Find(FightCutsceneName);
+			Transform fightNpc = level.Triggers.transform.Find(FightNpcName);
+			if (fightCutscene != null && fightNpc != null)
+				Fields.Set(fightCutscene.GetComponent<CutscenePlayer>(), "startFightAfter", fightNpc.GetComponent<FightNPC>());
+
 			GameGUIController hub = level.Hub;
 			if (hub == null)
 				return;
