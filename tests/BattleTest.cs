@@ -76,6 +76,14 @@ public class BattleTest : HostTest
 		return Run("tap " + Num(p.x) + " " + Num(p.y));
 	}
 
+	/// <summary>Runs until it is that unit's turn (the enemy's turns played by the AI), at most a minute.</summary>
+	void RunUntilTurnOf(BoardEntity unit)
+	{
+		for (int i = 0; i < 120 && Current != unit; i++)
+			Run("wait 0.5");
+		Assert.Same(unit, Current);
+	}
+
 	[Fact]
 	public void TheTriggerOpensThePopupRetreatPushesTheHeroBackAttackStartsTheFight()
 	{
@@ -229,7 +237,7 @@ public class BattleTest : HostTest
 	}
 
 	[Fact]
-	public void SkipCancelAttackLongPressTimerAndUndoFromTheirButtons()
+	public void CancelAttackSideArrowsLongPressDragSkipTimerAndUndo()
 	{
 		EnterFight(() => Place("EnemyUnit_02", 3, 8));
 		BoardEntity ghost = Unit("PlayerUnit_02");
@@ -257,11 +265,25 @@ public class BattleTest : HostTest
 		Assert.True(Camera.main.transform.position.x > before.x + 0.5f, "the camera stayed at " + Camera.main.transform.position);
 		Assert.Same(ghost, Current);
 
+		// Picking a side's arrow: the ghosts fly there, strike, and fly back beside their cell.
+		BoardEntity foe = Unit("EnemyUnit_02");
+		int hp = foe.Properties.HP;
+		Random.seed = 3;
+		Run("tapat EnemyUnit_02/Mesh/Chest\nwait 1");
+		TapCell(2, 8);
+		Run("wait 1");
+		Assert.Equal(BoardHelper.GridToWorldPosition(2, 8).x, ghost.transform.position.x, 0.2f);
+		Run("wait 4");
+		Assert.True(foe.Properties.HP < hp, "the foe's HP stayed " + foe.Properties.HP);
+		Assert.Equal(new Vector2(1f, 8f), ghost.Properties.BoardPosition);
+
 		// Skip passes the turn on; the turn timer does when it runs out.
-		Run("click SkipButton\nwait 0.5");
 		Assert.Same(Unit("PlayerUnit_01"), Current);
-		Run("wait " + Num(BattleSettings.Instance.turnTime + 1f));
+		Run("click SkipButton\nwait 0.5");
 		Assert.NotSame(Unit("PlayerUnit_01"), Current);
+		RunUntilTurnOf(ghost);
+		Run("wait " + Num(BattleSettings.Instance.turnTime + 1f));
+		Assert.NotSame(ghost, Current);
 
 		// Undo (the retreat) leaves the fight: the hero is back on the map by the fight NPC, the
 		// army as it was.

@@ -26,7 +26,7 @@ namespace Host
 			("DialogueGlobalSettings", () => Simple<DialogueGlobalSettings>("DialogueGlobalSettings", ("_writingSound", "DialogueWriting"))),
 			("InputSettings", () => Simple<InputSettings>("InputSettings")),
 			("MovementSettings", MovementSettingsPrefab),
-			("SpecialsSettings", () => Simple<SpecialsSettings>("SpecialsSettings")),
+			("SpecialsSettings", Specials.SpecialsSettingsPrefab),
 			("SpellsSettings", () => Simple<SpellsSettings>("SpellsSettings")),
 			("TutorialSettings", () => Simple<TutorialSettings>("TutorialSettings",
 				("tutorialShieldHeaderTextKey", "TutorialShield_Header"),
