@@ -10,6 +10,6 @@ public enum Action : int
 	CANCEL_ATTACK = 7,
 	SPECIAL_ATTACK = 8,
 	END_TURN = SKIP,
-	ACTION_B = 10,
+	ACTION_B = SKIP,
 	CAST = SKIP
 }

@@ -230,6 +230,22 @@ public class SpecialAttackTest : CampaignFightTest
 		Assert.Equal(1, PlayerPrefs.GetInt("SpecialAttackUsed_Undead"));
 	}
 
+	[Fact]
+	public void SkeletonsStoppedMidScrapeRaiseNothing()
+	{
+		EnterFight(hero: "Mage", attackLevel: 1);
+		RunUntilTurnOf("PlayerUnit_01");
+		int units = BattleMaster.Instance.UnitsController.getPlayerUnits().Count;
+		UseSpecial();
+		Run("frames 2");
+		Assert.True(GameGUIController.Instance.HelperTexture.activeInHierarchy);
+
+		// Skip while the symbol is still there ends the scrape as failed.
+		Run("click SkipButton\nframes 2");
+		Assert.False(GameGUIController.Instance.HelperTexture.activeInHierarchy);
+		Assert.Equal(units, BattleMaster.Instance.UnitsController.getPlayerUnits().Count);
+	}
+
 	/// <summary>A tap on a board cell, where the main camera shows it.</summary>
 	string TapCell(int x, int y)
 	{

@@ -11,7 +11,8 @@ namespace Host
 		/// A hero: the world walker (PlayerEntity driven by PlayerControllerAttribute, on a
 		/// CharacterController, animated through EntityAnimationController and an Animator on its mesh)
 		/// and the board mage of its kind (PlayerPaladin, PlayerMage or PlayerElfMage) on the same
-		/// object, as BattleMaster and PlayerStats find them on "Player". The PlayerEntity comes first,
+		/// object, as BattleMaster and PlayerStats find them on "Player"; like every mage it summons its
+		/// hidden units at a battle's start (UnitSummonVisualsController). The PlayerEntity comes first,
 		/// so GetComponent&lt;Entity&gt;() gives the walker.
 		/// </summary>
 		static GameObject Hero(string name, PlayerCharacterType type)
@@ -25,6 +26,7 @@ namespace Host
 			Build.Add<PlayerEntity>(go, ("mesh", mesh), ("_unitType", BoardEntityType.Undefined));
 			Build.Add<EntityAnimationController>(go, ("animator", mesh.GetComponent<Animator>()));
 			Build.Add<PlayerControllerAttribute>(go);
+			Build.Add<UnitSummonVisualsController>(go);
 
 			List<BoardEntityType> army;
 			switch (type)

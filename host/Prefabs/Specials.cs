@@ -17,8 +17,8 @@ namespace Host
 
 		/// <summary>
 		/// Registers the specials' resources. Engine.Reset (HostSetup.Setup) clears them, and a
-		/// prefab is built on its first Resources.Load, so this runs with each campaign level's
-		/// battle (CampaignLevelScene.AddBattle), before any special can start.
+		/// prefab is built on its first Resources.Load, so this runs with each arena
+		/// (BattleSetup.BuildArena), before any special can start.
 		/// </summary>
 		public static void RegisterAll()
 		{
@@ -26,7 +26,6 @@ namespace Host
 			Engine.RegisterPrefab(BubblePath, () => Complete(Bubble()));
 			foreach (string name in GameData.ScrapeSymbols)
 				Engine.RegisterResource("Specials/" + name, ScrapeSymbol(name));
-			AddSpecialSounds();
 		}
 
 		/// <summary>The unit types with a special attack (an IEntitySpecialAttack of their own).</summary>
@@ -36,21 +35,6 @@ namespace Host
 			BoardEntityType.Undead, BoardEntityType.Ghost, BoardEntityType.DeathAngel,
 			BoardEntityType.ElfCrossbowman, BoardEntityType.ElfAssassin, BoardEntityType.Troll,
 		};
-
-		/// <summary>
-		/// A special attack plays its owner's special-attack sound (owner.GetComponent&lt;BoardEntitySounds&gt;()):
-		/// the unit prefabs ("Characters/&lt;Type&gt;", registered by the arena) that lack the component get
-		/// it, with the "&lt;Type&gt;_SpecialAttack" sound group.
-		/// </summary>
-		static void AddSpecialSounds()
-		{
-			foreach (BoardEntityType type in WithSpecial)
-			{
-				GameObject unit = Resources.Load(Prefabs.CharactersFolder + type) as GameObject;
-				if (unit != null && unit.GetComponent<BoardEntitySounds>() == null)
-					Build.Add<BoardEntitySounds>(unit, ("specialAttackSound", type + "_SpecialAttack"));
-			}
-		}
 
 		static GameObject Complete(GameObject root)
 		{

@@ -45,16 +45,6 @@ namespace Host
 				BoardEntityType t = type;
 				Register(path, () => BoardUnit(t));
 			}
-
-			// The heroes are the player's board mage: like every mage they summon their hidden units
-			// at the battle's start. (To move into Hero() in Characters.cs: the hero prefabs are
-			// loaded before any battle builder runs, so the component is added to the loaded assets.)
-			foreach (string hero in new[] { "Paladin", "Mage", "Elf" })
-			{
-				GameObject asset = Resources.Load(HeroesFolder + hero) as GameObject;
-				if (asset != null && asset.GetComponent<UnitSummonVisualsController>() == null)
-					asset.AddComponent<UnitSummonVisualsController>();
-			}
 		}
 
 		/// <summary>An obstacle: BoardElement of that size with a collider over its cells, on the arena-collision layer.</summary>
@@ -76,7 +66,8 @@ namespace Host
 		/// A board unit: the component named after its type (GetComponent("&lt;Type&gt;")) on a
 		/// CharacterController, its model "Mesh" first (the collider a tap selects, on the units layer
 		/// 10, child of the entity as BoardInputController expects), animated through
-		/// EntityAnimationController. Mages also summon their hidden units (UnitSummonVisualsController).
+		/// EntityAnimationController; a unit with a special attack plays its "&lt;Type&gt;_SpecialAttack" sound
+		/// (BoardEntitySounds). Mages also summon their hidden units (UnitSummonVisualsController).
 		/// </summary>
 		static GameObject BoardUnit(BoardEntityType type)
 		{
@@ -92,6 +83,8 @@ namespace Host
 			GameObject mark = Build.Go("SelectionMark", go);
 			Fields.Set(entity, "selectionMark", Build.Add<EntityMark>(mark));
 			Build.Add<EntityAnimationController>(go, ("animator", mesh.GetComponent<Animator>()));
+			if (System.Array.IndexOf(Specials.WithSpecial, type) >= 0)
+				Build.Add<BoardEntitySounds>(go, ("specialAttackSound", type + "_SpecialAttack"));
 			if (entity is Undead)
 			{
 				// The skeleton keeps its object on death: its regular model gives way to a heap of bones.

@@ -22,7 +22,8 @@
 //       object, every widget set; also the TextPopperSpawner. Set it on the hub as "battleGUI".
 //   BattlePopupController popup = BattleSetup.BuildBattlePopup(hubObject);     (hub's "battlePopup")
 //   FightPropertiesNPC side = BattleSetup.FightProperties(go, GameData.FightSide);
-// Prefabs.RegisterUnits() registers the "Characters/<Type>" unit prefabs (BuildArena calls it).
+// Prefabs.RegisterUnits() registers the "Characters/<Type>" unit prefabs, Specials.RegisterAll() the
+// special attacks' resources (BuildArena calls both).
 //
 // Slots other areas fill in their own files (`static partial void X(...)` in BattleSetup):
 //   AddSpellsAndCards(Arena)   the EffectsDatabase's spells and cards, the spellbook slots' items
@@ -42,7 +43,6 @@ namespace Host
 			// The world map stays on during a fight (BattleMaster's `world` is left empty): its
 			// entities are frozen, and the map triggers keep the coroutines that hold the hero.
 			BattleSetup.Arena arena = BattleSetup.BuildArena(level.Arena, false);
-			Specials.RegisterAll();
 			Fields.Set(arena.BattleArena, "worldMapObject", level.World);
 			LastArena = arena;
 
@@ -93,6 +93,7 @@ namespace Host
 		public static Arena BuildArena(GameObject parent, bool battleActive)
 		{
 			Prefabs.RegisterUnits();
+			Specials.RegisterAll();
 			var a = new Arena { Root = parent };
 
 			Vector3 boardCentre = GameData.BoardCentre;

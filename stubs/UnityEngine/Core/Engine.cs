@@ -476,6 +476,7 @@ namespace UnityEngine
 						DestroyGameObject(go);
 					}
 				}
+				bool startup = loadedLevel < 0 && index == 0;
 				loadedLevel = index;
 				loadedLevelName = sceneNames[index];
 				levelLoadTime = time;
@@ -493,7 +494,8 @@ namespace UnityEngine
 					deferDepth--;
 				}
 				RefreshAll();
-				foreach (Component c in liveComponents.ToArray())
+				// The player's start (the first scene of the build, loaded first) gets no OnLevelWasLoaded, as in Unity.
+				foreach (Component c in startup ? new Component[0] : liveComponents.ToArray())
 				{
 					if (!c.destroyed && c.go.activeInHierarchy)
 					{
