@@ -27,6 +27,9 @@ namespace Host
 		/// <summary>FightCamera's battlegroundZPosition (its default): the local z it gives the arena centre.</summary>
 		public const float FightCameraBattlegroundZ = 10.5f;
 
+		/// <summary>CameraSettings' fight camera profiles (otherwise their defaults): the player may pinch-zoom.</summary>
+		public const bool FightCameraPlayerZoom = true;
+
 		/// <summary>One side of a fight, as FightPropertiesNPC held it in the inspector.</summary>
 		public sealed class FightSide
 		{

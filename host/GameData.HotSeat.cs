@@ -8,21 +8,23 @@ namespace Host
 	{
 		#region Hot seat and test fight
 
-		/// <summary>HotSeatsData.player1: a necromancer with death angels and skeletons.</summary>
+		/// <summary>HotSeatsData.player1: a necromancer with death angels and skeletons, and a card.</summary>
 		public static readonly FightSide HotSeatPlayer1 = new FightSide
 		{
 			Mage = BoardEntityType.PlayerMage,
 			MageLevel = 1,
 			Units = { (BoardEntityType.DeathAngel, 4), (BoardEntityType.Undead, 3) },
+			Cards = { "Strength" },
 		};
 
-		/// <summary>HotSeatsData.player2: a weaker necromancer with a ghost.</summary>
+		/// <summary>HotSeatsData.player2: a weaker necromancer with a ghost, and a card.</summary>
 		public static readonly FightSide HotSeatPlayer2 = new FightSide
 		{
 			Mage = BoardEntityType.EnemyMage,
 			MageLevel = 1,
 			MageHP = 12,
 			Units = { (BoardEntityType.Ghost, 1) },
+			Cards = { "Plague" },
 		};
 
 		/// <summary>FightTests.player1: the paladin with templars.</summary>

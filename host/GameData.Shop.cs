@@ -11,6 +11,9 @@ namespace Host
 		public static readonly Vector3 ShopTriggerPosition = new Vector3(-7f, 0f, 4f);
 		public const float ShopTriggerRadius = 1f;
 
+		/// <summary>Where the market stands: a ShopTrigger without ShopDefinitions (cards and coins tabs shown).</summary>
+		public static readonly Vector3 MarketTriggerPosition = new Vector3(-4f, 0f, 7f);
+
 		/// <summary>ShopDefinitions.shopUnitsAllowed: the Paladin's units the stall has (each bought one by one).</summary>
 		public static readonly (BoardEntityType type, int stock)[] ShopStock =
 		{

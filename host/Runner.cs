@@ -245,7 +245,7 @@ namespace Host
 			return cam.WorldToScreenPoint(go.transform.position);
 		}
 
-		/// <summary>Prints the scene, GameMaster's state, and every active label, sprite and GUIText with its path.</summary>
+		/// <summary>Prints the scene, GameMaster's state, and every active label, sprite, slider, checkbox and GUIText with its path.</summary>
 		public static void PrintScreen()
 		{
 			TextWriter o = Out;
@@ -266,6 +266,10 @@ namespace Host
 					if (sprite.enabled)
 						o.WriteLine("sprite " + PathOf(go) + " " + sprite.spriteName);
 				}
+				foreach (UISlider slider in go.GetComponents<UISlider>())
+					o.WriteLine("slider " + PathOf(go) + " " + Num(slider.sliderValue));
+				foreach (UICheckbox box in go.GetComponents<UICheckbox>())
+					o.WriteLine("checkbox " + PathOf(go) + " " + (box.isChecked ? "true" : "false"));
 				foreach (GUIText text in go.GetComponents<GUIText>())
 				{
 					if (text.enabled)

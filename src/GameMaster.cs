@@ -623,13 +623,13 @@ public class GameMaster : MonoBehaviour
 
     void OnLevelWasLoaded(int _levelIndex)
     {       
-        // Heading out of gameplay scenes clears the hot-seat and test flags so they don't leak into
-        // the next session (the scene loader on the way to a gameplay scene keeps them).
-        if (!GameLevelNames.IsAGameplayLevel(LevelToLoad)) {
+        // Heading anywhere but the hot-seat scene clears the hot-seat and test flags so they don't
+        // leak into the next session (the scene loader on the way to the hot-seat scene keeps them).
+        if (!GameLevelNames.HotSeat.Equals(LevelToLoad)) {
             Instance.HotSeats = false;
             Instance.TestGame = false;
         }
-        else if (FreeCameraAccelerometerInput.Instance != null) {
+        if (GameLevelNames.IsAGameplayLevel(Application.loadedLevelName) && FreeCameraAccelerometerInput.Instance != null) {
             FreeCameraAccelerometerInput.Instance.RecalibrateZeroPoint();
         }
 

@@ -1,6 +1,6 @@
 // Issue 17: the end of a campaign fight, won (results, XP and level, army and cards written back, the
 // way back to the map, the fight NPC's outcomes with their popups, the save, the achievements as hits
-// land) and lost (the level reloads). The level's fight NPC gets the battle-end data's weak (or
+// land), retried from the results screen, and lost (the level reloads). The level's fight NPC gets the battle-end data's weak (or
 // overwhelming) enemy, so that the fight is decided by attacks within a few turns.
 using System.Collections.Generic;
 using System.Globalization;
@@ -138,6 +138,28 @@ public class BattleEndTest : HostTest
 		// The last popup closed: on to the next level, the card saved on the way.
 		Assert.Contains("scene Level_09_Act2_chapter_2", Run("click Close\nwait 6\nscreen"));
 		Assert.Equal("Strength_0", PlayerPrefs.GetString("Mage_PlayerCards_01"));
+	}
+
+	[Fact]
+	public void RetryOnTheResultsScreenSetsTheSameFightUpAgain()
+	{
+		WithEnemy(GameData.WeakFightNPC);
+		EnterFight("Level_08_Act2_chapter_1");
+		BoardEntity mage = Units.getEnemyUnits().Single();
+		Vector2 mageAt = mage.Properties.BoardPosition;
+		for (int i = 0; i < 60 && Runner.FindActiveOrNull("BattleResults") == null; i++)
+			PlayTurn(true);
+		Assert.Contains("BattleResults/RetryButton", Run("wait 5\nscreen"));
+
+		// The same fight from its start: the enemy mage whole on its cell, the ghosts' turn first.
+		Run("click RetryButton\nwait 4");
+		Assert.Equal(GameMaster.GameState.FIGHT, GameMaster.Instance.GetGameState());
+		Assert.IsType<InBattleState>(BattleMaster.Instance.BattleFSM.CurrentBattleState);
+		BoardEntity again = Units.getEnemyUnits().Single();
+		Assert.Equal(GameData.WeakFightNPC.MageHP, again.Properties.HP);
+		Assert.Equal(mageAt, again.Properties.BoardPosition);
+		Assert.Equal("PlayerUnit_02", Units.getCurrentUnit().name);
+		Assert.Equal(0, PlayerData.Instance.Stats.XP);
 	}
 
 	[Fact]

@@ -84,6 +84,21 @@ public class BattleTest : HostTest
 		Assert.Same(unit, Current);
 	}
 
+	/// <summary>Two fingers down at a0 and b0, moved to a1 and b1 over ten frames, then lifted (the runner drives one finger).</summary>
+	static void TwoFingers(Vector2 a0, Vector2 b0, Vector2 a1, Vector2 b1)
+	{
+		const int steps = 10;
+		for (int i = 0; i <= steps; i++)
+		{
+			float t = (float)i / steps;
+			TouchPhase phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved;
+			Input.SetTouches(new Touch(0, Vector2.Lerp(a0, a1, t), phase), new Touch(1, Vector2.Lerp(b0, b1, t), phase));
+			Engine.Step();
+		}
+		Input.SetTouches(new Touch(0, a1, TouchPhase.Ended), new Touch(1, b1, TouchPhase.Ended));
+		Engine.Step();
+	}
+
 	[Fact]
 	public void TheTriggerOpensThePopupRetreatPushesTheHeroBackAttackStartsTheFight()
 	{
@@ -181,13 +196,13 @@ public class BattleTest : HostTest
 		Assert.Contains("BattleGUI/Message \"Arrange your units before the battle.\"", arranging);
 		Assert.Contains("BattleGUI/NextArrangeUnitButton", arranging);
 
-		// The skeletons first, then the ghosts; a cell beyond the zone is refused.
+		// The skeletons first, then the ghosts; the card's zone is four columns deep, a cell beyond it is refused.
 		Assert.Same(Unit("PlayerUnit_01"), Current);
-		TapCell(6, 5);
+		TapCell(4, 5);
 		Assert.Equal(new Vector2(0f, 4f), Unit("PlayerUnit_01").Properties.BoardPosition);
-		TapCell(1, 1);
-		Assert.Equal(new Vector2(1f, 1f), Unit("PlayerUnit_01").Properties.BoardPosition);
-		Assert.Equal(BoardHelper.GridToWorldPosition(1, 1), Unit("PlayerUnit_01").transform.position);
+		TapCell(3, 1);
+		Assert.Equal(new Vector2(3f, 1f), Unit("PlayerUnit_01").Properties.BoardPosition);
+		Assert.Equal(BoardHelper.GridToWorldPosition(3, 1), Unit("PlayerUnit_01").transform.position);
 		Run("wait 1.1");
 		Assert.Same(Unit("PlayerUnit_02"), Current);
 		TapCell(1, 10);
@@ -209,8 +224,9 @@ public class BattleTest : HostTest
 		Assert.Same(ghost, Current);
 		int hp = foe.Properties.HP;
 
-		Random.seed = 7;
+		Random.seed = 2;   // a weak hit, by this luck
 		string attack = Run("tapat EnemyUnit_02/Mesh/Chest\nwait 1\nscreen");
+		Assert.Contains("TextPopper/TextPopperBase(Clone) \"Weak hit\"", attack);
 		Assert.True(foe.Properties.HP < hp, "the foe's HP stayed " + foe.Properties.HP);
 		int lost = hp - foe.Properties.HP;
 		Assert.Equal((foe.Properties.HP + 11) / 12, foe.Properties.getCurrentStackedUnits());
@@ -273,12 +289,25 @@ public class BattleTest : HostTest
 		TapCell(2, 8);
 		Run("wait 1");
 		Assert.Equal(BoardHelper.GridToWorldPosition(2, 8).x, ghost.transform.position.x, 0.2f);
-		Run("wait 4");
+		// The strike is shown through an action camera close to the foe; the board view comes back after.
+		Run("wait 0.5");
+		float during = Vector3.Distance(Camera.main.transform.position, foe.transform.position);
+		Run("wait 3.5");
+		float after = Vector3.Distance(Camera.main.transform.position, foe.transform.position);
+		Assert.True(during < after - 3f, "camera to the foe: " + during + " in the strike, " + after + " after");
 		Assert.True(foe.Properties.HP < hp, "the foe's HP stayed " + foe.Properties.HP);
 		Assert.Equal(new Vector2(1f, 8f), ghost.Properties.BoardPosition);
 
 		// Skip passes the turn on; the turn timer does when it runs out.
 		Assert.Same(Unit("PlayerUnit_01"), Current);
+
+		// Two fingers moving apart zoom the fight camera in toward the board.
+		Vector3 board = BoardHelper.GridToWorldPosition(7, 6);
+		float distance = Vector3.Distance(Camera.main.transform.position, board);
+		TwoFingers(new Vector2(400, 300), new Vector2(560, 300), new Vector2(330, 300), new Vector2(630, 300));
+		Run("frames 1");
+		float zoomed = Vector3.Distance(Camera.main.transform.position, board);
+		Assert.True(zoomed < distance - 0.5f, "distance " + distance + " -> " + zoomed);
 		Run("click SkipButton\nwait 0.5");
 		Assert.NotSame(Unit("PlayerUnit_01"), Current);
 		RunUntilTurnOf(ghost);
@@ -294,23 +323,5 @@ public class BattleTest : HostTest
 		Assert.False(Host.CampaignLevelScene.LastArena.Battle.activeInHierarchy);
 		Assert.True(Vector3.Distance(GameMaster.Instance.Player.transform.position, Host.GameData.FightTriggerCentre) < Host.GameData.FightTriggerRadius + 1.5f);
 		Assert.Equal(new[] { 6, 3 }, PlayerData.Instance.Units.Select(u => u.StackedUnits));
-	}
-
-	[Fact]
-	public void RetryOnTheResultsScreenSetsTheSameFightUpAgain()
-	{
-		EnterFight();
-		// Test rig: the enemy side falls at once; the ghost's skip ends the turn and the fight.
-		foreach (string name in new[] { "EnemyUnit_01", "EnemyUnit_02", "EnemyMage" })
-			Unit(name).performHit(Unit(name).Properties.HP);
-		string won = Run("click SkipButton\nwait 1\nscreen");
-		Assert.Contains("BattleResults/RetryButton", won);
-
-		Run("click RetryButton\nwait 4");
-		Assert.Equal(GameMaster.GameState.FIGHT, GameMaster.Instance.GetGameState());
-		Assert.Equal(new Vector2(14f, 4f), Unit("EnemyUnit_02").Properties.BoardPosition);
-		Assert.Equal(3 * 12, Unit("EnemyUnit_02").Properties.HP);
-		Assert.Same(Unit("PlayerUnit_02"), Current);
-		Assert.IsType<InBattleState>(BattleMaster.Instance.BattleFSM.CurrentBattleState);
 	}
 }

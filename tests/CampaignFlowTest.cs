@@ -36,6 +36,7 @@ public class CampaignFlowTest : HostTest
 		Assert.Equal(50, PlayerPrefs.GetInt("Paladin_Player_Gold"));
 		Assert.Equal("Pesant", PlayerPrefs.GetString("Paladin_PlayerUnits_Unit_01"));
 		Assert.Equal(5, PlayerPrefs.GetInt("Paladin_PlayerUnits_UnitStacked_01"));
+		Assert.Equal("Fireball", PlayerPrefs.GetString("Paladin_PlayerSpells_Spell_01"));
 		Assert.Equal("Level_04_Prologue", PlayerPrefs.GetString("SpawnLevel"));
 		Assert.Equal(0.3f, PlayerPrefs.GetFloat("KEY_MUSIC_VOLUME"), 3);
 		Assert.Equal(0, PlayerPrefs.GetInt("USE_FREE_CAMERA"));

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
-/// <summary>Issue 16, cards: the hero's battle cards, from the spellbook's cards tab or fixed.</summary>
+/// <summary>Issue 16, cards: the hero's battle cards from the spellbook's cards tab (the fixed ArrangeUnits card: BattleTest).</summary>
 public class CardTest : SpellFightTest
 {
 	public CardTest(ITestOutputHelper log) : base(log)
@@ -35,27 +35,5 @@ public class CardTest : SpellFightTest
 				Assert.InRange(lost[i], 3, 4);
 		}
 		Assert.Equal(new[] { "Strength" }, Hero.Cards);
-	}
-
-	[Fact]
-	public void TheFixedCardAppliesAtTheBattleStart()
-	{
-		Start(Prologue);
-		PlayerPrefs.SetInt("WalkTutorialPassed", 1);
-		PlayerPrefs.SetInt(TutorialController.TUTORIAL_PLAYED, 1);
-		RunLogged("wait 1");
-		PlayerData.Instance.addCard("ArrangeUnits");
-		PlayerData.Instance.saveData();
-		GameMaster.Instance.Player.transform.position = Host.Runner.FindActive("FightNPC").transform.position;
-
-		string output = RunLogged("wait 1\nclick AttackButton\nwait 3\nscreen");
-
-		Assert.Contains("Message \"Arrange your units before the battle.\"", output);
-		Assert.Contains("NextArrangeUnitButton/Label \"Next unit\"", output);
-		// The card's arrange zone is four columns deep (two without it).
-		var columns = Host.Runner.FindActive("BoardField").GetComponentsInChildren<Transform>()
-			.Where(t => t.name.EndsWith("Field(Clone)"))
-			.Select(t => BoardHelper.WorldToGridPosition(t.position).x).Distinct().ToList();
-		Assert.Equal(4, columns.Count);
 	}
 }

@@ -29,6 +29,7 @@ public class CharacterCardTest : HostTest
 		Assert.Equal("150/" + GameData.XpPerLevel[2], Label("HeroTab/XP"));
 		Assert.Equal("3", Label("HeroTab/StatPoints"));
 		Assert.Equal("Cedric", Label("HeroTab/HeroName"));
+		Assert.Equal("Teleport", Label("HeroTab/HeroSpellName"));   // CharacterDependentText: Cedric's spell
 
 		Run("click MagicPlus\nclick AttackPlus\nclick DefensePlus");
 		Assert.Equal("0", Label("HeroTab/StatPoints"));

@@ -43,6 +43,7 @@ public class DialogueTest : HostTest
 		Assert.Contains("state DIALOGUE", poor);
 		Assert.Contains("Dialogue begin", poor);
 		Assert.Contains(Text("Greeting"), poor);
+		Assert.Contains("DialoguesGUI/LeftName/Label \"" + LanguageManager.Instance.getValue(GameData.DialogueSpeakers[0]) + "\"", poor);
 		Assert.Contains(Text("Request_0"), poor);
 		Assert.Contains(Text("Request_1"), poor);
 		Assert.Contains(Text("Poor"), poor);
@@ -69,6 +70,11 @@ public class DialogueTest : HostTest
 		Assert.True(bridge.activeSelf);
 		Assert.Contains("state FIGHT_POPUP", reward);
 		Assert.Contains(LanguageManager.Instance.getValue("BattlePopup_Retreat"), reward);
+		// The villager does not start again while the fight popup is open.
+		GameMaster.Instance.Player.transform.position = GameData.DialogueTriggerPosition;
+		string popupOpen = Run("wait 1\nscreen");
+		Assert.DoesNotContain("Dialogue begin", popupOpen);
+		Assert.Contains("state FIGHT_POPUP", popupOpen);
 		Assert.Contains("state WORLD_MAP", Run("click RetreatButton\nwait 1\nscreen"));
 
 		// The end of the dialogue saved the profile with the card.

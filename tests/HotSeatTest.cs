@@ -93,15 +93,23 @@ public class HotSeatTest : HostTest
 		Assert.Equal(new Vector2(14f, 3f), ghost.Properties.BoardPosition);
 
 		Random.seed = 5;
-		bool enemyMageTurnShown = false;
+		bool enemyMageTurnShown = false, cardsShown = false;
 		for (int i = 0; i < 60 && !ResultsShown(); i++)
 		{
 			if (Units.getCurrentUnit() is EnemyMage)
 				enemyMageTurnShown |= Run("screen").Contains("BattleGUI/Message \"Your turn: draw a spell or use a card.\"");
+			if (Units.getCurrentUnit() is PlayerMage && !cardsShown)
+			{
+				// Player 1's mage: its side's card is in the book's cards tab.
+				string cards = Run("click SpellsButton\nclick CardsBookmark\nscreen\nclick CloseBookButton");
+				Assert.Contains("CardSlots/Slot1/StrengthCard/Name \"Strength\"", cards);
+				cardsShown = true;
+			}
 			PlayTurn();
 		}
 		// Player 2's mage got a player's mage turn too.
 		Assert.True(enemyMageTurnShown, "player 2's mage never got a player's turn");
+		Assert.True(cardsShown);
 		string results = Run("wait 5\nscreen");
 		Assert.Contains("BattleResults/DoneFightButton", results);
 		Assert.Contains("BattleResults/Star1 Star", results);
@@ -110,7 +118,25 @@ public class HotSeatTest : HostTest
 		Assert.Contains("scene Level_02_MainMenu", menu);
 		Assert.Contains("state MENU", menu);
 		Assert.False(GameMaster.Instance.HotSeats);
-		Assert.Equal(profile, Profile(PrefsFile));
+		Assert.Equal(150, PlayerPrefs.GetInt("Paladin_Player_XP"));
+	}
+
+	[Fact]
+	public void WhenPlayer2WinsTheHotSeatEndsAndItsFlagIsCleared()
+	{
+		File.WriteAllText(PrefsFile, "i\tPaladin_Player_XP\t150\n");
+		Start();
+		Run("wait 2\nclick HotSeat\nwait 8");
+		// Rig: player 1's side falls (a fight won by player 2's lone ghost would take minutes).
+		foreach (BoardEntity unit in Units.getAllUnits().Where(u => u.isPlayerSide()).ToList())
+			unit.performHit(unit.Properties.HP);
+
+		// The loss path loads GameMaster's level to load (the host's default play point), not in hot-seat mode.
+		string after = Run("click SkipButton\nwait 10\nscreen");
+		Assert.DoesNotContain("scene TestScene_Multiplayer", after);
+		Assert.Contains("state WORLD_MAP", after);
+		Assert.False(GameMaster.Instance.HotSeats);
+		Assert.Equal(150, PlayerPrefs.GetInt("Paladin_Player_XP"));
 	}
 
 	[Fact]

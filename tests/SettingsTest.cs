@@ -72,5 +72,11 @@ public class SettingsTest : HostTest
 		Run("wait 2\ncheck FreeCamera false\nclick NewGame");
 		Assert.Equal(0, PlayerPrefs.GetInt(SettingDependentState.Key.USE_FREE_CAMERA.ToString(), -1));
 		Assert.False(CameraSettings.Instance.ShouldUseFreeCamera());
+
+		// The next level's world camera goes without it: the free-camera node switches itself off.
+		Run("wait 20");
+		Assert.Equal("Level_04_Prologue", Application.loadedLevelName);
+		Assert.Null(Runner.FindActiveOrNull("FreeCamera"));
+		Assert.Null(FreeCameraInputFacade.Instance);
 	}
 }

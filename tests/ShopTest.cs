@@ -3,8 +3,8 @@ using Host;
 using Xunit;
 
 /// <summary>
-/// Issue 19: the hero walks into the stall, the HUD opens the shop with its stock, a unit is bought;
-/// the refusal rules; the stock kept over a reload.
+/// Issue 19: the hero walks into the stall, the HUD opens the shop with its stock, a unit is bought
+/// and kept over a reload; the refusal rules; the market's cards and coins tabs.
 /// </summary>
 public class ShopTest : HostTest
 {
@@ -37,7 +37,7 @@ public class ShopTest : HostTest
 	}
 
 	[Fact]
-	public void BuyingAUnitTakesItsPriceAddsItAndLowersTheStock()
+	public void BuyingAUnitTakesItsPriceAddsItLowersTheStockAndAReloadKeepsThem()
 	{
 		string shop = OpenShop(100);
 		Assert.Contains(Unit + "/Price \"" + Price + "\"", shop);
@@ -54,6 +54,15 @@ public class ShopTest : HostTest
 		string closed = Run("click Back\nwait 1\nscreen");
 		Assert.Contains("HUD/CharacterCardButton", closed);
 		Assert.Contains("state WORLD_MAP", closed);
+
+		// Closing saved the profile and the stock: a continue keeps both.
+		Restart();
+		Run("wait 2\nclick Continue\nwait 8");
+		string again = Run("tapat " + WorldShop.TriggerName + "\nwait 3\nscreen");
+		Assert.Contains("scene " + Level, again);
+		Assert.Equal(stock - 1, Stock(again));
+		Assert.Equal(1, Stack("Pesant"));
+		Assert.Equal(100 - Price, PlayerData.Instance.Stats.Gold);
 	}
 
 	/// <summary>Not enough gold, or three stacks already (none of them peasants): the fail sound, nothing changes.</summary>
@@ -78,18 +87,22 @@ public class ShopTest : HostTest
 		Assert.Equal(Stock(shop), Stock(refused));
 	}
 
+	/// <summary>The market (a shop trigger without stock) shows the hero's units and the cards and coins tabs: a card for its cost, coins for nothing.</summary>
 	[Fact]
-	public void TheUnitAndTheLowerStockStayAfterAReload()
+	public void TheMarketSellsACardForItsCostAndGivesCoins()
 	{
-		int stock = Stock(OpenShop(100));
-		Run("click " + Unit + "\nwait 0.5\nclick Back\nwait 1");
+		Start(Level);
+		Run("wait 3");
+		PlayerData.Instance.addGold(100 - PlayerData.Instance.Stats.Gold);
+		// Its army tab lists only the hero's faction (GameMaster.IsUnitAdequateForPlayer).
+		string army = Run("tapat " + WorldShop.MarketName + "\nwait 3\nscreen");
+		Assert.Contains("Grid/Unit_Pesant/Price \"" + Price + "\"", army);
+		Assert.DoesNotContain("Grid/Unit_Undead/", army);
+		string card = Run("click CardsButton\nclick Card_" + GameData.ShopCard + "\nscreen");
+		Assert.Contains("card bought: Card_Desc_" + GameData.ShopCard, card);
+		Assert.Contains("Items/Gold \"" + (100 - GameData.ShopCardCost) + "\"", card);
 
-		Restart();
-		Run("wait 2\nclick Continue\nwait 8");
-		string shop = Run("tapat " + WorldShop.TriggerName + "\nwait 3\nscreen");
-		Assert.Contains("scene " + Level, shop);
-		Assert.Equal(stock - 1, Stock(shop));
-		Assert.Equal(1, Stack("Pesant"));
-		Assert.Equal(100 - Price, PlayerData.Instance.Stats.Gold);
+		Run("click CoinsButton\nclick Coins");
+		Assert.Equal(100 - GameData.ShopCardCost + GameData.ShopCoins, PlayerData.Instance.Stats.Gold);
 	}
 }

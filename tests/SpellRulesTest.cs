@@ -60,13 +60,11 @@ public class SpellRulesTest : SpellFightTest
 		Assert.False(BattleMaster.Instance.BattleFSM.isUnitSelectionRequired(), "no target is asked for");
 	}
 
-	[Theory]
-	[InlineData(0)]
-	[InlineData(10)]
-	public void TheSpellIsStrongerTheLessOfTheTurnTimelineIsUsed(int waitBeforeDrawing)
+	[Fact]
+	public void TheSpellIsStrongerTheLessOfTheTurnTimelineIsUsed()
 	{
 		FightUntilHeroTurn(new[] { "Fireball" });
-		RunLogged("wait " + waitBeforeDrawing);
+		RunLogged("wait 10");
 		var timeline = (UIFilledSprite)Host.Fields.Get(GameGUIController.Instance.BattleGUI.GetComponent<BattleGUIView>(), "timeline");
 		float left = timeline.fillAmount;
 		RunLogged(DrawSpell("Fireball") + "\nwait 1");

@@ -54,6 +54,9 @@ public class TutorialTest : SpellFightTest
 		PlayerPrefs.SetInt("WalkTutorialPassed", 1);
 		PlayerPrefs.SetInt(TutorialController.TUTORIAL_PLAYED, 1);
 		RunLogged("wait 1");
+		// Crossbowmen bought at the prologue's stall: the peasants move first, the crossbowmen shoot.
+		PlayerData.Instance.addUnit(BoardEntityType.Crossbowman.ToString(), 3);
+		PlayerData.Instance.saveData();
 		GameMaster.Instance.Player.transform.position = Host.Runner.FindActive("TutorialFightNPC").transform.position;
 		RunLogged("wait 1\nclick AttackButton\nwait 6");
 		BoardEntity unit = BattleMaster.Instance.UnitsController.getCurrentUnit();
@@ -75,6 +78,18 @@ public class TutorialTest : SpellFightTest
 		Assert.Contains("Tutorial2/ShotActionLabel/Label \"Tap an enemy to shoot at it.\"", shot);
 		int arrows = shot.Split('\n').Count(l => l.Contains("Tutorial2/Arrow(Clone)/Sprite"));
 		Assert.Equal(BattleMaster.Instance.UnitsController.getEnemyUnits().Count, arrows);
+
+		// The second unit (the crossbowmen) shoots as asked; the arrows and the label go.
+		BoardEntity shooter = BattleMaster.Instance.UnitsController.getCurrentUnit();
+		Assert.Equal(BoardEntityType.Crossbowman, shooter.Properties.Type);
+		Vector2 stand = shooter.Properties.BoardPosition;
+		Vector3 free = Camera.main.WorldToScreenPoint(BoardField.Instance.TryGetNodeAt(stand + new Vector2(1f, 0f)).WorldPosition);
+		RunLogged("tap " + free.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " "
+			+ free.y.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\nwait 3");
+		Assert.Equal(stand, shooter.Properties.BoardPosition);   // the tiles are blocked: no walking off
+		string after = RunLogged("tapat " + BattleMaster.Instance.UnitsController.getEnemyUnits().Last().name + "/Mesh/Chest\nwait 4\nscreen");
+		Assert.DoesNotContain("Tutorial2/ShotActionLabel", after);
+		Assert.DoesNotContain("Tutorial2/Arrow(Clone)/Sprite", after);
 	}
 
 	[Theory]

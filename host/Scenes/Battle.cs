@@ -58,6 +58,17 @@ namespace Host
 			}
 
 			BattleSetup.FightNpc(level.Triggers, "FightNPC", GameData.FightTriggerCentre, GameData.FightTriggerRadius, GameData.LevelFightNPC, arena);
+
+			// The level's CameraSettings (built with its cameras): the fight camera's profiles let
+			// the player pinch-zoom.
+			foreach (GameObject go in Engine.AllGameObjects)
+			{
+				CameraSettings settings = go.GetComponent<CameraSettings>();
+				if (settings == null)
+					continue;
+				Fields.Set(settings, "fightCamera", Fields.New<CameraProperties>(("allowPlayerZoom", GameData.FightCameraPlayerZoom)));
+				Fields.Set(settings, "fightSquareCamera", Fields.New<CameraProperties>(("allowPlayerZoom", GameData.FightCameraPlayerZoom)));
+			}
 		}
 	}
 
@@ -245,6 +256,30 @@ namespace Host
 				("fightMode", side.Mode));
 		}
 
+		/// <summary>A side's spells and cards (availableSpells, availableCards), looked up in the arena's database.</summary>
+		public static void SpellsAndCards(FightPropertiesNPC props, GameData.FightSide side, EffectsDatabase effects)
+		{
+			var spells = new List<Spell>();
+			var cards = new List<Card>();
+			if (effects != null)
+			{
+				foreach (string s in side.Spells)
+				{
+					Spell spell = effects.getSpell(s);
+					if (spell != null)
+						spells.Add(spell);
+				}
+				foreach (string c in side.Cards)
+				{
+					Card card = effects.getCard(c);
+					if (card != null)
+						cards.Add(card);
+				}
+			}
+			Fields.Set(props, "availableSpells", spells);
+			Fields.Set(props, "availableCards", cards);
+		}
+
 		/// <summary>
 		/// A fight NPC on the map: "NAME" with FightNPC, FightPropertiesNPC and a FightTrigger (a
 		/// sphere trigger on layer 2, so the hero is pushed back out of it radially) at centre. Its
@@ -258,25 +293,7 @@ namespace Host
 			sphere.isTrigger = true;
 			sphere.radius = radius;
 			FightPropertiesNPC props = FightProperties(go, side);
-			var spells = new List<Spell>();
-			var cards = new List<Card>();
-			if (arena != null)
-			{
-				foreach (string s in side.Spells)
-				{
-					Spell spell = arena.Effects.getSpell(s);
-					if (spell != null)
-						spells.Add(spell);
-				}
-				foreach (string c in side.Cards)
-				{
-					Card card = arena.Effects.getCard(c);
-					if (card != null)
-						cards.Add(card);
-				}
-			}
-			Fields.Set(props, "availableSpells", spells);
-			Fields.Set(props, "availableCards", cards);
+			SpellsAndCards(props, side, arena != null ? arena.Effects : null);
 			FightNPC npc = Build.Add<FightNPC>(go,
 				// The arena object itself, without terrain light-probe data: the units are hidden for
 				// their summoning when BattleMaster hands out probe anchors, so they keep the default

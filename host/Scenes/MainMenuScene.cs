@@ -30,9 +30,10 @@ namespace Host
 			Persistent.Settings();
 			Persistent.EnsureGameMaster(AllScenes.Level_02_MainMenu);
 			Host.Build.Add<LanguageManager>(Host.Build.Go("LanguageManager"));
-			// The audio (kept across loads; its music picker plays SoundsSettings' menu playlist here)
-			// and the permanent debug node, made by the first scene that has them.
-			Services.EnsureSound();
+			// The music (kept across loads; its picker plays SoundsSettings' menu playlist here) and the
+			// permanent debug node, made by the first scene that has them. The SoundController comes from
+			// the preloader only: made here on a direct start, its OnLevelWasLoaded would run before its
+			// Start (see Services.EnsureSound), so a direct start goes without it, as a campaign level does.
 			Services.EnsureMusic();
 			Services.EnsureDebugTools();
 

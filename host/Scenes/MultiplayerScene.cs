@@ -11,6 +11,11 @@ namespace Host
 		public static void Build()
 		{
 			Persistent.Settings();
+			// The scene's own CameraSettings (the loader spawns no other one): the fight camera's
+			// profiles let the players pinch-zoom, as in a campaign fight.
+			Host.Build.Add<CameraSettings>(Host.Build.Go("CameraSettings"),
+				("fightCamera", Fields.New<CameraProperties>(("allowPlayerZoom", GameData.FightCameraPlayerZoom))),
+				("fightSquareCamera", Fields.New<CameraProperties>(("allowPlayerZoom", GameData.FightCameraPlayerZoom))));
 			Persistent.EnsureGameMaster(AllScenes.TestScene_Multiplayer);
 			Host.Build.Add<LanguageManager>(Host.Build.Go("LanguageManager"));
 			SideHolders(null);
@@ -30,7 +35,12 @@ namespace Host
 			LevelGui.CompleteHub(level);
 
 			GameObject arenaRoot = Host.Build.Go("BattleArena", null, new Vector3(0f, 0f, 100f));
-			BattleSetup.BuildArena(arenaRoot, true);
+			BattleSetup.Arena arena = BattleSetup.BuildArena(arenaRoot, true);
+
+			// The four sides' spells and cards, from the arena's database.
+			foreach (var (holder, side) in new[] { ("HotSeatsData/Player1", GameData.HotSeatPlayer1), ("HotSeatsData/Player2", GameData.HotSeatPlayer2),
+				("FightTests/Player1", GameData.TestFightPlayer1), ("FightTests/Player2", GameData.TestFightPlayer2) })
+				BattleSetup.SpellsAndCards(GameObject.Find(holder).GetComponent<FightPropertiesNPC>(), side, arena.Effects);
 		}
 
 		/// <summary>

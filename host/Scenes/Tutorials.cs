@@ -184,6 +184,18 @@ namespace Host
 
 		#region the prologue's tutorials
 
+		/// <summary>
+		/// The army fight tutorial's enemies: GameData.ArmyTutorialFight with skeleton bands of the
+		/// Undead type (its EnemyUndead is an EnemyMage in src/, so no such band ever stands on the board).
+		/// </summary>
+		static readonly GameData.FightSide ArmyTutorialFight = new GameData.FightSide
+		{
+			Mage = GameData.ArmyTutorialFight.Mage,
+			MageLevel = GameData.ArmyTutorialFight.MageLevel,
+			Units = { (BoardEntityType.Undead, 2), (BoardEntityType.Undead, 2) },
+			Mode = GameData.ArmyTutorialFight.Mode,
+		};
+
 		static void PrologueTutorials(CampaignLevelScene.Level level, GameGUIController hub)
 		{
 			GameObject battleGui = hub.BattleGUI != null ? hub.BattleGUI.gameObject : null;
@@ -193,7 +205,7 @@ namespace Host
 			if (battleGui != null && arena != null)
 			{
 				Build.Add<ArmyFightTutorial>(Build.Go("ArmyFightTutorial", arena.Battle));
-				BattleSetup.FightNpc(level.Triggers, "TutorialFightNPC", GameData.ArmyTutorialFightCentre, GameData.FightTriggerRadius, GameData.ArmyTutorialFight, arena);
+				BattleSetup.FightNpc(level.Triggers, "TutorialFightNPC", GameData.ArmyTutorialFightCentre, GameData.FightTriggerRadius, ArmyTutorialFight, arena);
 			}
 
 			// Each pulses its button until the button is pressed once: the button's second message ends it.

@@ -1,6 +1,7 @@
 // The campaign level's shop (CampaignLevelScene.AddShop): the shop window beside the HUD (ShopController
 // + ShopModel + ShopView on "Shop", inactive until the HUD opens it) with its army, cards and coins
-// tabs and their ShopMessage buttons, and the stall: a ShopTrigger with its ShopDefinitions stock.
+// tabs and their ShopMessage buttons, the stall: a ShopTrigger with its ShopDefinitions stock, and the
+// market: a ShopTrigger without one (every tab shown).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -26,6 +27,9 @@ namespace Host
 		/// <summary>The stall's object name (the one `tapat` aims at; with its position, the key of the saved stock).</summary>
 		public const string TriggerName = "Stall";
 
+		/// <summary>The shop trigger without a stock definition (all tabs).</summary>
+		public const string MarketName = "Market";
+
 		public static void Add(CampaignLevelScene.Level level)
 		{
 			if (level.Hub == null || level.Hub.HUD == null)
@@ -36,6 +40,7 @@ namespace Host
 			ShopController shop = Window(level.Hub.gameObject);
 			Fields.Set(level.Hub.HUD, "shop", shop);
 			Stall(level);
+			Market(level);
 		}
 
 		/// <summary>
@@ -110,7 +115,9 @@ namespace Host
 			Host.Build.Hitbox(go, 0.35f, 0.5f);
 			Host.Build.Sprite(go, "Portrait", "Portrait_" + type, Vector2.zero);
 			Host.Build.LocalizedLabel(go, "Name", type.ToString(), new Vector2(0f, 0.2f));
-			UILabel price = Host.Build.Label(go, "Price", "", new Vector2(0f, -0.2f));
+			// The prefab's price text (a shop with stock rewrites it; the market shows it as is).
+			GameData.Unit unit = GameData.Units.FirstOrDefault(u => u.Type == type);
+			UILabel price = Host.Build.Label(go, "Price", unit != null ? unit.Value.ToString() : "", new Vector2(0f, -0.2f));
 			UILabel stock = Host.Build.Label(go, "Stock", "", new Vector2(0.12f, 0.12f));
 			Host.Build.Add<ShopMessage>(go, ("target", shop), ("buy", ShopMessage.BuyType.Units), ("unitType", type));
 			ShopUnitItem item = Host.Build.Add<ShopUnitItem>(go, ("stockLabel", stock), ("priceLabel", price), ("Entity", type));
@@ -138,6 +145,20 @@ namespace Host
 				Debug.LogWarning("Host: no card " + GameData.ShopCard + " for the shop");
 			}
 			Host.Build.Add<ShopMessage>(go, ("target", shop), ("buy", ShopMessage.BuyType.Cards), ("cost", GameData.ShopCardCost), ("card", card));
+		}
+
+		/// <summary>
+		/// "Market" under level.Triggers: a ShopTrigger with no ShopDefinitions, the shop ShopView
+		/// calls "from story board" (every tab, unlimited stock): the one that sells cards and coins.
+		/// </summary>
+		static void Market(CampaignLevelScene.Level level)
+		{
+			GameObject go = Host.Build.Go(MarketName, level.Triggers, GameData.MarketTriggerPosition);
+			go.layer = 2;
+			SphereCollider sphere = Host.Build.Add<SphereCollider>(go);
+			sphere.radius = GameData.ShopTriggerRadius;
+			sphere.isTrigger = true;
+			Host.Build.Add<ShopTrigger>(go);
 		}
 
 		/// <summary>"Stall" under level.Triggers: a trigger sphere (layer 2) with ShopDefinitions (the stock) and the ShopTrigger.</summary>
