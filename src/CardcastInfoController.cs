@@ -1,5 +1,5 @@
 using UnityEngine;
-using System.Collections;
+using UnityExtentions;
 
 /// <summary>
 /// Shows a played card's icon with the message of this instance (the battle GUI has one for
@@ -22,12 +22,6 @@ public class CardcastInfoController : MonoBehaviour
 		messageLabel.text = string.Format(LanguageManager.Instance.getValue(messageKey), _card.LocalizationCardName);
 		gameObject.SetActive(true);
 		StopAllCoroutines();
-		StartCoroutine(hideLater());
-	}
-
-	private IEnumerator hideLater()
-	{
-		yield return new WaitForSeconds(showTime);
-		gameObject.SetActive(false);
+		this.Delay(() => gameObject.SetActive(false), showTime);
 	}
 }

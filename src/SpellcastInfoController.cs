@@ -1,5 +1,5 @@
 using UnityEngine;
-using System.Collections;
+using UnityExtentions;
 
 /// <summary>
 /// Shows a spell's icon with a message on how its cast went, then hides itself. Each message key
@@ -42,12 +42,6 @@ public class SpellcastInfoController : MonoBehaviour
 		messageLabel.text = string.Format(LanguageManager.Instance.getValue(key), LanguageManager.Instance.getValue(_spell.SpellNameKey));
 		gameObject.SetActive(true);
 		StopAllCoroutines();
-		StartCoroutine(hideLater());
-	}
-
-	private IEnumerator hideLater()
-	{
-		yield return new WaitForSeconds(showTime);
-		gameObject.SetActive(false);
+		this.Delay(() => gameObject.SetActive(false), showTime);
 	}
 }
