@@ -10,7 +10,7 @@ public class AchievementsTest : HostTest
 
 	static string LoggerText()
 	{
-		return Runner.FindActive("DebugTools/LoggerLabel").GetComponent<UILabel>().text;
+		return Label("DebugTools/LoggerLabel");
 	}
 
 	[Fact]

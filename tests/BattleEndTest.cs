@@ -3,7 +3,6 @@
 // land), retried from the results screen, and lost (the level reloads). The level's fight NPC gets the battle-end data's weak (or
 // overwhelming) enemy, so that the fight is decided by attacks within a few turns.
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -33,25 +32,12 @@ public class BattleEndTest : HostTest
 		base.Dispose();
 	}
 
-	static BoardUnitsController Units { get { return BattleMaster.Instance.UnitsController; } }
-
-	static string At(Vector3 p)
-	{
-		return p.x.ToString(CultureInfo.InvariantCulture) + " " + p.y.ToString(CultureInfo.InvariantCulture);
-	}
-
-	static Vector3 CellOnScreen(Vector2 cell)
-	{
-		return Camera.main.WorldToScreenPoint(BoardHelper.GridToWorldPosition(cell));
-	}
-
 	/// <summary>The level; the hero steps into the fight trigger, the popup opens, attack. Returns where the hero stood.</summary>
 	Vector3 EnterFight(string level)
 	{
 		Start(level);
 		Run("wait 1");
-		GameObject npc = Runner.FindActive("FightNPC");
-		GameMaster.Instance.Player.transform.position = npc.transform.position + Vector3.right * (GameData.FightTriggerRadius - 0.5f);
+		WalkIntoFight(Vector3.right);
 		Run("wait 1");
 		Vector3 stood = GameMaster.Instance.Player.transform.position;
 		Run("click AttackButton\nwait 4");
@@ -75,22 +61,16 @@ public class BattleEndTest : HostTest
 			return Run("click SkipButton\nwait 1");
 		Vector2 from = current.Properties.BoardPosition;
 		BoardEntity target = foes.Where(e => !(e is Mage)).OrderBy(e => Vector2.Distance(e.Properties.BoardPosition, from)).FirstOrDefault() ?? foes.First();
-		string output = Run("tapat " + target.name + "/Mesh/Chest\nwait 1.2");
-		if (Runner.FindActiveOrNull("CancelAttackButton") != null)
-		{
-			// Sides to strike from are offered: the first arrowed cell next to the foe.
-			Vector2 at = target.Properties.BoardPosition;
-			Vector2 side = new[] { new Vector2(-1f, 0f), new Vector2(0f, -1f), new Vector2(0f, 1f), new Vector2(1f, 0f) }.Select(d => at + d)
-				.First(c => BoardAttackArrows.Instance.tileHasArrow((int)c.x, (int)c.y));
-			output += Run("tap " + At(CellOnScreen(side)));
-		}
-		else if (Units.getCurrentUnit() == current && current.Properties.BoardPosition == from && !current.IsMoving())
-		{
-			Vector2 goal = target.Properties.BoardPosition;
-			BoardNode cell = BoardField.Instance.GetWalkableArea(current).OrderBy(n => Vector2.Distance(new Vector2(n.X, n.Y), goal)).First();
-			output += Run("tap " + At(CellOnScreen(new Vector2(cell.X, cell.Y))));
-		}
-		return output + Run("wait 2.5");
+		return StrikeOrApproach(current, target) + Run("wait 2.5");
+	}
+
+	/// <summary>Plays turns, attacking, until the results show (at most 60 turns); the output.</summary>
+	string FightToTheResults()
+	{
+		string fight = "";
+		for (int i = 0; i < 60 && !ResultsShown(); i++)
+			fight += PlayTurn(true);
+		return fight;
 	}
 
 	[Fact]
@@ -99,9 +79,7 @@ public class BattleEndTest : HostTest
 		// Act 2: the necromancer with 6 skeletons and 3 ghosts, against a lone, frail necromancer.
 		WithEnemy(GameData.WeakFightNPC);
 		Vector3 stood = EnterFight("Level_08_Act2_chapter_1");
-		string fight = "";
-		for (int i = 0; i < 60 && Runner.FindActiveOrNull("BattleResults") == null; i++)
-			fight += PlayTurn(true);
+		string fight = FightToTheResults();
 		// Achievements are reported as the hits land.
 		Assert.Contains("Social.ReportProgress com.weldedex.achievement.Deal_Damage_More_Than_300", fight);
 		Assert.Contains("Social.ReportProgress com.weldedex.achievement.Kill_At_Least_1000_Enemy_Units 0.1", fight);
@@ -147,8 +125,7 @@ public class BattleEndTest : HostTest
 		EnterFight("Level_08_Act2_chapter_1");
 		BoardEntity mage = Units.getEnemyUnits().Single();
 		Vector2 mageAt = mage.Properties.BoardPosition;
-		for (int i = 0; i < 60 && Runner.FindActiveOrNull("BattleResults") == null; i++)
-			PlayTurn(true);
+		FightToTheResults();
 		Assert.Contains("BattleResults/RetryButton", Run("wait 5\nscreen"));
 
 		// The same fight from its start: the enemy mage whole on its cell, the ghosts' turn first.

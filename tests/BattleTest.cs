@@ -9,81 +9,8 @@ using Xunit;
 /// necromancer with 6 skeletons and 3 ghosts against the level's fight NPC, a mage with 4 and 3
 /// skeletons).
 /// </summary>
-public class BattleTest : HostTest
+public class BattleTest : CampaignFightTest
 {
-	const string Level = "Level_08_Act2_chapter_1";
-
-	/// <summary>The hero steps into the fight trigger from the start point's side (triggers fire on the next frame).</summary>
-	static void WalkIntoFight()
-	{
-		GameObject npc = Host.Runner.FindActive("FightNPC");
-		GameMaster.Instance.Player.transform.position = npc.transform.position - Vector3.forward * (Host.GameData.FightTriggerRadius - 0.5f);
-	}
-
-	static BoardEntity Unit(string name)
-	{
-		return BattleMaster.Instance.UnitsController.getAllUnits().First(u => u.name == name);
-	}
-
-	static BoardEntity Current
-	{
-		get { return BattleMaster.Instance.UnitsController.getCurrentUnit(); }
-	}
-
-	/// <summary>Attacks from the popup and runs until the units stand on the board, before the first turn.</summary>
-	void AttackUntilUnitsSpawned()
-	{
-		Run("click AttackButton");
-		for (int i = 0; i < 300; i++)
-		{
-			if (BattleMaster.Instance != null && BattleMaster.Instance.UnitsController != null
-				&& BattleMaster.Instance.UnitsController.getAllUnits().Count > 0)
-				return;
-			Run("frames 1");
-		}
-		Assert.Fail("the battle did not start");
-	}
-
-	/// <summary>The level, the popup, attack; arrange places units before the first turn.</summary>
-	void EnterFight(System.Action arrange = null)
-	{
-		Start(Level);
-		Run("wait 1");
-		WalkIntoFight();
-		Run("wait 1");
-		AttackUntilUnitsSpawned();
-		arrange?.Invoke();
-		Run("wait 3");
-	}
-
-	/// <summary>Test rig: puts a unit on another cell before the battle's first turn.</summary>
-	static void Place(string name, int x, int y)
-	{
-		BoardEntity unit = Unit(name);
-		unit.Properties.setBoardPosition(new Vector2(x, y));
-		unit.setTilePosition(new Vector2(x, y));
-	}
-
-	static string Num(float v)
-	{
-		return v.ToString(System.Globalization.CultureInfo.InvariantCulture);
-	}
-
-	/// <summary>A tap on a board cell, at its screen point through the fight camera.</summary>
-	string TapCell(int x, int y)
-	{
-		Vector3 p = Camera.main.WorldToScreenPoint(BoardHelper.GridToWorldPosition(x, y));
-		return Run("tap " + Num(p.x) + " " + Num(p.y));
-	}
-
-	/// <summary>Runs until it is that unit's turn (the enemy's turns played by the AI), at most a minute.</summary>
-	void RunUntilTurnOf(BoardEntity unit)
-	{
-		for (int i = 0; i < 120 && Current != unit; i++)
-			Run("wait 0.5");
-		Assert.Same(unit, Current);
-	}
-
 	[Fact]
 	public void TheTriggerOpensThePopupRetreatPushesTheHeroBackAttackStartsTheFight()
 	{
@@ -170,13 +97,8 @@ public class BattleTest : HostTest
 	[Fact]
 	public void WithTheArrangeUnitsCardThePlayerPlacesHisUnitsInTheFirstColumns()
 	{
-		Start(Level);
-		PlayerData.Instance.addCard("ArrangeUnits");
-		Run("wait 1");
-		WalkIntoFight();
-		Run("wait 1");
-		AttackUntilUnitsSpawned();
-		string arranging = Run("wait 3\nscreen");
+		EnterFight(onMap: () => PlayerData.Instance.addCard("ArrangeUnits"));
+		string arranging = Run("screen");
 		Assert.IsType<ArrangeUnitsState>(BattleMaster.Instance.BattleFSM.CurrentBattleState);
 		Assert.Contains("BattleGUI/Message \"Arrange your units before the battle.\"", arranging);
 		Assert.Contains("BattleGUI/NextArrangeUnitButton", arranging);
@@ -295,7 +217,7 @@ public class BattleTest : HostTest
 		Assert.True(zoomed < distance - 0.5f, "distance " + distance + " -> " + zoomed);
 		Run("click SkipButton\nwait 0.5");
 		Assert.NotSame(Unit("PlayerUnit_01"), Current);
-		RunUntilTurnOf(ghost);
+		RunUntilTurnOf(ghost.name, 60f);
 		Run("wait " + Num(BattleSettings.Instance.turnTime + 1f));
 		Assert.NotSame(ghost, Current);
 

@@ -87,8 +87,7 @@ public class CampaignFlowTest : HostTest
 		PlayerData.Instance.saveData();
 		Assert.Equal(startGold + 100, PlayerPrefs.GetInt("Mage_Player_Gold"));
 		// Into the fight (as BattleTest enters it), then its pause button.
-		GameObject npc = Host.Runner.FindActive("FightNPC");
-		GameMaster.Instance.Player.transform.position = npc.transform.position - Vector3.forward * (Host.GameData.FightTriggerRadius - 0.5f);
+		WalkIntoFight();
 		Run("wait 1\nclick AttackButton\nwait 4\nclick PauseButton");
 
 		string output = Run("click RestartLevel\nwait 7\nscreen");

@@ -7,11 +7,6 @@ using Xunit;
 
 public class CharacterCardTest : HostTest
 {
-	static string Label(string path)
-	{
-		return Runner.FindActive(path).GetComponent<UILabel>().text;
-	}
-
 	[Fact]
 	public void HeroSpendsPointsBrowsesTheTabsAndClosesTheCard()
 	{

@@ -8,7 +8,7 @@ using Xunit;
 /// Issue 24: map cutscenes and quest progress, the cutscene-only scenes, pause, the rate-app popup
 /// and the expansion-data gate, driven through the host's runner.
 /// </summary>
-public class CutscenePauseRateTest : HostTest
+public class CutscenePauseRateTest : CampaignFightTest
 {
 	/// <summary>A tap on the map object walks the hero there; runs frames until `arrived` holds (at most 10 s).</summary>
 	void WalkUntil(string name, Func<bool> arrived)
@@ -89,7 +89,7 @@ public class CutscenePauseRateTest : HostTest
 
 		string fight = Run("click AttackButton\nwait 4\nscreen");
 		Assert.Contains("state FIGHT", fight);
-		Assert.NotEmpty(Units);
+		Assert.NotEmpty(AllUnits);
 		Assert.Contains("BattleGUI/PauseButton", fight);
 	}
 
@@ -128,44 +128,34 @@ public class CutscenePauseRateTest : HostTest
 		Assert.True(actor.IsMovementEnabled());
 	}
 
-	/// <summary>A campaign fight, as BattleTest enters it: the hero in the fight trigger, attack, the units on the board.</summary>
-	void EnterFight()
+	static List<BoardEntity> AllUnits
 	{
-		Start("Level_08_Act2_chapter_1");
-		Run("wait 1");
-		GameObject npc = Host.Runner.FindActive("FightNPC");
-		GameMaster.Instance.Player.transform.position = npc.transform.position - Vector3.forward * (Host.GameData.FightTriggerRadius - 0.5f);
-		Run("wait 1\nclick AttackButton\nwait 4");
-		Assert.Equal(GameMaster.GameState.FIGHT, GameMaster.Instance.GetGameState());
-	}
-
-	static List<BoardEntity> Units
-	{
-		get { return BattleMaster.Instance.UnitsController.getAllUnits(); }
+		get { return Units.getAllUnits(); }
 	}
 
 	[Fact]
 	public void ThePauseButtonOrEscapeFreezesTheBoardUntilResumeAndTheMainMenuLeavesTheFight()
 	{
 		EnterFight();
-		Assert.NotEmpty(Units);
-		Assert.All(Units, u => Assert.True(u.IsMovementEnabled()));
+		Assert.Equal(GameMaster.GameState.FIGHT, GameMaster.Instance.GetGameState());
+		Assert.NotEmpty(AllUnits);
+		Assert.All(AllUnits, u => Assert.True(u.IsMovementEnabled()));
 
 		string paused = Run("click PauseButton\nscreen");
 		Assert.True(GameMaster.Instance.IsPaused);
-		Assert.All(Units, u => Assert.False(u.IsMovementEnabled()));
+		Assert.All(AllUnits, u => Assert.False(u.IsMovementEnabled()));
 		Assert.Contains("GameGUI/PauseGUI/Resume", paused);
 		Assert.DoesNotContain("GameGUI/BattleGUI/", paused);
 
 		string resumed = Run("click Resume\nscreen");
 		Assert.False(GameMaster.Instance.IsPaused);
-		Assert.All(Units, u => Assert.True(u.IsMovementEnabled()));
+		Assert.All(AllUnits, u => Assert.True(u.IsMovementEnabled()));
 		Assert.DoesNotContain("GameGUI/PauseGUI/", resumed);
 		Assert.Contains("GameGUI/BattleGUI/PauseButton", resumed);
 
 		string escaped = Run("key Escape\nframes 1\nscreen");
 		Assert.True(GameMaster.Instance.IsPaused);
-		Assert.All(Units, u => Assert.False(u.IsMovementEnabled()));
+		Assert.All(AllUnits, u => Assert.False(u.IsMovementEnabled()));
 		Assert.Contains("GameGUI/PauseGUI/Resume", escaped);
 
 		string menu = Run("click MainMenu\nwait 8\nscreen");

@@ -18,11 +18,6 @@ public class DialogueTest : HostTest
 		return "\"" + LanguageManager.Instance.getValue(GameData.DialogueFile + "_" + key) + "\"";
 	}
 
-	static void SetGold(int gold)
-	{
-		PlayerData.Instance.addGold(gold - PlayerData.Instance.Stats.Gold);
-	}
-
 	/// <summary>Walks into the villager, reads the greeting, takes the first choice ("I will help you").</summary>
 	string TalkAndHelp()
 	{

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Host;
 using UnityEngine;
 
@@ -28,6 +29,87 @@ public abstract class HostTest : IDisposable
 	protected string Run(string script)
 	{
 		return Runner.RunCaptured(script);
+	}
+
+	/// <summary>The text of the active NGUI label at that path.</summary>
+	protected static string Label(string path)
+	{
+		return Host.Runner.FindActive(path).GetComponent<UILabel>().text;
+	}
+
+	/// <summary>Sets the hero's gold to that amount.</summary>
+	protected static void SetGold(int gold)
+	{
+		PlayerData.Instance.addGold(gold - PlayerData.Instance.Stats.Gold);
+	}
+
+	/// <summary>A number as the runner's commands take it.</summary>
+	protected static string Num(float v)
+	{
+		return v.ToString(System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>A screen point as the runner's `tap` and `draw` take it: "x y".</summary>
+	protected static string At(Vector3 p)
+	{
+		return Num(p.x) + " " + Num(p.y);
+	}
+
+	/// <summary>A board cell's screen point through the main (fight) camera.</summary>
+	protected static Vector3 CellOnScreen(Vector2 cell)
+	{
+		return Camera.main.WorldToScreenPoint(BoardHelper.GridToWorldPosition(cell));
+	}
+
+	/// <summary>A tap on a board cell, where the main (fight) camera shows it.</summary>
+	protected string TapCell(int x, int y)
+	{
+		return Run("tap " + At(CellOnScreen(new Vector2(x, y))));
+	}
+
+	/// <summary>The fight's units (BattleMaster's).</summary>
+	protected static BoardUnitsController Units { get { return BattleMaster.Instance.UnitsController; } }
+
+	/// <summary>Whether the fight's results screen shows.</summary>
+	protected static bool ResultsShown()
+	{
+		return Host.Runner.FindActiveOrNull("BattleResults") != null;
+	}
+
+	/// <summary>
+	/// The hero steps into the level's fight trigger, just inside its edge on the given side of the
+	/// fight NPC (the start point's side, -z, unless named); triggers fire on the next frame.
+	/// </summary>
+	protected static void WalkIntoFight(Vector3? side = null)
+	{
+		GameObject npc = Host.Runner.FindActive("FightNPC");
+		GameMaster.Instance.Player.transform.position = npc.transform.position + (side ?? Vector3.back) * (Host.GameData.FightTriggerRadius - 0.5f);
+	}
+
+	/// <summary>
+	/// The current unit in a fight taps the foe and strikes it when in reach (when sides to strike
+	/// from are offered, from the first arrowed cell next to it), else walks to the lit cell nearest
+	/// to it; the output.
+	/// </summary>
+	protected string StrikeOrApproach(BoardEntity current, BoardEntity target)
+	{
+		Vector2 from = current.Properties.BoardPosition;
+		string output = Run("tapat " + target.name + "/Mesh/Chest\nwait 1.2");
+		if (Host.Runner.FindActiveOrNull("CancelAttackButton") != null)
+		{
+			// Sides to strike from are offered: the first arrowed cell next to the foe.
+			Vector2 at = target.Properties.BoardPosition;
+			Vector2 side = new[] { new Vector2(-1f, 0f), new Vector2(0f, -1f), new Vector2(0f, 1f), new Vector2(1f, 0f) }.Select(d => at + d)
+				.First(c => BoardAttackArrows.Instance.tileHasArrow((int)c.x, (int)c.y));
+			output += Run("tap " + At(CellOnScreen(side)));
+		}
+		else if (Units.getCurrentUnit() == current && current.Properties.BoardPosition == from && !current.IsMoving())
+		{
+			Vector2 goal = target.Properties.BoardPosition;
+			BoardNode cell = BoardField.Instance.GetWalkableArea(current).OrderBy(n => Vector2.Distance(new Vector2(n.X, n.Y), goal)).First();
+			output += Run("tap " + At(CellOnScreen(new Vector2(cell.X, cell.Y))));
+		}
+		return output;
 	}
 
 	/// <summary>Two fingers down at a0 and b0, moved to a1 and b1 over ten frames, then lifted (the runner drives one finger).</summary>

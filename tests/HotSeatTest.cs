@@ -1,7 +1,6 @@
 // Issue 18: the hot-seat battle from the main menu (both sides played by hand, the win, done back to
 // the menu, the profile untouched) and the test fight FightTests starts (the enemy side played by the AI).
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -9,23 +8,6 @@ using Xunit;
 
 public class HotSeatTest : HostTest
 {
-	static BoardUnitsController Units { get { return BattleMaster.Instance.UnitsController; } }
-
-	static string At(Vector3 p)
-	{
-		return p.x.ToString(CultureInfo.InvariantCulture) + " " + p.y.ToString(CultureInfo.InvariantCulture);
-	}
-
-	static Vector3 CellOnScreen(Vector2 cell)
-	{
-		return Camera.main.WorldToScreenPoint(BoardHelper.GridToWorldPosition(cell));
-	}
-
-	static bool ResultsShown()
-	{
-		return Host.Runner.FindActiveOrNull("BattleResults") != null;
-	}
-
 	/// <summary>
 	/// One turn as the players at the table play it: player 1's death angels tap a foe (player 2's
 	/// units first, then its mage) and strike it when in reach, else fly to the lit cell nearest to
@@ -46,22 +28,7 @@ public class HotSeatTest : HostTest
 			return;
 		}
 		BoardEntity target = foes.FirstOrDefault(e => !(e is Mage)) ?? foes.First();
-		Vector2 before = current.Properties.BoardPosition;
-		Run("tapat " + target.name + "/Mesh/Chest\nwait 1.2");
-		if (Host.Runner.FindActiveOrNull("CancelAttackButton") != null)
-		{
-			// Sides to strike from are offered: the first arrowed cell next to the foe.
-			Vector2 at = target.Properties.BoardPosition;
-			Vector2 side = new[] { new Vector2(-1f, 0f), new Vector2(0f, -1f), new Vector2(0f, 1f), new Vector2(1f, 0f) }.Select(d => at + d)
-				.First(c => BoardAttackArrows.Instance.tileHasArrow((int)c.x, (int)c.y));
-			Run("tap " + At(CellOnScreen(side)));
-		}
-		else if (Units.getCurrentUnit() == current && current.Properties.BoardPosition == before && !current.IsMoving())
-		{
-			Vector2 goal = target.Properties.BoardPosition;
-			BoardNode cell = BoardField.Instance.GetWalkableArea(current).OrderBy(n => Vector2.Distance(new Vector2(n.X, n.Y), goal)).First();
-			Run("tap " + At(CellOnScreen(new Vector2(cell.X, cell.Y))));
-		}
+		StrikeOrApproach(current, target);
 		Run("wait 3");
 	}
 

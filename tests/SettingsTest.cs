@@ -6,11 +6,6 @@ using Xunit;
 
 public class SettingsTest : HostTest
 {
-	static string Label(string path)
-	{
-		return Runner.FindActive(path).GetComponent<UILabel>().text;
-	}
-
 	[Fact]
 	public void SlidersSetTheVolumesEverywhereAndANewStartShowsThem()
 	{

@@ -32,7 +32,7 @@ public class ShopTest : HostTest
 	{
 		Start(Level);
 		Run("wait 3");
-		PlayerData.Instance.addGold(gold - PlayerData.Instance.Stats.Gold);
+		SetGold(gold);
 		return Run("tapat " + WorldShop.TriggerName + "\nwait 3\nscreen");
 	}
 
@@ -93,7 +93,7 @@ public class ShopTest : HostTest
 	{
 		Start(Level);
 		Run("wait 3");
-		PlayerData.Instance.addGold(100 - PlayerData.Instance.Stats.Gold);
+		SetGold(100);
 		// Its army tab lists only the hero's faction (GameMaster.IsUnitAdequateForPlayer).
 		string army = Run("tapat " + WorldShop.MarketName + "\nwait 3\nscreen");
 		Assert.Contains("Grid/Unit_Pesant/Price \"" + Price + "\"", army);

@@ -41,20 +41,34 @@ public class SpecialAttackTest : CampaignFightTest
 		Assert.NotNull(Host.Runner.FindActiveOrNull("QTE/BubbleQTE(Clone)"));
 		if (pop)
 		{
-			for (int i = 0; i < 5; i++)
-				Run("tapat QTE/BubbleQTE(Clone)\nframes 13");   // a bubble every half second
+			PopBubbles();
 		}
 		else
 		{
 			// Every bubble spawned, then each flies off unpopped.
 			Run("wait 2");
-			for (int i = 0; i < 150 && Host.Runner.FindActiveOrNull("QTE/BubbleQTE(Clone)") != null; i++)
-				Run("frames 1");
+			RunUntilBubblesGone();
 		}
 		string shot = Run("frames 2\nscreen");
 		Assert.Null(Host.Runner.FindActiveOrNull("QTE/BubbleQTE(Clone)"));
 		Assert.Equal(1, PlayerPrefs.GetInt("SpecialAttackUsed_Crossbowman"));
 		return shot;
+	}
+
+	/// <summary>Taps the QTE's five bubbles as they rise, a bubble every half second; the output.</summary>
+	string PopBubbles()
+	{
+		var output = new System.Text.StringBuilder();
+		for (int i = 0; i < 5; i++)
+			output.Append(Run("tapat QTE/BubbleQTE(Clone)\nframes 13"));
+		return output.ToString();
+	}
+
+	/// <summary>Runs frames until no QTE bubble is left (at most 5 seconds).</summary>
+	void RunUntilBubblesGone()
+	{
+		for (int i = 0; i < 150 && Host.Runner.FindActiveOrNull("QTE/BubbleQTE(Clone)") != null; i++)
+			Run("frames 1");
 	}
 
 	[Fact]
@@ -200,16 +214,22 @@ public class SpecialAttackTest : CampaignFightTest
 		Assert.False(PlayerPrefs.HasKey("SpecialAttackUsed_DeathAngel"));
 	}
 
-	[Fact]
-	public void SkeletonsScrapingTheSymbolOffRaiseANewBand()
+	/// <summary>The skeletons' special begun, its symbol about to show; the player's unit count before it.</summary>
+	int BeginScrape()
 	{
 		EnterFight(hero: "Mage", attackLevel: 1);
 		RunUntilTurnOf("PlayerUnit_01");
-		int units = BattleMaster.Instance.UnitsController.getPlayerUnits().Count;
+		int units = Units.getPlayerUnits().Count;
 		UseSpecial();
-
-		// The symbol shows on the GUI's helper texture; strokes across it erase it.
 		Run("frames 2");
+		return units;
+	}
+
+	[Fact]
+	public void SkeletonsScrapingTheSymbolOffRaiseANewBand()
+	{
+		// The symbol shows on the GUI's helper texture; strokes across it erase it.
+		int units = BeginScrape();
 		GameObject helper = GameGUIController.Instance.HelperTexture;
 		Assert.True(helper.activeInHierarchy);
 		Texture2D symbol = (Texture2D)helper.GetComponentInChildren<UITexture>().mainTexture;
@@ -233,24 +253,13 @@ public class SpecialAttackTest : CampaignFightTest
 	[Fact]
 	public void SkeletonsStoppedMidScrapeRaiseNothing()
 	{
-		EnterFight(hero: "Mage", attackLevel: 1);
-		RunUntilTurnOf("PlayerUnit_01");
-		int units = BattleMaster.Instance.UnitsController.getPlayerUnits().Count;
-		UseSpecial();
-		Run("frames 2");
+		int units = BeginScrape();
 		Assert.True(GameGUIController.Instance.HelperTexture.activeInHierarchy);
 
 		// Skip while the symbol is still there ends the scrape as failed.
 		Run("click SkipButton\nframes 2");
 		Assert.False(GameGUIController.Instance.HelperTexture.activeInHierarchy);
 		Assert.Equal(units, BattleMaster.Instance.UnitsController.getPlayerUnits().Count);
-	}
-
-	/// <summary>A tap on a board cell, where the main camera shows it.</summary>
-	string TapCell(int x, int y)
-	{
-		Vector3 p = Camera.main.WorldToScreenPoint(BoardHelper.GridToWorldPosition(x, y));
-		return Run("tap " + Num(p.x) + " " + Num(p.y));
 	}
 
 	/// <summary>The elf crossbowmen's volley on the area around (13,3), holding both skeleton bands; its bubbles popped or let fly.</summary>
@@ -268,16 +277,10 @@ public class SpecialAttackTest : CampaignFightTest
 		Assert.NotNull(Host.Runner.FindActiveOrNull("QTE/BubbleQTE(Clone)"));
 		var output = new System.Text.StringBuilder();
 		if (pop)
-		{
-			for (int i = 0; i < 5; i++)
-				output.Append(Run("tapat QTE/BubbleQTE(Clone)\nframes 13"));
-		}
+			output.Append(PopBubbles());
 		else
-		{
 			Run("wait 2");
-		}
-		for (int i = 0; i < 150 && Host.Runner.FindActiveOrNull("QTE/BubbleQTE(Clone)") != null; i++)
-			Run("frames 1");
+		RunUntilBubblesGone();
 		output.Append(Run("frames 2\nscreen"));
 		Assert.Equal(1, PlayerPrefs.GetInt("SpecialAttackUsed_ElfCrossbowman"));
 		output.Append(Run("wait 2"));

@@ -35,16 +35,7 @@ public class SpellRulesTest : SpellFightTest
 				break;
 			case "no target":
 				// Heal is for the hero's own units, and the hero leads none.
-				Start(Prologue);
-				PlayerPrefs.SetInt("WalkTutorialPassed", 1);
-				PlayerPrefs.SetInt(TutorialController.TUTORIAL_PLAYED, 1);
-				RunLogged("wait 1");
-				PlayerData.Instance.Spells.AddSpell("Heal");
-				PlayerData.Instance.removeAllUnits();
-				PlayerData.Instance.saveData();
-				GameMaster.Instance.Player.transform.position = Host.Runner.FindActive("FightNPC").transform.position;
-				RunLogged("wait 1\nclick AttackButton\nwait 6");
-				PlayOnToHeroTurn();
+				FightUntilHeroTurn(new[] { "Heal" }, beforeFight: () => PlayerData.Instance.removeAllUnits());
 				draw = DrawSpell("Heal");
 				break;
 		}
@@ -114,7 +105,7 @@ public class SpellRulesTest : SpellFightTest
 		if (spell == "Teleport")
 		{
 			Vector3 at = Camera.main.WorldToScreenPoint(BoardField.Instance.TryGetNodeAt(tile).WorldPosition);
-			RunLogged("tap " + at.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + at.y.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			RunLogged("tap " + At(at));
 		}
 		RunLogged("wait 2");
 

@@ -50,15 +50,9 @@ public class TutorialTest : SpellFightTest
 	[Fact]
 	public void ArmyFightTutorialPointsTheWayAndBlocksSkippingUntilTheUnitMoves()
 	{
-		Start(Prologue);
-		PlayerPrefs.SetInt("WalkTutorialPassed", 1);
-		PlayerPrefs.SetInt(TutorialController.TUTORIAL_PLAYED, 1);
-		RunLogged("wait 1");
 		// Crossbowmen bought at the prologue's stall: the peasants move first, the crossbowmen shoot.
-		PlayerData.Instance.addUnit(BoardEntityType.Crossbowman.ToString(), 3);
-		PlayerData.Instance.saveData();
-		GameMaster.Instance.Player.transform.position = Host.Runner.FindActive("TutorialFightNPC").transform.position;
-		RunLogged("wait 1\nclick AttackButton\nwait 6");
+		EnterPrologueFight(new string[0], beforeFight: () => PlayerData.Instance.addUnit(BoardEntityType.Crossbowman.ToString(), 3),
+			npc: "TutorialFightNPC");
 		BoardEntity unit = BattleMaster.Instance.UnitsController.getCurrentUnit();
 		Assert.True(unit.isPlayerUnit());
 
@@ -70,8 +64,7 @@ public class TutorialTest : SpellFightTest
 		// The arrow's tile: MovePoints - 1 columns ahead, a row up.
 		Vector2 to = unit.Properties.BoardPosition + new Vector2(unit.Properties.MovePoints - 1, 1f);
 		Vector3 tile = Camera.main.WorldToScreenPoint(BoardField.Instance.TryGetNodeAt(to).WorldPosition);
-		string shot = RunLogged("tap " + tile.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " "
-			+ tile.y.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\nwait 4\nscreen");
+		string shot = RunLogged("tap " + At(tile) + "\nwait 4\nscreen");
 
 		Assert.Equal(to, unit.Properties.BoardPosition);
 		Assert.DoesNotContain("Tutorial2/MoveActionLabel", shot);
@@ -84,8 +77,7 @@ public class TutorialTest : SpellFightTest
 		Assert.Equal(BoardEntityType.Crossbowman, shooter.Properties.Type);
 		Vector2 stand = shooter.Properties.BoardPosition;
 		Vector3 free = Camera.main.WorldToScreenPoint(BoardField.Instance.TryGetNodeAt(stand + new Vector2(1f, 0f)).WorldPosition);
-		RunLogged("tap " + free.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " "
-			+ free.y.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\nwait 3");
+		RunLogged("tap " + At(free) + "\nwait 3");
 		Assert.Equal(stand, shooter.Properties.BoardPosition);   // the tiles are blocked: no walking off
 		string after = RunLogged("tapat " + BattleMaster.Instance.UnitsController.getEnemyUnits().Last().name + "/Mesh/Chest\nwait 4\nscreen");
 		Assert.DoesNotContain("Tutorial2/ShotActionLabel", after);
@@ -97,16 +89,11 @@ public class TutorialTest : SpellFightTest
 	[InlineData("UseSpecialButton", "SpecialUnitAbilityTutorial")]
 	public void ButtonTutorialPulsesItsButtonUntilItIsPressedOnce(string button, string pref)
 	{
-		Start(Prologue);
-		PlayerPrefs.SetInt("WalkTutorialPassed", 1);
-		PlayerPrefs.SetInt(TutorialController.TUTORIAL_PLAYED, 1);
-		RunLogged("wait 1");
-		PlayerData.Instance.addCard("Plague");
-		PlayerData.Instance.Stats.CurrentStatPoints = 1;
-		PlayerData.Instance.Stats.IncrementStat(HeroCardModel.MageStat.ATTACK);   // the units' specials need attack level 1
-		PlayerData.Instance.saveData();
-		GameMaster.Instance.Player.transform.position = Host.Runner.FindActive("FightNPC").transform.position;
-		RunLogged("wait 1\nclick AttackButton\nwait 6");
+		EnterPrologueFight(new string[0], new[] { "Plague" }, beforeFight: () =>
+		{
+			PlayerData.Instance.Stats.CurrentStatPoints = 1;
+			PlayerData.Instance.Stats.IncrementStat(HeroCardModel.MageStat.ATTACK);   // the units' specials need attack level 1
+		});
 		if (button == "CardsBookmark")
 		{
 			PlayOnToHeroTurn();

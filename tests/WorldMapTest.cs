@@ -159,7 +159,7 @@ public class WorldMapTest : HostTest
 			opening += Run("frames 1");
 		Assert.Contains("MasterAudio.PlaySound " + SoundsSettings.Instance.ChestOpenSound, opening);
 		Assert.True(chest.isPlaying && chest["Opening"].enabled);
-		Run("wait " + (Host.GameData.ChestOpeningLength - 0.2f).ToString(System.Globalization.CultureInfo.InvariantCulture));
+		Run("wait " + Num(Host.GameData.ChestOpeningLength - 0.2f));
 		Assert.DoesNotContain("You found", Run("screen"));
 		string popup = Run("wait 0.3\nscreen");
 		Assert.Contains("UnlockedPopup/Header \"You found " + Host.GameData.ChestGold + " gold.\"", popup);
