@@ -149,7 +149,13 @@ namespace UnityEngine
 		// Copies the fields Unity would serialize (for the engine's own types: every field).
 		static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
 		{
-			for (System.Type t = src.GetType(); !IsBase(t); t = t.BaseType)
+			CopyFields(src, dst, map, 0, IsBase);
+		}
+
+		// The serialized fields of src's type and its bases up to (not including) the first one stop accepts.
+		static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth, System.Func<System.Type, bool> stop)
+		{
+			for (System.Type t = src.GetType(); !stop(t); t = t.BaseType)
 			{
 				bool all = IsEngineType(t);
 				foreach (FieldInfo f in t.GetFields(Declared))
@@ -162,7 +168,7 @@ namespace UnityEngine
 					{
 						continue;
 					}
-					f.SetValue(dst, CopyValue(f.GetValue(src), map, 0, all));
+					f.SetValue(dst, CopyValue(f.GetValue(src), map, depth, all));
 				}
 			}
 		}
@@ -262,22 +268,7 @@ namespace UnityEngine
 		// A [Serializable] class or struct inside a component: its serialized fields, deeply.
 		static void CopyNested(object src, object dst, Dictionary<Object, Object> map, int depth)
 		{
-			for (System.Type t = src.GetType(); t != null && t != typeof(object) && t != typeof(System.ValueType); t = t.BaseType)
-			{
-				bool all = IsEngineType(t);
-				foreach (FieldInfo f in t.GetFields(Declared))
-				{
-					if (f.IsLiteral || f.IsDefined(typeof(System.NonSerializedAttribute), false) || (f.IsInitOnly && !all))
-					{
-						continue;
-					}
-					if (!all && !(IsSerializedField(f) && IsSerializableType(f.FieldType)))
-					{
-						continue;
-					}
-					f.SetValue(dst, CopyValue(f.GetValue(src), map, depth, all));
-				}
-			}
+			CopyFields(src, dst, map, depth, t => t == null || t == typeof(object) || t == typeof(System.ValueType));
 		}
 	}
 }
