@@ -118,6 +118,7 @@ public abstract class EffectsController : MonoBehaviour, IEffectsController
 	}
 
 	private void waitForUnit(){
+		this.caster = (Mage)BattleMaster.Instance.UnitsController.getCurrentUnit();
 		// Targets are marked only if at least one valid unit exists; otherwise the spell fails
 		// with a no-target message and the turn is skipped.
 		if(EntityMarksController.Instance != null && this.usedEffect.getAllPossibleUnitsToAffect(this.caster).Count > 0){
