@@ -13,6 +13,7 @@ public abstract class RuleTest : IDisposable
 	protected RuleTest()
 	{
 		Engine.Reset();
+		Host.Statics.Reset();
 		prefsPath = Path.Combine(Path.GetTempPath(), "RuleTestPrefs_" + Guid.NewGuid().ToString("N") + ".txt");
 		PlayerPrefs.UseFile(prefsPath);
 		RuleTestSupport.SeedRandom(1);
