@@ -195,8 +195,7 @@ public class CutscenePauseRateTest : CampaignFightTest
 
 			Directory.CreateDirectory(folder);
 			Environment.SetEnvironmentVariable(GooglePlayDownloader.PathVariable, folder);
-			Restart(Host.PreloaderScene.ExpansionGateScene);
-			string downloading = Run("wait 3\nscreen\nwait 10");
+			string downloading = Restart(Host.PreloaderScene.ExpansionGateScene) + Run("wait 3\nscreen\nwait 10");
 			Assert.Contains("text ObbDownloader/InfoLabel \"Downloading", downloading);
 			// Fetched at the start and again about every 11 s.
 			Assert.Equal(2, downloading.Split("GooglePlayDownloader.FetchOBB").Length - 1);
@@ -206,6 +205,8 @@ public class CutscenePauseRateTest : CampaignFightTest
 			string loaded = Run("wait 2\nscreen");
 			Assert.Contains("PlayFullScreenMovie:", loaded);
 			Assert.Contains("scene Level_02_MainMenu", loaded);
+			// The gate, the first scene, gave the sound services: the hand-over reaches a started SoundController.
+			Assert.DoesNotContain("Exception", downloading + loaded);
 		}
 		finally
 		{

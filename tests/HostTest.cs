@@ -13,16 +13,27 @@ public abstract class HostTest : IDisposable
 	protected readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
 	protected readonly Runner Runner = new Runner();
 
-	/// <summary>Starts the host at its first scene (or the one named) with this test's prefs file.</summary>
-	protected void Start(string scene = null)
+	/// <summary>Starts the host at its first scene (or the one named) with this test's prefs file; returns what the start printed.</summary>
+	protected string Start(string scene = null)
 	{
-		HostSetup.Start(PrefsFile, scene);
+		TextWriter before = Console.Out;
+		var log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			HostSetup.Start(PrefsFile, scene);
+		}
+		finally
+		{
+			Console.SetOut(before);
+		}
+		return log.ToString();
 	}
 
 	/// <summary>A new start of the host with the same prefs file, as after quitting the game.</summary>
-	protected void Restart(string scene = null)
+	protected string Restart(string scene = null)
 	{
-		Start(scene);
+		return Start(scene);
 	}
 
 	/// <summary>Runs the commands (one a line) and returns all that was printed.</summary>

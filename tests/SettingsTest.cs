@@ -58,6 +58,13 @@ public class SettingsTest : HostTest
 		Restart();
 		Run("wait 2");
 		Assert.Equal("Nowa gra", Label("NewGame/Label"));
+
+		// A new game wipes the saved data, but the language stays Polish in the prologue (its HUD shown).
+		Run("click NewGame\nwait 20");
+		Assert.Equal("Level_04_Prologue", Application.loadedLevelName);
+		GameGUIController.Instance.HUD.gameObject.SetActive(true);
+		Run("frames 1");
+		Assert.Equal("Bohater", Label("HUD/CharacterCardButton/Label"));
 	}
 
 	[Fact]

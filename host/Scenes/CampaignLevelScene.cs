@@ -26,7 +26,7 @@ namespace Host
 		{
 			Persistent.Settings();
 			Persistent.EnsureGameMaster(scene);
-			Host.Build.Add<LanguageManager>(Host.Build.Go("LanguageManager"));
+			Persistent.EnsureLanguage();
 			Host.Build.Add<FollowingCharacterFactory>(Host.Build.Go("FollowingCharacterFactory"),
 				("cedricPrefabName", GameData.CedricPrefabName));
 

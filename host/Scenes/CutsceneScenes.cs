@@ -69,7 +69,7 @@ namespace Host
 		{
 			Persistent.Settings();
 			Persistent.EnsureGameMaster(scene);
-			Host.Build.Add<LanguageManager>(Host.Build.Go("LanguageManager"));
+			Persistent.EnsureLanguage();
 			GameObject cam = Host.Build.Go("Main Camera");
 			cam.tag = "MainCamera";
 			Host.Build.Add<Camera>(cam);

@@ -1,5 +1,5 @@
-// Level_02_MainMenu: the GameMaster object, the audio and the debug node (kept across loads), the
-// settings, the texts, and the menu's model, view and controller with the NGUI buttons, sliders and
+// Level_02_MainMenu: the GameMaster object, the texts, the audio and the debug node (kept across loads), the
+// settings, and the menu's model, view and controller with the NGUI buttons, sliders and
 // checkbox wired to them.
 using UnityEngine;
 
@@ -29,7 +29,7 @@ namespace Host
 		{
 			Persistent.Settings();
 			Persistent.EnsureGameMaster(AllScenes.Level_02_MainMenu);
-			Host.Build.Add<LanguageManager>(Host.Build.Go("LanguageManager"));
+			Persistent.EnsureLanguage();
 			// The music (kept across loads; its picker plays SoundsSettings' menu playlist here) and the
 			// permanent debug node, made by the first scene that has them. The SoundController comes from
 			// the preloader only: made here on a direct start, its OnLevelWasLoaded would run before its

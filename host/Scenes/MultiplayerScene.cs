@@ -17,7 +17,7 @@ namespace Host
 				("fightCamera", Fields.New<CameraProperties>(("allowPlayerZoom", GameData.FightCameraPlayerZoom))),
 				("fightSquareCamera", Fields.New<CameraProperties>(("allowPlayerZoom", GameData.FightCameraPlayerZoom))));
 			Persistent.EnsureGameMaster(AllScenes.TestScene_Multiplayer);
-			Host.Build.Add<LanguageManager>(Host.Build.Go("LanguageManager"));
+			Persistent.EnsureLanguage();
 			SideHolders(null);
 			Cameras();
 

@@ -1,5 +1,5 @@
-// Objects several scenes hold: the settings spawner, and the GameMaster object that is kept across
-// scene loads.
+// Objects several scenes hold: the settings spawner, and the GameMaster and LanguageManager objects
+// that are kept across scene loads.
 using UnityEngine;
 
 namespace Host
@@ -76,6 +76,19 @@ namespace Host
 				gm.SetGameState(GameMaster.GameState.FIGHT);
 			}
 			return gm;
+		}
+
+		/// <summary>
+		/// The "LanguageManager" object, made once and kept across loads by PreserveObject as GameMaster
+		/// is: the chosen language stays until the game is closed, though a new game wipes the saved data.
+		/// </summary>
+		public static void EnsureLanguage()
+		{
+			if (LanguageManager.Instance != null)
+				return;
+			GameObject go = Host.Build.Go("LanguageManager");
+			Host.Build.Add<PreserveObject>(go);
+			Host.Build.Add<LanguageManager>(go);
 		}
 	}
 }

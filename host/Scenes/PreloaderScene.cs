@@ -20,8 +20,10 @@ namespace Host
 				("pathToAndroidPromoMovie", GameData.PromoMovieAndroid));
 		}
 
+		/// <summary>The first scene of the Android build: it gives the sound services, as the preloader does.</summary>
 		public static void BuildExpansionGate()
 		{
+			Services.EnsureSound();
 			GameObject cam = Host.Build.Go("Main Camera");
 			cam.tag = "MainCamera";
 			Host.Build.Add<Camera>(cam);

@@ -72,7 +72,7 @@ namespace Host
 			foreach (AllScenes scene in System.Enum.GetValues(typeof(AllScenes)).Cast<AllScenes>().OrderBy(s => (int)s))
 				Engine.RegisterScene(scene.ToString(), Complete(BuilderFor(scene)));
 			foreach (var (name, build) in extra)
-				Engine.RegisterScene(name, Complete(build));
+				Engine.RegisterScene(name, Complete(build), name == PreloaderScene.ExpansionGateScene);
 		}
 
 		/// <summary>

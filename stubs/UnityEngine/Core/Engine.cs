@@ -56,6 +56,8 @@ namespace UnityEngine
 		static readonly List<AsyncOperation> pendingOps = new List<AsyncOperation>();
 		internal static readonly List<string> sceneNames = new List<string>();
 		static readonly List<System.Action> sceneBuilders = new List<System.Action>();
+		// Build indices of scenes that start a build besides index 0 (the Android build's gate).
+		static readonly HashSet<int> buildStarts = new HashSet<int>();
 		static readonly Dictionary<string, System.Func<Object>> prefabBuilders = new Dictionary<string, System.Func<Object>>(System.StringComparer.OrdinalIgnoreCase);
 		static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>(System.StringComparer.OrdinalIgnoreCase);
 
@@ -113,6 +115,7 @@ namespace UnityEngine
 			pendingOps.Clear();
 			sceneNames.Clear();
 			sceneBuilders.Clear();
+			buildStarts.Clear();
 			prefabBuilders.Clear();
 			resources.Clear();
 			Input.ResetAll();
@@ -143,8 +146,13 @@ namespace UnityEngine
 			}
 		}
 
-		public static void RegisterScene(string name, System.Action build)
+		/// <summary>startsABuild: the scene is the first of a build (as index 0 is), so a start there gets no OnLevelWasLoaded.</summary>
+		public static void RegisterScene(string name, System.Action build, bool startsABuild = false)
 		{
+			if (startsABuild)
+			{
+				buildStarts.Add(sceneNames.Count);
+			}
 			sceneNames.Add(name);
 			sceneBuilders.Add(build);
 		}
@@ -476,7 +484,7 @@ namespace UnityEngine
 						DestroyGameObject(go);
 					}
 				}
-				bool startup = loadedLevel < 0 && index == 0;
+				bool startup = loadedLevel < 0 && (index == 0 || buildStarts.Contains(index));
 				loadedLevel = index;
 				loadedLevelName = sceneNames[index];
 				levelLoadTime = time;
@@ -494,7 +502,7 @@ namespace UnityEngine
 					deferDepth--;
 				}
 				RefreshAll();
-				// The player's start (the first scene of the build, loaded first) gets no OnLevelWasLoaded, as in Unity.
+				// The player's start (the first scene of a build, loaded first) gets no OnLevelWasLoaded, as in Unity.
 				foreach (Component c in startup ? new Component[0] : liveComponents.ToArray())
 				{
 					if (!c.destroyed && c.go.activeInHierarchy)
