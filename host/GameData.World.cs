@@ -52,6 +52,20 @@ namespace Host
 		/// <summary>A ground spot inside the stalker's attention radius, reached from the start in a straight line.</summary>
 		public static readonly Vector3 NearStalker = new Vector3(20.5f, 0f, 5f);
 
+		/// <summary>
+		/// What only the first act-1 level holds, on the -x,-z side: an animation trigger, the chaser's
+		/// zone (it walks its path from its start, then goes for the hero) and the buried skeleton with a
+		/// ground spot inside its attention sphere; each spot is reached in a straight line from the last.
+		/// </summary>
+		public const AllScenes CryptLevel = AllScenes.Level_05_Act1_chapter_1;
+		public static readonly Vector3 AnimationTriggerPosition = new Vector3(-3f, 0f, -8f);
+		public static readonly Vector3 ChaserZone = new Vector3(-13f, 0f, -10f);
+		public static readonly Vector3 ChaserPosition = new Vector3(-20f, 0f, -14f);
+		public static readonly Vector3[] ChaserPath = { new Vector3(-20f, 0f, -8f), new Vector3(-16f, 0f, -6f) };
+		public static readonly Vector3 SkeletonPosition = new Vector3(-8f, 0f, -14f);
+		public const float SkeletonAttentionRadius = 3f;
+		public static readonly Vector3 NearSkeleton = new Vector3(-10f, 0f, -13f);
+
 		#endregion
 
 		#region Treasure

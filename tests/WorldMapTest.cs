@@ -217,6 +217,39 @@ public class WorldMapTest : HostTest
 	}
 
 	[Fact]
+	public void TheAnimationTriggerPlaysOnceTheChaserWalksItsPathThenStopsAtTheHeroAndTheSkeletonRisesAndFollows()
+	{
+		StartLevel();
+		// The animation trigger plays its animation and switches itself off, so it plays once.
+		Run("tapat AnimationTrigger\nwait 4");
+		Assert.True(GameObject.Find("CaveAnimation").GetComponent<Animator>().GetBool("Play"));
+		Assert.False(GameObject.Find("AnimationTrigger").GetComponent<Collider>().enabled);
+
+		// The chaser walks its path point by point, then goes for the hero and stops where its
+		// sphere meets him (before it would arrive within 1 unit), and stays there.
+		Run("tapat ChaserZone");
+		int reached = 0;
+		for (int i = 0; i < 80 && reached < Host.GameData.ChaserPath.Length; i++)
+		{
+			Run("wait 0.1");
+			if (Flat(At("Chaser"), Host.GameData.ChaserPath[reached]) < 1.1f)
+				reached++;
+		}
+		Assert.Equal(Host.GameData.ChaserPath.Length, reached);
+		Run("wait 3");
+		Vector3 stop = At("Chaser");
+		Assert.InRange(Flat(stop, Hero), 1.05f, 1.45f);
+
+		// The skeleton lies buried until the hero comes near, rises, then follows him.
+		Transform skeleton = GameObject.Find("Skeleton").transform;
+		Assert.Equal(-2.5f, skeleton.Find("Mesh").localPosition.y);
+		Run("tapat NearSkeleton\nwait 6");
+		Assert.Equal(0f, skeleton.Find("Mesh").localPosition.y, 3);
+		Assert.True(Flat(skeleton.position, Host.GameData.SkeletonPosition) > 1f && Flat(skeleton.position, Hero) < 1.5f, "skeleton at " + skeleton.position);
+		Assert.Equal(stop, At("Chaser"));
+	}
+
+	[Fact]
 	public void TheWorldCameraFollowsTheHeroAndTheFreeCameraPinchesAndTwists()
 	{
 		StartLevel();

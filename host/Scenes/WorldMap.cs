@@ -3,7 +3,8 @@
 // goes around, one of each map trigger of this area under level.Triggers (checkpoint, teleport,
 // camera, custom camera, set-active, visuality, treasure, static and play animation, sphere collider
 // change; the stalker's attention trigger), a patrolling guard and a stalker that
-// follows the hero. Ann and the follower come from their prefabs (GameMaster and the factory spawn them).
+// follows the hero; one level adds an animation trigger, a chaser and a buried skeleton.
+// Ann and the follower come from their prefabs (GameMaster and the factory spawn them).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -29,6 +30,8 @@ namespace Host
 			Obstacles(level);
 			Triggers(level);
 			Characters(level);
+			if (level.Scene == GameData.CryptLevel)
+				Crypt(level);
 		}
 
 		#region Cameras
@@ -243,10 +246,49 @@ namespace Host
 
 			// The stalker follows the hero while the hero is within its attention sphere.
 			GameObject stalker = Walker("Stalker", level.World, GameData.StalkerPosition);
-			DynamicEnemyAttribute enemy = Host.Build.Add<DynamicEnemyAttribute>(stalker);
-			GameObject attention = TriggerObject("Attention", stalker, Vector3.zero, GameData.StalkerAttentionRadius);
-			AttentionTrigger trigger = Host.Build.Add<AttentionTrigger>(attention, ("owner", enemy));
-			Fields.Set(enemy, "attentionTrigger", trigger);
+			Attention(TriggerObject("Attention", stalker, Vector3.zero, GameData.StalkerAttentionRadius), Host.Build.Add<DynamicEnemyAttribute>(stalker));
+		}
+
+		/// <summary>The enemy's attention trigger on that sphere, and the enemy's reference to it.</summary>
+		static void Attention(GameObject sphere, DynamicEnemyAttribute enemy)
+		{
+			Fields.Set(enemy, "attentionTrigger", Host.Build.Add<AttentionTrigger>(sphere, ("owner", enemy)));
+		}
+
+		/// <summary>
+		/// One level's own pieces: an animation trigger that plays its AnimationPlayer once; a chaser
+		/// that, once the hero is in its zone, walks its StepsMover path, then chases the hero and stops
+		/// where its trigger sphere meets him; and a skeleton buried until the hero is within its
+		/// attention sphere, which rises and then follows.
+		/// </summary>
+		static void Crypt(CampaignLevelScene.Level level)
+		{
+			GameObject cave = TriggerObject("AnimationTrigger", level.Triggers, GameData.AnimationTriggerPosition, GameData.TriggerRadius);
+			GameObject cutscene = Host.Build.Go("CaveAnimation", cave);
+			Host.Build.Add<AnimationTrigger>(cave, ("cutsceneToPlay",
+				Host.Build.Add<AnimationPlayer>(cutscene, ("animator", Host.Build.Add<Animator>(cutscene)))));
+
+			GameObject chaser = Walker("Chaser", level.World, GameData.ChaserPosition);
+			SphereCollider reach = Host.Build.Add<SphereCollider>(chaser);
+			reach.radius = 1f;
+			reach.center = new Vector3(0f, 0.9f, 0f);
+			reach.isTrigger = true;
+			GameObject path = Host.Build.Go("ChaserPath", level.World);
+			var points = new List<Transform>();
+			for (int i = 0; i < GameData.ChaserPath.Length; i++)
+				points.Add(Host.Build.Go("ChaserPoint" + (i + 1), path, GameData.ChaserPath[i]).transform);
+			StepsMover steps = Host.Build.Add<StepsMover>(path,
+				("moverTransform", Host.Build.Go("Mover", path, GameData.ChaserPosition).transform),
+				("pointList", points.ToArray()));
+			Attention(TriggerObject("ChaserZone", level.Triggers, GameData.ChaserZone, GameData.TriggerRadius),
+				Host.Build.Add<PlayerFollowingAttribute>(chaser, ("stepsMover", steps)));
+
+			GameObject skeleton = Walker("Skeleton", level.World, GameData.SkeletonPosition);
+			Attention(TriggerObject("Attention", skeleton, Vector3.zero, GameData.SkeletonAttentionRadius),
+				Host.Build.Add<SkeletonAttribute>(skeleton,
+					("modelToTransform", skeleton.transform.Find("Mesh")),
+					("risingParticle", Host.Build.Add<ParticleSystem>(Host.Build.Go("RisingDust", skeleton)))));
+			Host.Build.Go("NearSkeleton", level.World, GameData.NearSkeleton);
 		}
 
 		/// <summary>
