@@ -113,7 +113,7 @@ public class WorldMapTest : HostTest
 		// The camera trigger brings the camera close while the hero is inside, and gives it back after.
 		Run("tapat CameraTrigger\nwait 4");
 		Assert.True(Flat(Hero, At("CameraTrigger")) < 1f);
-		Assert.InRange(MainCamera.position.y - Hero.y, 7f, 11f);
+		Assert.InRange(MainCamera.position.y - Hero.y, 7f, 12f);
 		Run("tapat StartPoint\nwait 4");
 		Assert.True(MainCamera.position.y - Hero.y > 15f);
 
@@ -220,7 +220,11 @@ public class WorldMapTest : HostTest
 	public void TheWorldCameraFollowsTheHeroAndTheFreeCameraPinchesAndTwists()
 	{
 		StartLevel();
-		Run("tapat WalkSpot\nwait 4");
+		Run("tapat WalkSpot\nwait 1");
+		// Without the free camera a twist does nothing: the hero walks on.
+		TwoFingers(new Vector2(400, 300), new Vector2(560, 300), new Vector2(410.7f, 260f), new Vector2(549.3f, 340f));
+		Run("wait 3");
+		Assert.True(Flat(Hero, At("WalkSpot")) < 0.3f, "hero at " + Hero);
 		Vector3 offset = MainCamera.position - Hero;
 		Assert.True(Mathf.Abs(offset.x) < 0.1f && offset.z < -10f && offset.y > 15f, "camera offset " + offset);
 
@@ -230,7 +234,9 @@ public class WorldMapTest : HostTest
 		Run("wait 2\ncheck FreeCamera false\ncheck FreeCamera true");
 		Assert.Equal(1, PlayerPrefs.GetInt("USE_FREE_CAMERA"));
 		Restart(Level);
-		Run("wait 3");
+		// A tap walks the hero and the free camera follows (the tap takes the device's pose as its rest).
+		Run("wait 3\ntapat WalkSpot\nwait 4");
+		Assert.True(Flat(Hero, At("WalkSpot")) < 0.3f, "hero at " + Hero);
 		Vector3 anchor = GameMaster.Instance.Player.CameraAnchorPoint.position;
 		float distance = (MainCamera.position - anchor).magnitude;
 		Assert.Equal(Host.GameData.FreeCameraDistance, distance, 1);

@@ -1,6 +1,6 @@
 // The world map's prefabs: the main camera QualityCameraSettings spawns from Resources "Cameras/<name>"
-// (the world and fight cameras on it, with the drag, pinch and twist recognizers), registered when a
-// campaign level is first built after a setup.
+// (the world and fight cameras on it, with the drag and pinch recognizers and the free camera's twist),
+// registered when a campaign level is first built after a setup.
 using UnityEngine;
 
 namespace Host
@@ -39,7 +39,14 @@ namespace Host
 			Build.Add<FightCamera>(go).enabled = false;
 			Build.Add<DragRecognizer>(go);
 			Build.Add<PinchRecognizer>(go);
-			Build.Add<TwistRecognizer>(go);
+			// The twist turns the free camera only: its recognizer sits on a free-camera node that
+			// switches itself off on Awake unless the free camera is on in the options.
+			GameObject twist = Build.Go("FreeCameraTwist", go);
+			Build.Add<SettingDependentState>(twist,
+				("keyToCheck", SettingDependentState.Key.USE_FREE_CAMERA),
+				("actionToTake", SettingDependentState.Action.DEACTIVATE_ON_AWAKE),
+				("actionIfKeyPresent", false));
+			Build.Add<TwistRecognizer>(twist).EventMessageTarget = go;
 			return go;
 		}
 	}

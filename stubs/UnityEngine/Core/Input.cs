@@ -17,7 +17,10 @@ namespace UnityEngine
 		static HashSet<KeyCode> keysLastFrame = new HashSet<KeyCode>();
 		static HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-		static Vector3 accel;
+		// A device held in the hand at rest: gravity along the screen (the tilt input's own rest
+		// pose, y 0.65) and into it.
+		static readonly Vector3 restAcceleration = new Vector3(0f, 0.65f, -0.76f);
+		static Vector3 accel = restAcceleration;
 
 		// --- host setters ---
 
@@ -83,7 +86,7 @@ namespace UnityEngine
 			keysLastFrame = new HashSet<KeyCode>();
 			keysUp = new HashSet<KeyCode>();
 			axes.Clear();
-			accel = Vector3.zero;
+			accel = restAcceleration;
 		}
 
 		// --- what the game reads ---
