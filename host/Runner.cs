@@ -144,6 +144,11 @@ namespace Host
 						points.Add(new Vector2(Float(args[i]), Float(args[i + 1])));
 					Draw(points);
 					break;
+				case "twofingers":
+					Need(args, 8, "twofingers AX AY BX BY AX2 AY2 BX2 BY2");
+					float[] f = args.Take(8).Select(Float).ToArray();
+					TwoFingers(new Vector2(f[0], f[1]), new Vector2(f[2], f[3]), new Vector2(f[4], f[5]), new Vector2(f[6], f[7]));
+					break;
 				case "key":
 					Need(args, 1, "key KEY");
 					KeyCode key;
@@ -163,7 +168,7 @@ namespace Host
 					Finished = true;
 					break;
 				default:
-					throw new CommandError("unknown command " + command + " (wait, frames, click, slide, check, tap, tapat, draw, key, screen, where, quit)");
+					throw new CommandError("unknown command " + command + " (wait, frames, click, slide, check, tap, tapat, draw, twofingers, key, screen, where, quit)");
 			}
 		}
 
@@ -223,6 +228,21 @@ namespace Host
 			up.deltaPosition = Vector2.zero;
 			Input.SetTouches(up);
 			Input.SetMouse(new Vector3(last.x, last.y, 0f), false);
+			Engine.Step();
+		}
+
+		/// <summary>Two fingers down at a0 and b0, moved to a1 and b1 over ten frames, then lifted.</summary>
+		public static void TwoFingers(Vector2 a0, Vector2 b0, Vector2 a1, Vector2 b1)
+		{
+			const int steps = 10;
+			for (int i = 0; i <= steps; i++)
+			{
+				float t = (float)i / steps;
+				TouchPhase phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved;
+				Input.SetTouches(new Touch(0, Vector2.Lerp(a0, a1, t), phase), new Touch(1, Vector2.Lerp(b0, b1, t), phase));
+				Engine.Step();
+			}
+			Input.SetTouches(new Touch(0, a1, TouchPhase.Ended), new Touch(1, b1, TouchPhase.Ended));
 			Engine.Step();
 		}
 

@@ -211,7 +211,7 @@ public class BattleTest : CampaignFightTest
 		// Two fingers moving apart zoom the fight camera in toward the board.
 		Vector3 board = BoardHelper.GridToWorldPosition(7, 6);
 		float distance = Vector3.Distance(Camera.main.transform.position, board);
-		TwoFingers(new Vector2(400, 300), new Vector2(560, 300), new Vector2(330, 300), new Vector2(630, 300));
+		Run("twofingers 400 300 560 300 330 300 630 300");
 		Run("frames 1");
 		float zoomed = Vector3.Distance(Camera.main.transform.position, board);
 		Assert.True(zoomed < distance - 0.5f, "distance " + distance + " -> " + zoomed);

@@ -123,21 +123,6 @@ public abstract class HostTest : IDisposable
 		return output;
 	}
 
-	/// <summary>Two fingers down at a0 and b0, moved to a1 and b1 over ten frames, then lifted (the runner drives one finger).</summary>
-	protected static void TwoFingers(Vector2 a0, Vector2 b0, Vector2 a1, Vector2 b1)
-	{
-		const int steps = 10;
-		for (int i = 0; i <= steps; i++)
-		{
-			float t = (float)i / steps;
-			TouchPhase phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved;
-			Input.SetTouches(new Touch(0, Vector2.Lerp(a0, a1, t), phase), new Touch(1, Vector2.Lerp(b0, b1, t), phase));
-			Engine.Step();
-		}
-		Input.SetTouches(new Touch(0, a1, TouchPhase.Ended), new Touch(1, b1, TouchPhase.Ended));
-		Engine.Step();
-	}
-
 	public virtual void Dispose()
 	{
 		File.Delete(PrefsFile);

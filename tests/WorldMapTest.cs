@@ -255,7 +255,7 @@ public class WorldMapTest : HostTest
 		StartLevel();
 		Run("tapat WalkSpot\nwait 1");
 		// Without the free camera a twist does nothing: the hero walks on.
-		TwoFingers(new Vector2(400, 300), new Vector2(560, 300), new Vector2(410.7f, 260f), new Vector2(549.3f, 340f));
+		Run("twofingers 400 300 560 300 410.7 260 549.3 340");
 		Run("wait 3");
 		Assert.True(Flat(Hero, At("WalkSpot")) < 0.3f, "hero at " + Hero);
 		Vector3 offset = MainCamera.position - Hero;
@@ -275,14 +275,14 @@ public class WorldMapTest : HostTest
 		Assert.Equal(Host.GameData.FreeCameraDistance, distance, 1);
 
 		// Two fingers moving apart take the camera away from the hero.
-		TwoFingers(new Vector2(400, 300), new Vector2(560, 300), new Vector2(380, 300), new Vector2(580, 300));
+		Run("twofingers 400 300 560 300 380 300 580 300");
 		Run("frames 1");
 		float pinched = (MainCamera.position - anchor).magnitude;
 		Assert.True(pinched > distance + 1f, "distance " + distance + " -> " + pinched);
 
 		// Two fingers turning about their middle turn the camera about the hero.
 		Vector3 before = MainCamera.position - anchor;
-		TwoFingers(new Vector2(400, 300), new Vector2(560, 300), new Vector2(410.7f, 260f), new Vector2(549.3f, 340f));
+		Run("twofingers 400 300 560 300 410.7 260 549.3 340");
 		Run("frames 1");
 		Vector3 after = MainCamera.position - anchor;
 		float turned = Vector3.Angle(new Vector3(before.x, 0f, before.z), new Vector3(after.x, 0f, after.z));
