@@ -1,5 +1,6 @@
 // TestScene_Multiplayer's inspector data: the two sides HotSeatsData holds for the hot-seat game and
-// the two FightTests holds for the quick test fight (player side first, then the enemy side).
+// the two FightTests holds for the quick test fight (player side first, then the enemy side); the attack
+// test rig scene's AttackTesting values.
 using UnityEngine;
 
 namespace Host
@@ -45,6 +46,14 @@ namespace Host
 
 		/// <summary>Map elements the hot-seat and test fights place (none: the board stays bare).</summary>
 		public const int HotSeatMapElements = 0;
+
+		/// <summary>AttackTesting's inspector in the attack rig scene: 5 templars strike 3 trolls, the mages at attack level 4 and defence level 2.</summary>
+		public const BoardEntityType RigAttacker = BoardEntityType.Templar;
+		public const BoardEntityType RigDefender = BoardEntityType.Troll;
+		public const int RigAttackerStack = 5;
+		public const int RigDefenderStack = 3;
+		public const int RigAttackerMageAttackLevel = 4;
+		public const int RigDefenderMageDefenseLevel = 2;
 
 		#endregion
 	}

@@ -457,6 +457,8 @@ public class GameMaster : MonoBehaviour
         }
         else
         {
+            // A hot-seat or test battle has no StartFight: its FIGHT state begins with the battle.
+            currentGameState = GameState.FIGHT;
             if(hotSeatsGame)
             {
                 HotSeatsData.Instance.startBattle();
@@ -655,7 +657,7 @@ public class GameMaster : MonoBehaviour
             levelReloading = false;
             isRestartingLevel = false;
     
-            if(Application.loadedLevelName.Equals(GameLevelNames.HotSeat))
+            if(LevelToLoad.Equals(GameLevelNames.HotSeat))
             {
                 currentGameState = GameState.FIGHT;
             }

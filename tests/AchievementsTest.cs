@@ -10,14 +10,15 @@ public class AchievementsTest : HostTest
 
 	static string LoggerText()
 	{
-		return Label("DebugTools/LoggerLabel");
+		return Label("DebugTools/Camera/Anchor/Panel/LoggerLabel");
 	}
 
 	[Fact]
 	public void DebugKeysAndButtonReportAndTheLoggerShowsTheLastLines()
 	{
 		Start();
-		string output = Run("wait 2\nkey F3\nkey F4\nclick DebugAchievementButton");
+		// The debug button is tapped where it shows.
+		string output = Run("wait 2\nkey F3\nkey F4\ntapat DebugAchievementButton");
 		Assert.Contains("Social.ReportProgress " + Id + "Finnish_Act_One 100", output);
 		Assert.Contains("Social.ReportProgress " + Id + "Kill_At_Least_1000_Enemy_Units 10", output);
 		Assert.Contains("Social.ReportProgress " + Id + "Kill_At_Least_2500_Enemy_Units 20", output);

@@ -1,6 +1,5 @@
 // J19's rig: AttackTesting, placed beside the settings objects, runs its damage calculation through
 // BattleCalculator without error (the rig keeps no result and logs nothing of its own).
-using Host;
 using UnityEngine;
 using Xunit;
 
@@ -9,15 +8,7 @@ public class AttackRigTest : HostTest
 	[Fact]
 	public void RigRunsItsAttackThroughBattleCalculatorWithoutError()
 	{
-		// The rig's scene: the settings objects first, then the rig with its inspector values.
-		Scenes.AddExtra("AttackTestingRig", () =>
-		{
-			Persistent.Settings();
-			Host.Build.Add<AttackTesting>(Host.Build.Go("AttackTesting"),
-				("attacker", BoardEntityType.Templar), ("defender", BoardEntityType.Troll),
-				("attackerStack", 5), ("defenderStack", 3),
-				("AttackerMageAttackLevel", 4), ("DefenderMageDefenseLevel", 2));
-		});
+		// The host's rig scene: the settings objects first, then the rig with its inspector values.
 		Start("AttackTestingRig");
 
 		// The same seed, once drawn from by the rig's Start and once untouched: the calculation's

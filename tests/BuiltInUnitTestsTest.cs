@@ -1,19 +1,18 @@
 using System.IO;
-using UnityEngine;
 using Xunit;
 
-public class BuiltInUnitTestsTest
+public class BuiltInUnitTestsTest : HostTest
 {
 	[Fact]
-	public void TestRunnerAwakeRunsTheBoardHelperTestsAndTheyPass()
+	public void TheUnitTestsSceneRunsTheBoardHelperTestsAndTheyPass()
 	{
-		Engine.Reset();
 		var log = new StringWriter();
 		var previous = System.Console.Out;
 		System.Console.SetOut(log);
 		try
 		{
-			new GameObject("TestRunner").AddComponent<Unity3D_TestRunner>();
+			// The host's scene: the runner's Awake runs the suite as the scene loads.
+			Start("BuiltInUnitTests");
 		}
 		finally
 		{

@@ -50,6 +50,9 @@ public class HotSeatTest : HostTest
 		string fight = Run("click HotSeat\nwait 8\nscreen");
 		Assert.Contains("scene TestScene_Multiplayer", fight);
 		Assert.Contains("state FIGHT", fight);
+		// No exception at the start, and no Retreat: a hot seat has no world to retreat to.
+		Assert.DoesNotContain("Exception", fight);
+		Assert.DoesNotContain("UndoFightButton", fight);
 		Assert.Contains("UnitQueue/QueueSlot1/Unit Portrait_Ghost", fight);
 
 		// Player 2's ghost moves first and nobody plays it but the player at the table: it waits.
@@ -110,12 +113,11 @@ public class HotSeatTest : HostTest
 	public void TheTestFightStartsTheSameSceneWithTheEnemySidePlayedByTheAI()
 	{
 		Start();
-		Run("wait 2");
-		// A debug call: nothing in the menu starts it.
-		FightTests.Instance.setupTestGame();
-		string fight = Run("wait 8\nscreen");
+		// The main menu's debug button.
+		string fight = Run("wait 2\ntapat TestFightButton\nwait 8\nscreen");
 		Assert.Contains("scene TestScene_Multiplayer", fight);
 		Assert.Contains("state FIGHT", fight);
+		Assert.DoesNotContain("Exception", fight);
 		Assert.True(GameMaster.Instance.TestGame);
 		Assert.False(GameMaster.Instance.HotSeats);
 

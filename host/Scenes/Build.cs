@@ -55,9 +55,9 @@ namespace Host
 		/// <summary>
 		/// An NGUI 2.x root: "UI Root" / "Camera" (an orthographic Camera with a UICamera, drawing the UI
 		/// layer) / "Anchor" / "Panel" (a UIPanel). Widgets go under the returned panel; one world unit
-		/// is half the screen height, (0,0) its centre.
+		/// is half the screen height, (0,0) its centre. The UI camera of the highest depth gets events first.
 		/// </summary>
-		public static GameObject UIRoot(string name, out Camera camera, Vector3 rootPosition)
+		public static GameObject UIRoot(string name, out Camera camera, Vector3 rootPosition, float depth = 1f)
 		{
 			GameObject root = Go(name);
 			root.layer = UILayer;
@@ -68,7 +68,7 @@ namespace Host
 			camera.orthographicSize = 1f;
 			camera.nearClipPlane = 0.3f;
 			camera.farClipPlane = 20f;
-			camera.depth = 1f;
+			camera.depth = depth;
 			camera.cullingMask = 1 << UILayer;
 			Add<UICamera>(camGo);
 			GameObject anchor = Go("Anchor", camGo, new Vector3(0f, 0f, 5f));

@@ -60,6 +60,11 @@ namespace Host
 				}));
 			// HotSeatsData, which the hot-seat button starts the game through, and FightTests.
 			MultiplayerScene.SideHolders(null);
+			// The menu's own debug node (not kept across loads, as its button's target is not): the quick
+			// test fight's button, which sends setupTestGame to FightTests.
+			GameObject debug = Host.Build.Go("MenuDebugTools", menu);
+			Host.Build.Add<DebugNode>(debug, ("permamentNode", false));
+			Host.Build.Button(debug, "TestFightButton", new Vector2(1.2f, -0.75f), GameObject.Find("FightTests"), "setupTestGame", null, "Debug_Button");
 			Host.Build.Button(menu, "Options", new Vector2(0f, 0.15f), model, OptionsMethod, "MainMenu_Options");
 			Host.Build.Button(menu, "Credits", new Vector2(0f, 0f), model, CreditsMethod, "MainMenu_Credits");
 			Host.Build.Button(menu, "Quit", new Vector2(0f, -0.15f), menu, QuitMethod, "MainMenu_Quit");

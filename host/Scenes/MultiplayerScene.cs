@@ -31,7 +31,10 @@ namespace Host
 			level.Gui = Host.Build.UIRoot("GUI", out guiCamera, new Vector3(0f, 100f, 0f));
 			level.GuiCamera = guiCamera;
 			LevelGui.Build(level);
-			Fields.Set(level.Hub, "battleGUI", BattleSetup.BuildBattleGui(level.Hub.gameObject));
+			BattleGUIController battleGui = BattleSetup.BuildBattleGui(level.Hub.gameObject);
+			Fields.Set(level.Hub, "battleGUI", battleGui);
+			// No world to retreat to: the battle GUI never offers Retreat here (as StartFight's hideRetreat does).
+			battleGui.setRetreatStatus(true);
 			LevelGui.CompleteHub(level);
 
 			GameObject arenaRoot = Host.Build.Go("BattleArena", null, new Vector3(0f, 0f, 100f));

@@ -9,11 +9,14 @@ namespace Host
 	public static class Scenes
 	{
 		// Scenes outside AllScenes (registered after it, so the build indices of AllScenes keep).
-		// The expansion-data gate starts the Android build and is followed by its preloader.
+		// The expansion-data gate starts the Android build and is followed by its preloader; the attack
+		// test rig and the built-in unit tests are debug scenes.
 		static readonly List<(string name, System.Action build)> extra = new List<(string, System.Action)>
 		{
 			(PreloaderScene.ExpansionGateScene, PreloaderScene.BuildExpansionGate),
 			(PreloaderScene.AfterGateScene, PreloaderScene.Build),
+			(TestRigScenes.AttackRigScene, TestRigScenes.BuildAttackRig),
+			(TestRigScenes.UnitTestsScene, TestRigScenes.BuildUnitTests),
 		};
 
 		/// <summary>The builder of each scene of AllScenes.</summary>

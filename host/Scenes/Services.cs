@@ -92,11 +92,14 @@ namespace Host
 		{
 			if (Live("DebugTools") != null)
 				return;
-			GameObject root = Host.Build.Go("DebugTools");
-			root.layer = Host.Build.UILayer;
+			// Its own UI root and camera (below the scenes' UI cameras), away from the scenes' roots, so
+			// its button is tapped where it shows.
+			Camera camera;
+			GameObject panel = Host.Build.UIRoot("DebugTools", out camera, new Vector3(0f, -100f, 0f), 0f);
+			GameObject root = panel.transform.root.gameObject;
 			Host.Build.Add<DebugNode>(root);
 			Host.Build.Add<Weldedex.DebugTools.Logger>(root, ("maxMessages", GameData.LoggerMaxMessages));
-			UILabel label = Host.Build.Label(root, "LoggerLabel", "", new Vector2(-1.2f, -0.9f));
+			UILabel label = Host.Build.Label(panel, "LoggerLabel", "", new Vector2(-1.2f, -0.9f));
 			Host.Build.Add<LoggerView>(label.gameObject, ("textLabel", label));
 
 			var bindings = new List<DebugAchievementKeyBinding.AchievementKeyPair>();
@@ -105,7 +108,7 @@ namespace Host
 					("type", type), ("achievement", achievement), ("key", key), ("notifyValue", value)));
 			Host.Build.Add<DebugAchievementKeyBinding>(root, ("bindings", bindings));
 
-			GameObject button = Host.Build.Go("DebugAchievementButton", root, new Vector3(1.3f, -0.9f, 0f));
+			GameObject button = Host.Build.Go("DebugAchievementButton", panel, new Vector3(1.3f, -0.9f, 0f));
 			Host.Build.Hitbox(button, 0.2f, 0.1f);
 			Host.Build.Sprite(button, "Background", "Debug_Button", Vector2.zero);
 			Host.Build.Add<DebugAchievementScreenButton>(button,

@@ -18,7 +18,7 @@ public class UICamera : MonoBehaviour
 
 	Dictionary<int, GameObject> mPressed = new Dictionary<int, GameObject>();
 
-	// The camera of the first UICamera.
+	// The camera of the first UICamera (the highest depth).
 	public static Camera mainCamera
 	{
 		get
@@ -67,8 +67,12 @@ public class UICamera : MonoBehaviour
 
 	void Awake()
 	{
+		// Kept in NGUI's order: the highest camera depth first (one depth in the order they woke).
 		if (!mList.Contains(this))
-			mList.Add(this);
+		{
+			int i = mList.FindIndex(c => c != null && c.GetComponent<Camera>().depth < GetComponent<Camera>().depth);
+			mList.Insert(i < 0 ? mList.Count : i, this);
+		}
 		if (currentCamera == null)
 			currentCamera = GetComponent<Camera>();
 	}
