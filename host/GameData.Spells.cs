@@ -93,6 +93,18 @@ namespace Host
 		#region Tutorials
 
 		/// <summary>
+		/// The fight at the walk tutorial's end ("WalkTutorialFightNPC", where the mage tutorial runs): a
+		/// frail necromancer with one skeleton for the first spell, a fight a new player's peasants win.
+		/// </summary>
+		public static readonly FightSide WalkTutorialFight = new FightSide
+		{
+			Mage = BoardEntityType.EnemyMage,
+			MageLevel = 1,
+			MageHP = 8,
+			Units = { (BoardEntityType.Undead, 1) },
+		};
+
+		/// <summary>
 		/// The prologue's army fight tutorial fight ("TutorialFightNPC", fight mode Tutorial2, where
 		/// ArmyFightTutorial runs): left of the level's fight NPC, a necromancer with two skeleton bands.
 		/// </summary>

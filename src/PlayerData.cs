@@ -187,7 +187,8 @@ public class PlayerData : MonoBehaviour, IStoreable
 	#region Progress
 
 	/// <summary>
-	/// Every level gained grants the bonus stat points; the spellbook is then refreshed.
+	/// Every level gained grants the bonus stat points and queues its level-up popup; the spellbook
+	/// is then refreshed.
 	/// </summary>
 	public void addXP(int _xp)
 	{
@@ -197,6 +198,7 @@ public class PlayerData : MonoBehaviour, IStoreable
 		{
 			stats.Level++;
 			stats.CurrentStatPoints += LevelUpSettings.Instance.BonusStatPointsPerLevel;
+			showLevelUpPopup();
 		}
 		spellsData.AddLevelSpells(stats.MagicLevel, stats.DefenseLevel);
 	}
@@ -336,6 +338,17 @@ public class PlayerData : MonoBehaviour, IStoreable
 		spellsData.saveData();
 		yield return null;
 		saveCards(stats.CurrentCharacterName);
+	}
+
+	/// <summary>
+	/// On the GUI hub's Popup, whose emptying TutorialController waits for; the text names the level
+	/// just reached.
+	/// </summary>
+	private void showLevelUpPopup()
+	{
+		UnlockedPopupController popup = GameGUIController.Instance.Popup;
+		string header = LanguageKeys.POPUP_LevelUp();
+		popup.getPopupModel().addPopup(() => popup.showPopup(string.Empty, header, string.Empty));
 	}
 
 	private UnitStackedData findStack(string _type)

@@ -246,7 +246,6 @@ public class TutorialController : MonoBehaviour {
         PlayerData.Instance.autoAddXpToNextLevel();
         StoredData.SaveIntValue(TUTORIAL_PLAYED, 1);
         DisableInputBlocker();
-        GameGUIController.Instance.Popup.showPopup(string.Empty, LanguageKeys.POPUP_LevelUp(), string.Empty);
         // The character card prompt appears only after the level-up popups have all been closed.
         GameGUIController.Instance.Popup.getPopupModel().OnAllPopupsClosed += ShowOpenCard;
         UpdateGUI();

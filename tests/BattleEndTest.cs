@@ -110,6 +110,7 @@ public class BattleEndTest : HostTest
 		Assert.Null(Runner.FindActiveOrNull(GameData.FightRemovedObject));
 		Assert.Contains("DialoguesGUI/TextSmall/Label \"You broke their band! The village is safe, thanks to you.\"", back);
 		Assert.Contains("UnlockedPopup/Header \"The way onward is open!\"", back);
+		Assert.Contains("GameGUI/Popup/Header \"Level up! You are now level 1.\"", back);
 		Assert.Contains("state WORLD_MAP", Run("click Next\nscreen"));
 		Assert.Contains("UnlockedPopup/Header \"2 x Skeleton joined your army.\"", Run("click Close\nscreen"));
 		Assert.Contains("UnlockedPopup/Header \"New card: Strength\"", Run("click Close\nscreen"));

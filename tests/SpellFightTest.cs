@@ -32,25 +32,24 @@ public abstract class SpellFightTest : HostTest
 	}
 
 	/// <summary>
-	/// Starts the prologue (its walk tutorial passed, its mage tutorial too unless asked for), gives the
-	/// hero spells and cards through PlayerData (beforeFight: more changes to the hero), enters the
-	/// fight (onBoard: runs once the units stand on the board) and plays on to the hero's turn.
+	/// Starts the prologue (its walk and mage tutorials passed), gives the hero spells and cards
+	/// through PlayerData (beforeFight: more changes to the hero), enters the fight (onBoard: runs
+	/// once the units stand on the board) and plays on to the hero's turn.
 	/// </summary>
-	protected void FightUntilHeroTurn(string[] spells, string[] cards = null, bool mageTutorial = false,
+	protected void FightUntilHeroTurn(string[] spells, string[] cards = null,
 		System.Action beforeFight = null, System.Action onBoard = null)
 	{
-		EnterPrologueFight(spells, cards, mageTutorial, beforeFight, onBoard);
+		EnterPrologueFight(spells, cards, beforeFight, onBoard);
 		PlayOnToHeroTurn();
 	}
 
 	/// <summary>As FightUntilHeroTurn, up to the fight's first turns (the hero steps onto the named fight NPC).</summary>
-	protected void EnterPrologueFight(string[] spells, string[] cards = null, bool mageTutorial = false,
+	protected void EnterPrologueFight(string[] spells, string[] cards = null,
 		System.Action beforeFight = null, System.Action onBoard = null, string npc = "FightNPC")
 	{
 		Start(Prologue);
 		PlayerPrefs.SetInt("WalkTutorialPassed", 1);
-		if (!mageTutorial)
-			PlayerPrefs.SetInt(TutorialController.TUTORIAL_PLAYED, 1);
+		PlayerPrefs.SetInt(TutorialController.TUTORIAL_PLAYED, 1);
 		RunLogged("wait 1");
 		foreach (string spell in spells)
 			PlayerData.Instance.Spells.AddSpell(spell);

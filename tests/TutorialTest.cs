@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
-/// <summary>Issue 23: the prologue's tutorials, played through the host's runner.</summary>
+/// <summary>Issues 23 and 27: the prologue's tutorials, played through the host's runner.</summary>
 public class TutorialTest : SpellFightTest
 {
 	public TutorialTest(ITestOutputHelper log) : base(log)
@@ -11,9 +11,23 @@ public class TutorialTest : SpellFightTest
 	}
 
 	[Fact]
-	public void MageTutorialLeadsThroughTheFirstCastThenLevelsTheHeroUpOnce()
+	public void NewGameWalksThroughTheWalkAndMageTutorialsToTheLevelUpsAndTheCardThenTheHeroWalks()
 	{
-		FightUntilHeroTurn(new[] { "Fireball", "Heal" }, null, mageTutorial: true);
+		// A fresh save, from the main menu: New game, the Intro, then the prologue.
+		Start();
+		RunLogged("wait 2\nclick NewGame\nwait 25");
+		Assert.Equal(Prologue, Application.loadedLevelName);
+		// A tap on the ground walks the hero there once the walk tutorial is passed; here it must not.
+		RunLogged("tap 300 200\nwait 1");
+		Assert.Equal(Vector3.zero, GameMaster.Instance.Player.transform.position);
+
+		// The walk to the tutorial's point ends it, and its end starts the prologue's first fight.
+		Random.seed = 5;
+		RunLogged("tapat WalkTarget\nwait 8");
+		Assert.Null(Host.Runner.FindActiveOrNull("WalkTarget"));
+		Assert.Equal(1, PlayerPrefs.GetInt("WalkTutorialPassed"));
+		Assert.Equal(GameMaster.GameState.FIGHT, GameMaster.Instance.GetGameState());
+		PlayOnToHeroTurn();
 
 		// Only the tutorial's own prompt takes a tap: skipping is blocked.
 		string start = RunLogged("tapat SkipButton\nwait 1\nscreen");
@@ -37,14 +51,29 @@ public class TutorialTest : SpellFightTest
 		Assert.Equal(Host.GameData.XpPerLevel[level - 1], PlayerData.Instance.Stats.XP);
 		Assert.Equal(1, PlayerPrefs.GetInt(TutorialController.TUTORIAL_PLAYED));
 
-		Assert.Contains("Popup/Header \"Level up! You are now level " + level + ".\"", RunLogged("screen"));
-		Assert.Contains("Tutorial/ShowOpenCharacterCard/Label", RunLogged("click GameGUI/Popup/Close\nwait 1\nscreen"));
-		string card = RunLogged("click OpenCharacterCard\nwait 1\nscreen");
+		// A level-up popup a level gained (the fight's XP, then the tutorial's level), one after another;
+		// the card's prompt once the last is closed.
+		for (int gained = 1; gained <= level; gained++)
+		{
+			string popup = RunLogged("screen");
+			Assert.Contains("GameGUI/Popup/Header \"Level up! You are now level " + gained + ".\"", popup);
+			Assert.DoesNotContain("Tutorial/ShowOpenCharacterCard", popup);
+			RunLogged("tapat GameGUI/Popup/Close\nwait 1");
+		}
+		Assert.Contains("Tutorial/ShowOpenCharacterCard/Label", RunLogged("screen"));
+		string card = RunLogged("tapat CharacterCardButton\nwait 1\nscreen");
 		Assert.Contains("CharacterCard/HeroCard/HeroTab/Level \"" + level + "\"", card);
 		Assert.Contains("Tutorial/StatsInfo/Label", card);
-		RunLogged("click Stat_magicPlus\nwait 1");
+		RunLogged("tapat MagicPlus\nwait 1");
 		Assert.False(GameGUIController.Instance.Tutorial.IsInTutorial());
 		Assert.Null(Host.Runner.FindActiveOrNull("CharacterCard"));
+
+		// The HUD and the taps are the player's again: the hero walks across the won fight's place.
+		Assert.NotNull(Host.Runner.FindActiveOrNull("HUD"));
+		Vector3 beyond = new Vector3(5f, 0f, 5f);
+		RunLogged("tap " + At(Camera.main.WorldToScreenPoint(beyond)) + "\nwait 4");
+		Assert.Equal(GameMaster.GameState.WORLD_MAP, GameMaster.Instance.GetGameState());
+		Assert.True((GameMaster.Instance.Player.transform.position - beyond).magnitude < 1f, "the hero is at " + GameMaster.Instance.Player.transform.position);
 	}
 
 	[Fact]
@@ -58,18 +87,22 @@ public class TutorialTest : SpellFightTest
 
 		string move = RunLogged("click SkipButton\nwait 1\nscreen");
 		Assert.Contains("Tutorial2/MoveActionLabel/Label \"Tap a tile to move your unit.\"", move);
-		Assert.Contains("Tutorial2/Arrow(Clone)/Sprite Tutorial_Arrow", move);
+		Assert.Contains("Tutorial2/Arrows/Arrow(Clone)/Sprite Tutorial_Arrow", move);
 		Assert.Same(unit, BattleMaster.Instance.UnitsController.getCurrentUnit());
 
-		// The arrow's tile: MovePoints - 1 columns ahead, a row up.
+		// The arrow's tile: MovePoints - 1 columns ahead, a row up; the arrow stands on screen where
+		// the tile's right half is.
 		Vector2 to = unit.Properties.BoardPosition + new Vector2(unit.Properties.MovePoints - 1, 1f);
 		Vector3 tile = Camera.main.WorldToScreenPoint(BoardField.Instance.TryGetNodeAt(to).WorldPosition);
+		Vector3 aimed = Camera.main.WorldToScreenPoint(BoardField.Instance.TryGetNodeAt(to).WorldPosition + new Vector3(0.5f, 0f, 0f));
+		Vector3 arrow = Host.Runner.ScreenPointOf(Host.Runner.FindActive("Tutorial2/Arrows/Arrow(Clone)"));
+		Assert.True(Vector2.Distance(arrow, aimed) < 1f, "the arrow is at " + arrow + ", its tile at " + aimed);
 		string shot = RunLogged("tap " + At(tile) + "\nwait 4\nscreen");
 
 		Assert.Equal(to, unit.Properties.BoardPosition);
 		Assert.DoesNotContain("Tutorial2/MoveActionLabel", shot);
 		Assert.Contains("Tutorial2/ShotActionLabel/Label \"Tap an enemy to shoot at it.\"", shot);
-		int arrows = shot.Split('\n').Count(l => l.Contains("Tutorial2/Arrow(Clone)/Sprite"));
+		int arrows = shot.Split('\n').Count(l => l.Contains("Tutorial2/Arrows/Arrow(Clone)/Sprite"));
 		Assert.Equal(BattleMaster.Instance.UnitsController.getEnemyUnits().Count, arrows);
 
 		// The second unit (the crossbowmen) shoots as asked; the arrows and the label go.
@@ -81,7 +114,7 @@ public class TutorialTest : SpellFightTest
 		Assert.Equal(stand, shooter.Properties.BoardPosition);   // the tiles are blocked: no walking off
 		string after = RunLogged("tapat " + BattleMaster.Instance.UnitsController.getEnemyUnits().Last().name + "/Mesh/Chest\nwait 4\nscreen");
 		Assert.DoesNotContain("Tutorial2/ShotActionLabel", after);
-		Assert.DoesNotContain("Tutorial2/Arrow(Clone)/Sprite", after);
+		Assert.DoesNotContain("Tutorial2/Arrows/Arrow(Clone)/Sprite", after);
 	}
 
 	[Theory]
@@ -108,20 +141,5 @@ public class TutorialTest : SpellFightTest
 		// Done for good: saved, and the tutorial is gone, so no later fight pulses the button.
 		Assert.Equal(1, PlayerPrefs.GetInt(pref));
 		Assert.Null(Host.Runner.FindActive("Tutorials").transform.Find(pref).GetComponent<MonoBehaviour>());
-	}
-
-	[Fact]
-	public void WalkTutorialBlocksFreeWalkingAndEndsWhenTheHeroReachesItsPoint()
-	{
-		Start(Prologue);
-		// A tap on the ground walks the hero there once the tutorial is passed; here it must not.
-		RunLogged("wait 3\ntap 300 200\nwait 1");
-		Assert.Equal(Vector3.zero, GameMaster.Instance.Player.transform.position);
-
-		RunLogged("tapat WalkTarget\nwait 3");
-
-		Assert.Null(Host.Runner.FindActiveOrNull("WalkTarget"));
-		Assert.Equal(1, PlayerPrefs.GetInt("WalkTutorialPassed"));
-		Assert.True((GameMaster.Instance.Player.transform.position - new Vector3(3f, 0f, 3f)).magnitude < 1f);
 	}
 }

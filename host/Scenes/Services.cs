@@ -201,9 +201,10 @@ namespace Host
 			GameObject magicPoints = StatRow(tab, "MagicPoints", "magicPoint_", -0.1f, "CharacterCard_Magic");
 			GameObject attackPoints = StatRow(tab, "AttackPoints", "attackPoint_", -0.3f, "attack");
 			GameObject defencePoints = StatRow(tab, "DefencePoints", "defencePoint_", -0.5f, "deffence");
-			GameObject magicPlus = Host.Build.Button(tab, "MagicPlus", new Vector2(1.3f, -0.1f), go, "magicPlus", null, "Plus");
-			GameObject attackPlus = Host.Build.Button(tab, "AttackPlus", new Vector2(1.3f, -0.3f), go, "attackPlus", null, "Plus");
-			GameObject defensePlus = Host.Build.Button(tab, "DefensePlus", new Vector2(1.3f, -0.5f), go, "defensePlus", null, "Plus");
+			// On each row's first point, where HeroCardView puts them for a new hero (the tutorial's stat inputs lie over them).
+			GameObject magicPlus = Host.Build.Button(tab, "MagicPlus", new Vector2(-0.25f, -0.1f), go, "magicPlus", null, "Plus");
+			GameObject attackPlus = Host.Build.Button(tab, "AttackPlus", new Vector2(-0.25f, -0.3f), go, "attackPlus", null, "Plus");
+			GameObject defensePlus = Host.Build.Button(tab, "DefensePlus", new Vector2(-0.25f, -0.5f), go, "defensePlus", null, "Plus");
 
 			Host.Build.Add<HeroCardModel>(go, ("unlockedPopup", popup));
 			Host.Build.Add<HeroCardView>(go,

@@ -168,13 +168,17 @@ namespace Host
 
 			GameObject skip = FindButton(battleGui, "skip");
 			UIButtonMessage skipMessage = skip != null ? skip.GetComponent<UIButtonMessage>() : Build.Add<UIButtonMessage>(Build.Go("Skip", go));
-			Build.Add<Tutorial2View>(go,
+			// The view's object is the arrows' parent: as under NGUI's UIRoot, a local unit there is a
+			// pixel of the view's vertical target resolution (here the screen's height is 2 units).
+			GameObject arrows = Build.Go("Arrows", go);
+			Tutorial2View view = Build.Add<Tutorial2View>(arrows,
 				("arrow", arrow),
 				("moveActionLabel", Prompt(go, "MoveActionLabel", "Tutorial2_Move", new Vector2(0f, 0.7f), "Tutorial_Panel")),
 				("shotActionLabel", Prompt(go, "ShotActionLabel", "Tutorial2_Shot", new Vector2(0f, 0.7f), "Tutorial_Panel")),
 				("attackActionLabel", Prompt(go, "AttackActionLabel", "Tutorial2_Attack", new Vector2(0f, 0.7f), "Tutorial_Panel")),
 				("chooseAttackArrowActionLabel", Prompt(go, "ChooseAttackArrowActionLabel", "Tutorial2_ChooseArrow", new Vector2(0f, 0.7f), "Tutorial_Panel")),
 				("skipButtonMessage", skipMessage));
+			arrows.transform.localScale = Vector3.one * (2f / (float)Fields.Get(view, "verticalTargetResolution"));
 			Tutorial2Controller controller = Build.Add<Tutorial2Controller>(go);
 			go.SetActive(false);
 			Fields.Set(hub, "tutorial2", controller);
@@ -205,7 +209,7 @@ namespace Host
 			if (battleGui != null && arena != null)
 			{
 				Build.Add<ArmyFightTutorial>(Build.Go("ArmyFightTutorial", arena.Battle));
-				BattleSetup.FightNpc(level.Triggers, "TutorialFightNPC", GameData.ArmyTutorialFightCentre, GameData.FightTriggerRadius, ArmyTutorialFight, arena);
+				EndsWhenWon(BattleSetup.FightNpc(level.Triggers, "TutorialFightNPC", GameData.ArmyTutorialFightCentre, GameData.FightTriggerRadius, ArmyTutorialFight, arena));
 			}
 
 			// Each pulses its button until the button is pressed once: the button's second message ends it.
@@ -232,7 +236,8 @@ namespace Host
 
 		/// <summary>
 		/// The walk tutorial: its target (a collider on layer 15 the tap must hit), its arrow, and the
-		/// collider it enables at its end (the next step of the prologue: a trigger sphere, off until then).
+		/// collider it enables at its end: the trigger of the prologue's next step, off until then, a
+		/// fight round the target that starts at once (the mage tutorial's fight).
 		/// </summary>
 		static void WalkTutorial(CampaignLevelScene.Level level, GameObject parent)
 		{
@@ -246,14 +251,21 @@ namespace Host
 			GameObject arrow = Build.Go("WalkArrow", level.World);
 			arrow.transform.position = at + Vector3.up * 2f;
 			Build.Go("Mesh", arrow);
-			GameObject next = Build.Go("WalkTutorialEnd", level.World);
-			next.transform.position = at;
-			next.layer = 2;
-			SphereCollider sphere = Build.Add<SphereCollider>(next);
-			sphere.isTrigger = true;
+			FightNPC next = BattleSetup.FightNpc(level.Triggers, "WalkTutorialFightNPC", at, GameData.FightTriggerRadius, GameData.WalkTutorialFight, CampaignLevelScene.LastArena);
+			Fields.Set(next.GetComponent<FightTrigger>(), "startImmediate", true);
+			EndsWhenWon(next);
+			SphereCollider sphere = next.GetComponent<SphereCollider>();
 			sphere.enabled = false;
 			Build.Add<WalkToPointTutorial>(Build.Go("WalkToPointTutorial", parent),
 				("collisionTarget", target), ("arrow", arrow), ("colliderToEnableAtEnd", sphere));
+		}
+
+		/// <summary>The fight's outcome once won: its NPC is gone, so its trigger offers it no more.</summary>
+		static void EndsWhenWon(FightNPC npc)
+		{
+			var gone = ScriptableObject.CreateInstance<ActivateFightOutcome>();
+			gone.ObjectsToDeactivate = new List<GameObject> { npc.gameObject };
+			Build.Add<FightOutcomesHolder>(npc.gameObject, ("fightOutcomes", new List<FightOutcomeBase> { gone }));
 		}
 
 		static GameObject BattleViewObject(GameObject battleGui, string field)
