@@ -11,9 +11,8 @@ namespace Host
 
 		/// <summary>
 		/// A fresh start: the engine reset (every object gone, time 0), the game's statics as a new
-		/// process has them, resources folder, screen 960x640, the device's tilt, PlayerPrefs from
-		/// prefsPath (else UNITY_PLAYERPREFS, else ./PlayerPrefs.txt), every scene and prefab
-		/// registered. Loads nothing.
+		/// process has them, resources folder, screen 960x640, PlayerPrefs from prefsPath (else
+		/// UNITY_PLAYERPREFS, else ./PlayerPrefs.txt), every scene and prefab registered. Loads nothing.
 		/// </summary>
 		public static void Setup(string prefsPath = null)
 		{
@@ -23,8 +22,6 @@ namespace Host
 			if (resources != null)
 				Engine.ResourcesFolder = resources;
 			Screen.SetSize(960, 640);
-			// The device held still at the free camera's rest tilt (FreeCameraAccelerometerInput's zero point).
-			Input.SetAcceleration(new Vector3(0f, 0.65f, 0f));
 			PlayerPrefs.UseFile(PrefsPath(prefsPath));
 			Scenes.RegisterAll();
 			Prefabs.RegisterAll();

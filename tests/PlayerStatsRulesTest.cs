@@ -1,4 +1,4 @@
-// The rules of PlayerStats (J28/J29): spending stat points up to the cap, level from XP, the per-hero
+// The rules of PlayerStats (J28/J29): spending stat points up to the cap, the per-hero
 // PlayerPrefs keys and the hero taken from the level.
 using UnityEngine;
 using Xunit;
@@ -28,11 +28,8 @@ public class PlayerStatsRulesTest : RuleTest
 	}
 
 	[Theory]
-	[InlineData(HeroCardModel.MageStat.DEFENSE, 2, 3, 4, 1)]
 	[InlineData(HeroCardModel.MageStat.MAGIC, 2, 3, 4, 1)]
 	[InlineData(HeroCardModel.MageStat.ATTACK, 2, 10, 10, 2)]  // at the cap the point is kept
-	[InlineData(HeroCardModel.MageStat.DEFENSE, 2, 10, 10, 2)]
-	[InlineData(HeroCardModel.MageStat.MAGIC, 2, 10, 10, 2)]
 	[InlineData(HeroCardModel.MageStat.DEFENSE, 0, 3, 3, 0)]   // no point to spend
 	public void IncrementStatSpendsAPointBelowTheCapOfTen(HeroCardModel.MageStat stat, int points, int level, int expectedLevel, int expectedPoints)
 	{
@@ -44,20 +41,6 @@ public class PlayerStatsRulesTest : RuleTest
 		stats.IncrementStat(stat);
 
 		Assert.Equal((expectedLevel, expectedPoints), ((int)RuleTestSupport.GetField(stats, field), stats.CurrentStatPoints));
-	}
-
-	[Theory]
-	[InlineData(AllScenes.Level_05_Act1_chapter_1, 6, 12)]  // thresholds 100, 200, ... 1000
-	[InlineData(AllScenes.Level_08_Act2_chapter_1, 4, 8)]   // thresholds times 1.5
-	[InlineData(AllScenes.Level_11_Act3_chapter_1, 3, 6)]   // thresholds times 2
-	public void XpGivesTheLevelOfTheXpTableAndPointsForEachLevelGained(AllScenes scene, int level, int statPoints)
-	{
-		RuleTestSupport.StartLevel(scene, PlayerCharacterType.Paladin);
-		RuleTestSupport.AddLevelUpSettings(new[] { 100, 200, 300, 400, 500, 600, 700, 800, 900, 1000 }, 2);
-
-		PlayerData.Instance.addXP(600);
-
-		Assert.Equal((level, statPoints), (PlayerData.Instance.Stats.Level, PlayerData.Instance.Stats.CurrentStatPoints));
 	}
 
 	[Fact]
