@@ -49,13 +49,17 @@ namespace Host
 			public int MapElements;
 		}
 
-		/// <summary>The campaign level's fight NPC ("FightNPC"): a necromancer with a band of skeletons, casting Fireball and Heal.</summary>
+		/// <summary>
+		/// The campaign level's fight NPC ("FightNPC"): a necromancer with a band of skeletons, casting
+		/// Fireball and Heal; its FightNPC asks for a few obstacles (rocks, fallen logs) on the board.
+		/// </summary>
 		public static readonly FightSide LevelFightNPC = new FightSide
 		{
 			Mage = BoardEntityType.EnemyMage,
 			MageLevel = 1,
 			Units = { (BoardEntityType.Undead, 4), (BoardEntityType.Undead, 3) },
 			Spells = { "Fireball", "Heal" },
+			MapElements = 3,
 		};
 
 		#endregion

@@ -11,8 +11,8 @@ namespace Host
 		/// <summary>UnitsFightOutcome: a stack of the hero's first unit kind joins the army.</summary>
 		public const int FightRewardStack = 2;
 
-		/// <summary>CardsFightOutcome: the card won.</summary>
-		public const string FightRewardCard = "Strength";
+		/// <summary>CardsFightOutcome: the card won, the fixed ArrangeUnits (the hero arranges his units before his next fights).</summary>
+		public const string FightRewardCard = "ArrangeUnits";
 
 		/// <summary>ActivateFightOutcome: the object the win shows (a treasure by the fight) and the one it removes (the enemy's banner).</summary>
 		public const string FightRewardObject = "FightTreasure";

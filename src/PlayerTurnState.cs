@@ -139,6 +139,7 @@ public class PlayerTurnState : BaseTurnState
 			}
 			else if (lastAction == Action.ATTACK)
 			{
+				lastAction = _action;
 				CameraManager.Instance.performActionCamera(attackedEntity.gameObject, true);
 
 				BoardEntityActionPerformer.AttackEntity(currentEntity, attackedEntity);

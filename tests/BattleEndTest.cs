@@ -112,10 +112,16 @@ public class BattleEndTest : HostTest
 		Assert.Contains("UnlockedPopup/Header \"The way onward is open!\"", back);
 		Assert.Contains("state WORLD_MAP", Run("click Next\nscreen"));
 		Assert.Contains("UnlockedPopup/Header \"2 x Skeleton joined your army.\"", Run("click Close\nscreen"));
-		Assert.Contains("UnlockedPopup/Header \"New card: Strength\"", Run("click Close\nscreen"));
+		Assert.Contains("UnlockedPopup/Header \"New card: Tactics\"", Run("click Close\nscreen"));
 		// The last popup closed: on to the next level, the card saved on the way.
 		Assert.Contains("scene Level_09_Act2_chapter_2", Run("click Close\nwait 6\nscreen"));
-		Assert.Equal("Strength_0", PlayerPrefs.GetString("Mage_PlayerCards_01"));
+		Assert.Equal("ArrangeUnits_0", PlayerPrefs.GetString("Mage_PlayerCards_01"));
+
+		// The card won: the hero arranges his units before the next level's fight.
+		WalkIntoFight();
+		Run("wait 1\nclick AttackButton\nwait 4");
+		Assert.IsType<ArrangeUnitsState>(BattleMaster.Instance.BattleFSM.CurrentBattleState);
+		Assert.Contains("BattleGUI/NextArrangeUnitButton", Run("screen"));
 	}
 
 	[Fact]

@@ -160,9 +160,42 @@ public class BattleTest : CampaignFightTest
 	}
 
 	[Fact]
+	public void TheFightNpcsObstaclesStandOnTheBoardAndAUnitWalksAroundThem()
+	{
+		// Act 3: the elf's assassins (a move of 5) stand on the free cell left of an obstacle.
+		BoardNodeState State(Vector2 c) => BoardField.Instance.GetNodeState((int)c.x, (int)c.y);
+		Vector2[] obstacles = null;
+		Vector2 rock = Vector2.zero;
+		BoardEntity assassins = null;
+		EnterFight(() =>
+		{
+			obstacles = Object.FindObjectsOfType<BoardElement>().Where(e => e.name.EndsWith("(Clone)"))
+				.Select(e => BoardHelper.WorldToGridPosition(e.transform.position)).ToArray();
+			rock = obstacles.First(c => State(c - Vector2.right) == BoardNodeState.FREE && State(c + Vector2.right) == BoardNodeState.FREE);
+			assassins = Units.getAllUnits().First(u => u.Properties.Type == BoardEntityType.ElfAssassin);
+			Place(assassins.name, (int)rock.x - 1, (int)rock.y);
+		}, level: "Level_11_Act3_chapter_1");
+		// The fight NPC's three obstacles (rocks, fallen logs), their cells closed.
+		Assert.Equal(3, obstacles.Length);
+		Assert.All(obstacles, c => Assert.Equal(BoardNodeState.INACCESSIBLE, State(c)));
+
+		// A tap on the free cell right of it: the assassins walk around the obstacle.
+		RunUntilTurnOf(assassins.name);
+		TapCell((int)rock.x + 1, (int)rock.y);
+		var crossed = new HashSet<Vector2>();
+		for (int i = 0; i < 150; i++)
+		{
+			Run("frames 1");
+			crossed.Add(BoardHelper.WorldToGridPosition(assassins.transform.position));
+		}
+		Assert.Equal(rock + Vector2.right, assassins.Properties.BoardPosition);
+		Assert.DoesNotContain(rock, crossed);
+	}
+
+	[Fact]
 	public void CancelAttackSideArrowsLongPressDragSkipTimerAndUndo()
 	{
-		EnterFight(() => Place("EnemyUnit_02", 3, 8));
+		EnterFight(() => Place("EnemyUnit_02", 3, 7));
 		BoardEntity ghost = Unit("PlayerUnit_02");
 		Assert.Same(ghost, Current);
 
@@ -193,17 +226,18 @@ public class BattleTest : CampaignFightTest
 		int hp = foe.Properties.HP;
 		Random.seed = 3;
 		Run("tapat EnemyUnit_02/Mesh/Chest\nwait 1");
-		TapCell(2, 8);
-		Run("wait 1");
-		Assert.Equal(BoardHelper.GridToWorldPosition(2, 8).x, ghost.transform.position.x, 0.2f);
+		string strike = TapCell(2, 7) + Run("wait 1");
+		Assert.Equal(BoardHelper.GridToWorldPosition(2, 7).x, ghost.transform.position.x, 0.2f);
 		// The strike is shown through an action camera close to the foe; the board view comes back after.
-		Run("wait 0.5");
+		strike += Run("wait 0.5");
 		float during = Vector3.Distance(Camera.main.transform.position, foe.transform.position);
-		Run("wait 3.5");
+		strike += Run("wait 3.5");
 		float after = Vector3.Distance(Camera.main.transform.position, foe.transform.position);
 		Assert.True(during < after - 3f, "camera to the foe: " + during + " in the strike, " + after + " after");
+		// One approach, one strike.
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(strike, "EnemyUnit_02 hit with"));
 		Assert.True(foe.Properties.HP < hp, "the foe's HP stayed " + foe.Properties.HP);
-		Assert.Equal(new Vector2(1f, 8f), ghost.Properties.BoardPosition);
+		Assert.Equal(new Vector2(0f, 7f), ghost.Properties.BoardPosition);
 
 		// Skip passes the turn on; the turn timer does when it runs out.
 		Assert.Same(Unit("PlayerUnit_01"), Current);

@@ -36,4 +36,19 @@ public class CardTest : SpellFightTest
 		}
 		Assert.Equal(new[] { "Strength" }, Hero.Cards);
 	}
+
+	[Fact]
+	public void ACardWithNoTargetShowsTheFailMessageAndIsKept()
+	{
+		// Strength is for the hero's own units, and the hero leads none.
+		FightUntilHeroTurn(new[] { "Fireball" }, new[] { "Strength" }, beforeFight: () => PlayerData.Instance.removeAllUnits());
+
+		RunLogged("click SpellsButton\nclick CardsBookmark");
+		string slot = Host.Runner.FindActive("StrengthCard").transform.parent.name;
+		string played = RunLogged("click CardSlots/" + slot + "\nwait 1\nscreen");
+
+		Assert.Contains("CardcastFail/Label \"The card Strength has no target.\"", played);
+		Assert.DoesNotContain("CardcastSuccess/Label", played);
+		Assert.Equal(new[] { "Strength" }, Hero.Cards);
+	}
 }

@@ -13,6 +13,12 @@ public abstract class HostTest : IDisposable
 	protected readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
 	protected readonly Runner Runner = new Runner();
 
+	/// <summary>Every test rolls from the same seed (a campaign fight's obstacles are laid by a roll).</summary>
+	protected HostTest()
+	{
+		UnityEngine.Random.seed = 1;
+	}
+
 	/// <summary>Starts the host at its first scene (or the one named) with this test's prefs file.</summary>
 	protected void Start(string scene = null)
 	{

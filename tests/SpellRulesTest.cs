@@ -52,6 +52,22 @@ public class SpellRulesTest : SpellFightTest
 	}
 
 	[Fact]
+	public void AHeroWhoseUnitsAreDeadStillStrikesTheEnemyWithASpellAfterTheEnemyMageCast()
+	{
+		// The hero leads no units: his fireball, then the enemy mage's turn (it casts too), then his fireball again.
+		FightUntilHeroTurn(new[] { "Fireball" }, beforeFight: () => PlayerData.Instance.removeAllUnits());
+		BoardEntity foe = FirstEnemyUnit;
+		RunLogged(DrawSpell("Fireball") + "\nframes 3\ntapat " + foe.name + "\nwait 4");
+		PlayOnToHeroTurn();
+
+		// The targets are those of the mage casting now: the enemy's units.
+		int hp = foe.Properties.HP;
+		string cast = RunLogged("wait 2\n" + DrawSpell("Fireball") + "\nframes 3\ntapat " + foe.name + "\nwait 3");
+		Assert.DoesNotContain("NO AVAILABLE UNITS TO CAST EFFECT", cast);
+		Assert.True(foe.Properties.HP < hp, "the fireball hurts the foe");
+	}
+
+	[Fact]
 	public void TheSpellIsStrongerTheLessOfTheTurnTimelineIsUsed()
 	{
 		FightUntilHeroTurn(new[] { "Fireball" });

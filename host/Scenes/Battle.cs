@@ -384,8 +384,8 @@ namespace Host
 			BattleResultsController results = Results(go);
 			SpellcastInfoController spellFail = SpellcastInfo(go, "SpellcastFail");
 			SpellcastInfoController spellOk = SpellcastInfo(go, "SpellcastSuccess");
-			CardcastInfoController cardFail = CardcastInfo(go, "CardcastFail");
-			CardcastInfoController cardOk = CardcastInfo(go, "CardcastSuccess");
+			CardcastInfoController cardFail = CardcastInfo(go, "CardcastFail", "Cardcast_Failed");
+			CardcastInfoController cardOk = CardcastInfo(go, "CardcastSuccess", "Cardcast_Success");
 
 			// Hit-percent labels over the foes (templates inactive).
 			GameObject infos = Build.Go("InfoLabels", go);
@@ -580,12 +580,12 @@ namespace Host
 			return c;
 		}
 
-		static CardcastInfoController CardcastInfo(GameObject gui, string name)
+		static CardcastInfoController CardcastInfo(GameObject gui, string name, string messageKey)
 		{
 			GameObject go = Build.Go(name, gui, new Vector3(0f, 0.5f, 0f));
 			UISprite icon = Build.Sprite(go, "Icon", "", Vector2.zero);
 			UILabel label = Build.Label(go, "Label", "", new Vector2(0f, -0.1f));
-			CardcastInfoController c = Build.Add<CardcastInfoController>(go, ("cardIcon", icon), ("messageLabel", label));
+			CardcastInfoController c = Build.Add<CardcastInfoController>(go, ("cardIcon", icon), ("messageLabel", label), ("messageKey", messageKey));
 			go.SetActive(false);
 			return c;
 		}
