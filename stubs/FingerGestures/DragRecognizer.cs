@@ -9,7 +9,6 @@ public class DragRecognizer : GestureRecognizer
 
 	private int finger = -1;
 	private Vector2 startPosition;
-	private float startTime;
 
 	protected override void ProcessFrame(List<FingerGestures.Finger> down)
 	{
@@ -20,7 +19,6 @@ public class DragRecognizer : GestureRecognizer
 				FingerGestures.Finger f = down[0];
 				finger = f.Index;
 				startPosition = f.StartPosition;
-				startTime = Time.time;
 				Raise(GestureRecognitionState.Started, f.Position, f.Position - f.StartPosition);
 			}
 			return;
@@ -43,6 +41,6 @@ public class DragRecognizer : GestureRecognizer
 
 	private void Raise(GestureRecognitionState state, Vector2 position, Vector2 delta)
 	{
-		Send("OnDrag", new DragGesture { State = state, StartTime = startTime, StartPosition = startPosition, Position = position, DeltaMove = delta, TotalMove = position - startPosition });
+		Send("OnDrag", new DragGesture { State = state, StartPosition = startPosition, Position = position, DeltaMove = delta, TotalMove = position - startPosition });
 	}
 }

@@ -5,8 +5,6 @@ public class Gesture
 {
 	public GestureRecognizer Recognizer { get; internal set; }
 	public GestureRecognitionState State { get; internal set; }
-	public float StartTime { get; internal set; }
-	public float ElapsedTime { get { return Time.time - StartTime; } }
 	public Vector2 StartPosition { get; internal set; }
 	public Vector2 Position { get; internal set; }
 }

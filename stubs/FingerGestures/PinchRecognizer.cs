@@ -18,8 +18,8 @@ public class PinchRecognizer : TwoFingerRecognizer
 		return to - from;
 	}
 
-	protected override void Raise(GestureRecognitionState state, Vector2 startPosition, Vector2 position, float startTime, float delta, float total, float value)
+	protected override void Raise(GestureRecognitionState state, Vector2 startPosition, Vector2 position, float delta, float total, float value)
 	{
-		Send("OnPinch", new PinchGesture { State = state, StartPosition = startPosition, Position = position, StartTime = startTime, Delta = delta, Gap = value });
+		Send("OnPinch", new PinchGesture { State = state, StartPosition = startPosition, Position = position, Delta = delta, Gap = value });
 	}
 }

@@ -19,7 +19,6 @@ public class PointCloudRegognizer : GestureRecognizer
 	private readonly List<int> strokes = new List<int>();
 	private readonly int[] fingerStroke = NewFingerStrokes();
 	private int nextStroke;
-	private float startTime;
 
 	public bool AddTemplate(PointCloudGestureTemplate template)
 	{
@@ -36,8 +35,6 @@ public class PointCloudRegognizer : GestureRecognizer
 			int i = f.Index;
 			if (f.JustDown)
 			{
-				if (points.Count == 0)
-					startTime = Time.time;
 				fingerStroke[i] = nextStroke++;
 				Add(f.Position, fingerStroke[i]);
 			}
@@ -97,7 +94,6 @@ public class PointCloudRegognizer : GestureRecognizer
 		Send("OnCustomGesture", new PointCloudGesture
 		{
 			State = GestureRecognitionState.Recognized,
-			StartTime = startTime,
 			StartPosition = points[0],
 			Position = points[points.Count - 1],
 			RecognizedTemplate = best,

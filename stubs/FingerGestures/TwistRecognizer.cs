@@ -23,8 +23,8 @@ public class TwistRecognizer : TwoFingerRecognizer
 		return d;
 	}
 
-	protected override void Raise(GestureRecognitionState state, Vector2 startPosition, Vector2 position, float startTime, float delta, float total, float value)
+	protected override void Raise(GestureRecognitionState state, Vector2 startPosition, Vector2 position, float delta, float total, float value)
 	{
-		Send("OnTwist", new TwistGesture { State = state, StartPosition = startPosition, Position = position, StartTime = startTime, DeltaRotation = delta, TotalRotation = total });
+		Send("OnTwist", new TwistGesture { State = state, StartPosition = startPosition, Position = position, DeltaRotation = delta, TotalRotation = total });
 	}
 }

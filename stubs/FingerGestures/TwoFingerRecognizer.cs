@@ -6,7 +6,7 @@ public abstract class TwoFingerRecognizer : GestureRecognizer
 {
 	private int fingerA = -1, fingerB = -1;
 	private bool active;
-	private float startValue, lastValue, startTime;
+	private float startValue, lastValue;
 	private Vector2 startPosition;
 
 	/// <summary>The measure of the two positions (gap, angle...).</summary>
@@ -15,7 +15,7 @@ public abstract class TwoFingerRecognizer : GestureRecognizer
 	protected abstract float Difference(float from, float to);
 	/// <summary>Change needed before the gesture starts.</summary>
 	protected abstract float StartThreshold { get; }
-	protected abstract void Raise(GestureRecognitionState state, Vector2 startPosition, Vector2 position, float startTime, float delta, float total, float value);
+	protected abstract void Raise(GestureRecognitionState state, Vector2 startPosition, Vector2 position, float delta, float total, float value);
 
 	protected override void ProcessFrame(List<FingerGestures.Finger> down)
 	{
@@ -28,7 +28,7 @@ public abstract class TwoFingerRecognizer : GestureRecognizer
 			{
 				active = false;
 				fingerA = fingerB = -1;
-				Raise(GestureRecognitionState.Ended, startPosition, centre, startTime, 0f, Difference(startValue, lastValue), lastValue);
+				Raise(GestureRecognitionState.Ended, startPosition, centre, 0f, Difference(startValue, lastValue), lastValue);
 				GestureFinished();
 				return;
 			}
@@ -37,7 +37,7 @@ public abstract class TwoFingerRecognizer : GestureRecognizer
 			if (delta != 0f)
 			{
 				lastValue = value;
-				Raise(GestureRecognitionState.InProgress, startPosition, centre, startTime, delta, Difference(startValue, value), value);
+				Raise(GestureRecognitionState.InProgress, startPosition, centre, delta, Difference(startValue, value), value);
 			}
 			return;
 		}
@@ -59,9 +59,8 @@ public abstract class TwoFingerRecognizer : GestureRecognizer
 		{
 			active = true;
 			lastValue = now;
-			startTime = Time.time;
 			startPosition = (down[0].Position + down[1].Position) * 0.5f;
-			Raise(GestureRecognitionState.Started, startPosition, startPosition, startTime, total, total, now);
+			Raise(GestureRecognitionState.Started, startPosition, startPosition, total, total, now);
 		}
 	}
 

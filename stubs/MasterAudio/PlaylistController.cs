@@ -13,7 +13,6 @@ public class PlaylistController : MonoBehaviour
 	private string playlistName;
 	private bool isPlaying;
 	private int songIndex;
-	private float volume = 1f;
 
 	/// <summary>The live playlist controllers (destroyed ones are dropped).</summary>
 	public static List<PlaylistController> Instances
@@ -24,13 +23,6 @@ public class PlaylistController : MonoBehaviour
 			return instances;
 		}
 	}
-
-	/// <summary>Name of the current playlist, or null.</summary>
-	public string PlaylistName { get { return playlistName; } }
-	public bool IsPlaying { get { return isPlaying; } }
-	/// <summary>Number of songs started since the playlist was (re)started, 0 first.</summary>
-	public int SongIndex { get { return songIndex; } }
-	public float Volume { get { return volume; } }
 
 	private void Awake()
 	{
@@ -76,6 +68,5 @@ public class PlaylistController : MonoBehaviour
 
 	public void UpdateMasterVolume()
 	{
-		volume = MasterAudio.PlaylistMasterVolume;
 	}
 }

@@ -28,16 +28,6 @@ public class Localization : MonoBehaviour
 		}
 	}
 
-	public string currentLanguage
-	{
-		get { return mLanguage; }
-		set
-		{
-			mLanguage = value;
-			mTable = null;
-		}
-	}
-
 	void Awake()
 	{
 		if (mInstance == null)

@@ -26,12 +26,6 @@ public class UIButtonMessage : MonoBehaviour
 			Send();
 	}
 
-	void OnDoubleClick()
-	{
-		if (enabled && trigger == Trigger.OnDoubleClick)
-			Send();
-	}
-
 	void OnPress(bool isPressed)
 	{
 		if (enabled && ((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease)))

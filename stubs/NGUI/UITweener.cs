@@ -25,13 +25,6 @@ public abstract class UITweener : MonoBehaviour
 	float mStartTime = 0f;
 	float mLastTime = -1f;
 
-	// 0 at from, 1 at to.
-	public float tweenFactor
-	{
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
-	}
-
 	float amountPerDelta
 	{
 		get { return mDirection * (duration > 0f ? 1f / duration : 1000f); }

@@ -5,7 +5,6 @@ public abstract class UIWidget : MonoBehaviour
 {
 	[SerializeField] Color mColor = Color.white;
 	[SerializeField] Texture mMainTexture;
-	[SerializeField] int mDepth;
 
 	public Color color
 	{
@@ -17,12 +16,6 @@ public abstract class UIWidget : MonoBehaviour
 	{
 		get { return mColor.a; }
 		set { mColor.a = value; }
-	}
-
-	public int depth
-	{
-		get { return mDepth; }
-		set { mDepth = value; }
 	}
 
 	public virtual Texture mainTexture

@@ -9,10 +9,5 @@ namespace SharpUnit
 		{
 			Description = description;
 		}
-
-		public TestException(string description, System.Exception inner) : base(description, inner)
-		{
-			Description = description;
-		}
 	}
 }

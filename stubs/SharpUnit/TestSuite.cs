@@ -9,8 +9,6 @@ namespace SharpUnit
 	{
 		private readonly List<KeyValuePair<TestCase, MethodInfo>> tests = new List<KeyValuePair<TestCase, MethodInfo>>();
 
-		public int Count { get { return tests.Count; } }
-
 		/// <summary>Adds every [UnitTest] method of the test's class, each run on a fresh instance when it can be made.</summary>
 		public void AddAll(TestCase test)
 		{

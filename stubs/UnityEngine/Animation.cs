@@ -7,8 +7,6 @@ namespace UnityEngine
 	public enum WrapMode
 	{
 		Default = 0,
-		Once = 1,
-		Clamp = 1,
 		Loop = 2,
 		PingPong = 4,
 		ClampForever = 8
@@ -77,7 +75,6 @@ namespace UnityEngine
 		public float length { get { return clip.length; } }
 		// Setting the time skips the events before it.
 		public float time { get { return m_Time; } set { m_Time = value; lastTime = value; } }
-		public float normalizedTime { get { return length > 0f ? m_Time / length : 0f; } set { time = value * length; } }
 
 		// An enabled state plays from its time on.
 		public bool enabled

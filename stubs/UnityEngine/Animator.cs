@@ -6,20 +6,9 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		internal int m_NameHash;
-		internal int m_ShortHash;
-		internal float m_NormalizedTime;
-		internal float m_Length;
 
 		// Hash of the full path, e.g. Animator.StringToHash("Base Layer.Idle").
 		public int nameHash { get { return m_NameHash; } }
-		public float normalizedTime { get { return m_NormalizedTime; } }
-		public float length { get { return m_Length; } }
-
-		public bool IsName(string name)
-		{
-			int h = Animator.StringToHash(name);
-			return h == m_NameHash || h == m_ShortHash;
-		}
 	}
 
 	public class Animator : Behaviour
@@ -34,7 +23,6 @@ namespace UnityEngine
 		[System.NonSerialized] private readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
 		[System.NonSerialized] private bool m_HasState;
 		[System.NonSerialized] private int m_State;
-		[System.NonSerialized] private int m_ShortState;
 		[System.NonSerialized] private float m_StateTime;
 
 		// CRC-32 of the UTF-8 name, as Unity.
@@ -104,11 +92,6 @@ namespace UnityEngine
 			ints[id] = value;
 		}
 
-		public int GetInteger(string name)
-		{
-			return GetInteger(StringToHash(name));
-		}
-
 		public int GetInteger(int id)
 		{
 			int v;
@@ -119,34 +102,31 @@ namespace UnityEngine
 		{
 			if (!m_HasState)
 			{
-				Enter("Base Layer." + entryState, entryState);
+				Enter("Base Layer." + entryState);
 			}
 		}
 
-		void Enter(string fullName, string shortName)
+		void Enter(string fullName)
 		{
-			Enter(StringToHash(fullName), StringToHash(shortName));
+			Enter(StringToHash(fullName));
 		}
 
-		void Enter(int fullHash, int shortHash)
+		void Enter(int fullHash)
 		{
 			m_HasState = true;
 			m_State = fullHash;
-			m_ShortState = shortHash;
 			m_StateTime = 0f;
 		}
 
 		// Switches to the state at once ("Name" or "Base Layer.Name").
 		public void CrossFade(string stateName, float transitionDuration)
 		{
-			int dot = stateName.LastIndexOf('.');
-			string shortName = dot >= 0 ? stateName.Substring(dot + 1) : stateName;
-			Enter(dot >= 0 ? stateName : "Base Layer." + stateName, shortName);
+			Enter(stateName.LastIndexOf('.') >= 0 ? stateName : "Base Layer." + stateName);
 		}
 
 		public void CrossFade(int stateNameHash, float transitionDuration)
 		{
-			Enter(stateNameHash, stateNameHash);
+			Enter(stateNameHash);
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -154,9 +134,6 @@ namespace UnityEngine
 			EnsureState();
 			AnimatorStateInfo info = new AnimatorStateInfo();
 			info.m_NameHash = m_State;
-			info.m_ShortHash = m_ShortState;
-			info.m_Length = stateLength;
-			info.m_NormalizedTime = stateLength > 0f ? m_StateTime / stateLength : 0f;
 			return info;
 		}
 
@@ -166,7 +143,7 @@ namespace UnityEngine
 			m_StateTime += Time.deltaTime;
 			if (m_StateTime >= stateLength && m_State != StringToHash("Base Layer." + entryState))
 			{
-				Enter("Base Layer." + entryState, entryState);
+				Enter("Base Layer." + entryState);
 			}
 		}
 	}

@@ -40,8 +40,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static Camera current { get { return s_Current; } }
-
 		public static void SetupCurrent(Camera cur)
 		{
 			s_Current = cur;

@@ -73,48 +73,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class CapsuleCollider : Collider
-	{
-		[SerializeField] private Vector3 m_Center = Vector3.zero;
-		[SerializeField] private float m_Radius = 0.5f;
-		[SerializeField] private float m_Height = 2f;
-		[SerializeField] private int m_Direction = 1;
-
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public float radius { get { return m_Radius; } set { m_Radius = value; } }
-		public float height { get { return m_Height; } set { m_Height = value; } }
-		public int direction { get { return m_Direction; } set { m_Direction = value; } }
-
-		internal override Shape GetShape()
-		{
-			return Shape.UprightOrAxisCapsule(transform, m_Center, m_Radius, m_Height, m_Direction, false);
-		}
-	}
-
-	// A mesh collider stands in as the box center/size in the object's local space (the host sets it).
-	public class MeshCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public Vector3 size = Vector3.one;
-
-		internal override Shape GetShape()
-		{
-			return Shape.Box(transform, center, size);
-		}
-	}
-
-	// A terrain collider stands in as the box center/size in the object's local space (the host sets it).
-	public class TerrainCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public Vector3 size = Vector3.one;
-
-		internal override Shape GetShape()
-		{
-			return Shape.Box(transform, center, size);
-		}
-	}
-
 	public class CharacterController : Collider
 	{
 		[SerializeField] private Vector3 m_Center = Vector3.zero;

@@ -3,9 +3,6 @@ namespace UnityEngine
 {
 	public enum FullScreenMovieControlMode
 	{
-		Full = 0,
-		Minimal = 1,
-		CancelOnInput = 2,
 		Hidden = 3
 	}
 
@@ -30,22 +27,9 @@ namespace UnityEngine
 	// Game Center: every report is logged and succeeds.
 	public static class Social
 	{
-		static readonly SocialPlatforms.ILocalUser s_LocalUser = new SocialPlatforms.LocalUser();
-
-		public static SocialPlatforms.ILocalUser localUser { get { return s_LocalUser; } }
-
 		public static void ReportProgress(string achievementID, double progress, System.Action<bool> callback)
 		{
 			Debug.Log("Social.ReportProgress " + achievementID + " " + progress.ToString(System.Globalization.CultureInfo.InvariantCulture));
-			if (callback != null)
-			{
-				callback(true);
-			}
-		}
-
-		public static void ReportScore(long score, string board, System.Action<bool> callback)
-		{
-			Debug.Log("Social.ReportScore " + board + " " + score);
 			if (callback != null)
 			{
 				callback(true);
@@ -58,29 +42,6 @@ namespace UnityEngine.SocialPlatforms
 {
 	public interface ILocalUser
 	{
-		void Authenticate(System.Action<bool> callback);
-		bool authenticated { get; }
-		string userName { get; }
-		string id { get; }
-	}
-
-	// The local player: authentication always succeeds.
-	internal sealed class LocalUser : ILocalUser
-	{
-		bool m_Authenticated;
-
-		public void Authenticate(System.Action<bool> callback)
-		{
-			m_Authenticated = true;
-			if (callback != null)
-			{
-				callback(true);
-			}
-		}
-
-		public bool authenticated { get { return m_Authenticated; } }
-		public string userName { get { return "Player"; } }
-		public string id { get { return "0"; } }
 	}
 }
 
@@ -89,8 +50,5 @@ namespace UnityEngine.Assertions
 	// Imported by the project and never used; only the namespace is needed.
 	public class AssertionException : System.Exception
 	{
-		public AssertionException(string message) : base(message)
-		{
-		}
 	}
 }

@@ -9,8 +9,6 @@ namespace UnityEngine
 		[System.NonSerialized] private float m_Time;
 
 		public float duration { get { return m_Duration; } set { m_Duration = value; } }
-		public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-		public bool isPlaying { get { return m_Playing; } }
 
 		// Plays this system and the ones below it.
 		public void Play()

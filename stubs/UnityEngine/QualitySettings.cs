@@ -31,8 +31,6 @@ namespace UnityEngine
 
 	public enum CursorMode
 	{
-		Auto = 0,
-		ForceSoftware = 1
 	}
 
 	public sealed class Cursor
@@ -45,6 +43,5 @@ namespace UnityEngine
 	public sealed class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 }

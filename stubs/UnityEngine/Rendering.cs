@@ -6,7 +6,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		[SerializeField] private bool m_Enabled = true;
-		[SerializeField] private Material m_SharedMaterial;
 		[SerializeField] private Transform m_LightProbeAnchor;
 		[System.NonSerialized] private Material m_Instance;
 
@@ -15,21 +14,15 @@ namespace UnityEngine
 		// Drawn by no camera, so it counts as visible whenever it would be drawn.
 		public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
 
-		public Material sharedMaterial
-		{
-			get { return m_Instance != null ? m_Instance : m_SharedMaterial; }
-			set { m_SharedMaterial = value; m_Instance = null; }
-		}
-
-		// This renderer's own copy of the shared material, made on first use (a blank one when there is none).
+		// This renderer's own material, a blank one made on first use.
 		public Material material
 		{
 			get
 			{
 				if (m_Instance == null)
 				{
-					m_Instance = m_SharedMaterial != null ? new Material(m_SharedMaterial) : new Material(Shader.Find("Diffuse"));
-					m_Instance.name = (m_SharedMaterial != null ? m_SharedMaterial.name : "Default") + " (Instance)";
+					m_Instance = new Material(Shader.Find("Diffuse"));
+					m_Instance.name = "Default (Instance)";
 				}
 				return m_Instance;
 			}
@@ -58,18 +51,7 @@ namespace UnityEngine
 			name = shader != null ? shader.name : "Material";
 		}
 
-		public Material(Material source)
-		{
-			m_Shader = source.m_Shader;
-			name = source.name;
-			floats = new Dictionary<string, float>(source.floats);
-			colors = new Dictionary<string, Color>(source.colors);
-			textures = new Dictionary<string, Texture>(source.textures);
-		}
-
 		public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
 		// A property counts as present once it has been set (the host may preset them).
 		public bool HasProperty(string propertyName)
@@ -93,21 +75,9 @@ namespace UnityEngine
 			colors[propertyName] = value;
 		}
 
-		public Color GetColor(string propertyName)
-		{
-			Color v;
-			return colors.TryGetValue(propertyName, out v) ? v : new Color(0f, 0f, 0f, 0f);
-		}
-
 		public void SetTexture(string propertyName, Texture value)
 		{
 			textures[propertyName] = value;
-		}
-
-		public Texture GetTexture(string propertyName)
-		{
-			Texture v;
-			return textures.TryGetValue(propertyName, out v) ? v : null;
 		}
 	}
 

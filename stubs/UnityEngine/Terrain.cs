@@ -21,7 +21,6 @@ namespace UnityEngine
 	{
 		[SerializeField] private int m_HeightmapResolution = 33;
 
-		public int heightmapResolution { get { return m_HeightmapResolution; } set { m_HeightmapResolution = value; } }
 		public int heightmapWidth { get { return m_HeightmapResolution; } }
 		public int heightmapHeight { get { return m_HeightmapResolution; } }
 	}

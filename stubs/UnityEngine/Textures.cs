@@ -3,14 +3,12 @@ namespace UnityEngine
 {
 	public enum TextureFormat
 	{
-		RGB24 = 3,
 		RGBA32 = 4,
 		ARGB32 = 5
 	}
 
 	public enum TextureWrapMode
 	{
-		Repeat = 0,
 		Clamp = 1
 	}
 
@@ -46,8 +44,6 @@ namespace UnityEngine
 			m_Format = format;
 			m_Pixels = new Color[m_Width * m_Height];
 		}
-
-		public TextureFormat format { get { return m_Format; } }
 
 		// Row by row from the bottom left, as Unity; a copy.
 		public Color[] GetPixels()

@@ -1,20 +1,9 @@
 // Stand-in for UnityEngine's Application (engine not rebuilt): scene loading by the host's registered builders, platform facts.
-using System.IO;
-
 namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		OSXWebPlayer = 3,
-		OSXDashboardPlayer = 4,
-		WindowsWebPlayer = 5,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13
+		Android = 11
 	}
 
 	public static class Application
@@ -27,16 +16,6 @@ namespace UnityEngine
 		public static string loadedLevelName
 		{
 			get { return Engine.loadedLevelName; }
-		}
-
-		public static int levelCount
-		{
-			get { return Engine.sceneNames.Count; }
-		}
-
-		public static bool isLoadingLevel
-		{
-			get { return Engine.loading || Engine.pendingLevel >= 0; }
 		}
 
 		public static void LoadLevel(int index)
@@ -86,32 +65,10 @@ namespace UnityEngine
 			get { return RuntimePlatform.Android; }
 		}
 
-		public static bool isEditor
-		{
-			get { return false; }
-		}
-
 		// A licence check: this build has no Pro licence, and nothing changes that.
 		public static bool HasProLicense()
 		{
 			return false;
-		}
-
-		public static int targetFrameRate { get; set; } = -1;
-
-		public static string persistentDataPath
-		{
-			get
-			{
-				string path = Path.Combine(Directory.GetCurrentDirectory(), "PersistentData");
-				Directory.CreateDirectory(path);
-				return path;
-			}
-		}
-
-		public static string dataPath
-		{
-			get { return Path.Combine(Directory.GetCurrentDirectory(), "Data"); }
 		}
 
 		public static void OpenURL(string url)

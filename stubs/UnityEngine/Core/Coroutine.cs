@@ -39,11 +39,6 @@ namespace UnityEngine
 			done = true;
 		}
 
-		internal bool WaitsForEndOfFrame
-		{
-			get { return kind == WaitKind.EndOfFrame; }
-		}
-
 		// Whether the coroutine may resume now, in the frame's coroutine phase (or end-of-frame phase).
 		internal bool IsReady(bool endOfFramePhase)
 		{

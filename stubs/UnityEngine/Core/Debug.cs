@@ -18,29 +18,14 @@ namespace UnityEngine
 			System.Console.Out.WriteLine(Text(message));
 		}
 
-		public static void Log(object message, Object context)
-		{
-			Log(message);
-		}
-
 		public static void LogWarning(object message)
 		{
 			System.Console.Out.WriteLine("Warning: " + Text(message));
 		}
 
-		public static void LogWarning(object message, Object context)
-		{
-			LogWarning(message);
-		}
-
 		public static void LogError(object message)
 		{
 			System.Console.Out.WriteLine("Error: " + Text(message));
-		}
-
-		public static void LogError(object message, Object context)
-		{
-			LogError(message);
 		}
 
 		// The exception's type and message as an error line, its stack trace (game frames) on the lines below.
@@ -63,18 +48,6 @@ namespace UnityEngine
 				}
 			}
 			System.Console.Out.WriteLine(sb.ToString());
-		}
-
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f, bool depthTest = true)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f, bool depthTest = true)
-		{
-		}
-
-		public static void Break()
-		{
 		}
 	}
 }

@@ -8,24 +8,6 @@ namespace UnityEngine
 	{
 		public const float FrameTime = 1f / 30f;
 
-		internal sealed class InvokeEntry
-		{
-			internal readonly MonoBehaviour owner;
-			internal readonly string methodName;
-			internal readonly float repeat;
-			internal readonly int scheduledFrame;
-			internal double due;
-
-			internal InvokeEntry(MonoBehaviour owner, string methodName, float delay, float repeat)
-			{
-				this.owner = owner;
-				this.methodName = methodName;
-				this.repeat = repeat;
-				scheduledFrame = frame;
-				due = time + delay;
-			}
-		}
-
 		struct PendingDestroy
 		{
 			internal Object target;
@@ -50,7 +32,6 @@ namespace UnityEngine
 		internal static readonly List<Component> liveComponents = new List<Component>();
 		internal static readonly List<Object> otherObjects = new List<Object>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
 		static readonly List<GameObject> assetObjects = new List<GameObject>();
 		static readonly List<PendingDestroy> pendingDestroys = new List<PendingDestroy>();
 		static readonly List<AsyncOperation> pendingOps = new List<AsyncOperation>();
@@ -110,7 +91,6 @@ namespace UnityEngine
 			assetObjects.Clear();
 			otherObjects.Clear();
 			coroutines.Clear();
-			invokes.Clear();
 			pendingDestroys.Clear();
 			pendingOps.Clear();
 			sceneNames.Clear();
@@ -388,7 +368,6 @@ namespace UnityEngine
 			}
 			liveComponents.Remove(c);
 			StopCoroutinesOf(c);
-			invokes.RemoveAll(e => e.owner == (object)c);
 		}
 
 		static void DestroyGameObject(GameObject root)
@@ -438,7 +417,6 @@ namespace UnityEngine
 					co.Stop();
 				}
 			}
-			invokes.RemoveAll(e => e.owner.destroyed);
 		}
 
 		static void ProcessDestroys()
@@ -560,7 +538,6 @@ namespace UnityEngine
 				SendToRunning("FixedUpdate");
 				SendToRunning("Update");
 				RunCoroutines(false);
-				RunInvokes();
 				try
 				{
 					Physics.UpdateTriggers();
@@ -619,41 +596,6 @@ namespace UnityEngine
 				}
 			}
 			coroutines.RemoveAll(co => co.done);
-		}
-
-		static void RunInvokes()
-		{
-			foreach (InvokeEntry e in invokes.ToArray())
-			{
-				if (!invokes.Contains(e))
-				{
-					continue;
-				}
-				if (Object.IsNull(e.owner))
-				{
-					invokes.Remove(e);
-					continue;
-				}
-				if (frame <= e.scheduledFrame || time + 1e-6 < e.due)
-				{
-					continue;
-				}
-				if (e.repeat > 0f)
-				{
-					e.due += e.repeat;
-				}
-				else
-				{
-					invokes.Remove(e);
-				}
-				System.Reflection.MethodInfo m = Messages.Find(e.owner.GetType(), e.methodName, null);
-				if (m == null || m.GetParameters().Length != 0)
-				{
-					Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.methodName + " couldn't be called.");
-					continue;
-				}
-				Messages.Invoke(e.owner, m, null);
-			}
 		}
 	}
 }

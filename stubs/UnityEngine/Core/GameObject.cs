@@ -23,14 +23,6 @@ namespace UnityEngine
 			Engine.RegisterGameObject(this);
 		}
 
-		public GameObject(string name, params System.Type[] components) : this(name)
-		{
-			foreach (System.Type t in components)
-			{
-				AddComponent(t);
-			}
-		}
-
 		internal override string GetName()
 		{
 			return goName;
@@ -75,12 +67,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
-		}
-
 		public void SetActive(bool value)
 		{
 			if (selfActive == value || destroyed)
@@ -89,11 +75,6 @@ namespace UnityEngine
 			}
 			selfActive = value;
 			Engine.RefreshHierarchy(this);
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return this.tag == tag;
 		}
 
 		// --- components ---
@@ -120,7 +101,7 @@ namespace UnityEngine
 			}
 			foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (System.Type req in new System.Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+				foreach (System.Type req in new System.Type[] { rc.m_Type0, rc.m_Type1 })
 				{
 					if (req != null && GetComponent(req) == null)
 					{
@@ -267,23 +248,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = trans; t != null; t = t.parentTransform)
-			{
-				if (!t.go.activeInHierarchy)
-				{
-					continue;
-				}
-				T found = t.go.GetComponent<T>();
-				if (found != null)
-				{
-					return found;
-				}
-			}
-			return default(T);
-		}
-
 		// --- messages ---
 
 		public void SendMessage(string methodName)
@@ -409,17 +373,6 @@ namespace UnityEngine
 				}
 			}
 			return null;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			return FindWithTag(tag);
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)

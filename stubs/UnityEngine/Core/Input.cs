@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Input (engine not rebuilt): touches, mouse, keys, axes and tilt, set by the host per frame.
+// Stand-in for UnityEngine's Input (engine not rebuilt): touches, mouse and keys, set by the host per frame; axes and tilt at rest.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,11 +16,9 @@ namespace UnityEngine
 		static HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
 		static HashSet<KeyCode> keysLastFrame = new HashSet<KeyCode>();
 		static HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		// A device held in the hand at rest: gravity along the screen (the tilt input's own rest
 		// pose, y 0.65) and into it.
 		static readonly Vector3 restAcceleration = new Vector3(0f, 0.65f, -0.76f);
-		static Vector3 accel = restAcceleration;
 
 		// --- host setters ---
 
@@ -40,16 +38,6 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key)
 		{
 			pendingKeys.Add(key);
-		}
-
-		public static void SetAxis(string name, float value)
-		{
-			axes[name] = value;
-		}
-
-		public static void SetAcceleration(Vector3 a)
-		{
-			accel = a;
 		}
 
 		internal static void BeginFrame()
@@ -85,8 +73,6 @@ namespace UnityEngine
 			keysHeld = new HashSet<KeyCode>();
 			keysLastFrame = new HashSet<KeyCode>();
 			keysUp = new HashSet<KeyCode>();
-			axes.Clear();
-			accel = restAcceleration;
 		}
 
 		// --- what the game reads ---
@@ -100,13 +86,6 @@ namespace UnityEngine
 		{
 			get { return frameTouches.Length; }
 		}
-
-		public static Touch GetTouch(int index)
-		{
-			return frameTouches[index];
-		}
-
-		public static bool multiTouchEnabled { get; set; } = true;
 
 		public static Vector3 mousePosition
 		{
@@ -143,53 +122,14 @@ namespace UnityEngine
 			return keysUp.Contains(key);
 		}
 
-		public static bool GetKey(string name)
-		{
-			return GetKey(KeyFromName(name));
-		}
-
-		public static bool GetKeyDown(string name)
-		{
-			return GetKeyDown(KeyFromName(name));
-		}
-
-		public static bool GetKeyUp(string name)
-		{
-			return GetKeyUp(KeyFromName(name));
-		}
-
-		static KeyCode KeyFromName(string name)
-		{
-			string n = name.Trim().ToLowerInvariant();
-			if (n.Length == 1 && n[0] >= '0' && n[0] <= '9')
-			{
-				return KeyCode.Alpha0 + (n[0] - '0');
-			}
-			switch (n)
-			{
-				case "up": return KeyCode.UpArrow;
-				case "down": return KeyCode.DownArrow;
-				case "left": return KeyCode.LeftArrow;
-				case "right": return KeyCode.RightArrow;
-				case "enter": return KeyCode.Return;
-			}
-			KeyCode key;
-			if (System.Enum.TryParse(n, true, out key))
-			{
-				return key;
-			}
-			throw new System.ArgumentException("Input Key named: " + name + " is unknown");
-		}
-
 		public static float GetAxis(string axisName)
 		{
-			float v;
-			return axes.TryGetValue(axisName, out v) ? v : 0f;
+			return 0f;
 		}
 
 		public static Vector3 acceleration
 		{
-			get { return accel; }
+			get { return restAcceleration; }
 		}
 	}
 }

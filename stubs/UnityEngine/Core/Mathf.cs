@@ -4,8 +4,6 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float PI = (float)System.Math.PI;
-		public const float Infinity = float.PositiveInfinity;
-		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
 		public static readonly float Epsilon = float.Epsilon;
@@ -20,11 +18,6 @@ namespace UnityEngine
 			return (float)System.Math.Cos(f);
 		}
 
-		public static float Tan(float f)
-		{
-			return (float)System.Math.Tan(f);
-		}
-
 		public static float Asin(float f)
 		{
 			return (float)System.Math.Asin(f);
@@ -33,11 +26,6 @@ namespace UnityEngine
 		public static float Acos(float f)
 		{
 			return (float)System.Math.Acos(f);
-		}
-
-		public static float Atan(float f)
-		{
-			return (float)System.Math.Atan(f);
 		}
 
 		public static float Atan2(float y, float x)
@@ -85,34 +73,9 @@ namespace UnityEngine
 			return (float)System.Math.Pow(f, p);
 		}
 
-		public static float Exp(float power)
-		{
-			return (float)System.Math.Exp(power);
-		}
-
-		public static float Log(float f)
-		{
-			return (float)System.Math.Log(f);
-		}
-
-		public static float Log10(float f)
-		{
-			return (float)System.Math.Log10(f);
-		}
-
-		public static float Ceil(float f)
-		{
-			return (float)System.Math.Ceiling(f);
-		}
-
 		public static float Floor(float f)
 		{
 			return (float)System.Math.Floor(f);
-		}
-
-		public static float Round(float f)
-		{
-			return (float)System.Math.Round(f);
 		}
 
 		public static int CeilToInt(float f)
@@ -155,20 +118,9 @@ namespace UnityEngine
 			return a + (b - a) * Clamp01(t);
 		}
 
-		public static float InverseLerp(float a, float b, float value)
-		{
-			return a != b ? Clamp01((value - a) / (b - a)) : 0f;
-		}
-
 		public static float Repeat(float t, float length)
 		{
 			return Clamp(t - Floor(t / length) * length, 0f, length);
-		}
-
-		public static float PingPong(float t, float length)
-		{
-			t = Repeat(t, length * 2f);
-			return length - Abs(t - length);
 		}
 
 		public static float DeltaAngle(float current, float target)
@@ -185,13 +137,6 @@ namespace UnityEngine
 		public static float MoveTowards(float current, float target, float maxDelta)
 		{
 			return Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
-		}
-
-		public static float SmoothStep(float from, float to, float t)
-		{
-			t = Clamp01(t);
-			t = -2f * t * t * t + 3f * t * t;
-			return to * t + from * (1f - t);
 		}
 
 		public static bool Approximately(float a, float b)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's MonoBehaviour (engine not rebuilt): coroutines and Invoke timers run by the frame loop.
+// Stand-in for UnityEngine's MonoBehaviour (engine not rebuilt): coroutines run by the frame loop.
 using System.Collections;
 using System.Reflection;
 
@@ -6,11 +6,6 @@ namespace UnityEngine
 {
 	public class MonoBehaviour : Behaviour
 	{
-		public static void print(object message)
-		{
-			Debug.Log(message);
-		}
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			return StartCoroutineNamed(routine, null);
@@ -61,25 +56,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine co in Engine.coroutines)
-			{
-				if (co.owner == this && co.root == routine)
-				{
-					co.Stop();
-				}
-			}
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null && routine.owner == this)
-			{
-				routine.Stop();
-			}
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine co in Engine.coroutines)
@@ -89,36 +65,6 @@ namespace UnityEngine
 					co.Stop();
 				}
 			}
-		}
-
-		public void Invoke(string methodName, float time)
-		{
-			Engine.invokes.Add(new Engine.InvokeEntry(this, methodName, time, -1f));
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			Engine.invokes.Add(new Engine.InvokeEntry(this, methodName, time, repeatRate));
-		}
-
-		public void CancelInvoke()
-		{
-			Engine.invokes.RemoveAll(e => e.owner == this);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			Engine.invokes.RemoveAll(e => e.owner == this && e.methodName == methodName);
-		}
-
-		public bool IsInvoking()
-		{
-			return Engine.invokes.Exists(e => e.owner == this);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Engine.invokes.Exists(e => e.owner == this && e.methodName == methodName);
 		}
 	}
 }

@@ -40,11 +40,6 @@ namespace UnityEngine
 			set { SetName(value); }
 		}
 
-		public int GetInstanceID()
-		{
-			return instanceId;
-		}
-
 		internal static bool IsNull(Object o)
 		{
 			return ReferenceEquals(o, null) || o.destroyed;

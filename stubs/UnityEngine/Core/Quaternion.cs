@@ -187,12 +187,6 @@ namespace UnityEngine
 			return n > 1e-12f ? new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n) : identity;
 		}
 
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float d = Mathf.Min(Mathf.Abs(Dot(a, b)), 1f);
-			return d > 0.999999f ? 0f : Mathf.Acos(d) * 2f * Mathf.Rad2Deg;
-		}
-
 		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
 		{
 			t = Mathf.Clamp01(t);
@@ -202,32 +196,6 @@ namespace UnityEngine
 				a.y + (b.y * sign - a.y) * t,
 				a.z + (b.z * sign - a.z) * t,
 				a.w + (b.w * sign - a.w) * t));
-		}
-
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			float cos = Dot(a, b);
-			if (cos < 0f)
-			{
-				cos = -cos;
-				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			}
-			if (cos > 0.9995f)
-			{
-				return Lerp(a, b, t);
-			}
-			float angle = Mathf.Acos(cos);
-			float sa = Mathf.Sin(angle);
-			float wa = Mathf.Sin((1f - t) * angle) / sa;
-			float wb = Mathf.Sin(t * angle) / sa;
-			return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-		}
-
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-		{
-			float angle = Angle(from, to);
-			return angle == 0f ? to : Slerp(from, to, Mathf.Min(1f, maxDegreesDelta / angle));
 		}
 
 		public override bool Equals(object other)

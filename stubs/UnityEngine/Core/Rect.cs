@@ -17,11 +17,6 @@ namespace UnityEngine
 			m_Height = height;
 		}
 
-		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax)
-		{
-			return new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
-		}
-
 		public float x
 		{
 			get { return m_XMin; }
@@ -90,16 +85,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector2 position
-		{
-			get { return new Vector2(m_XMin, m_YMin); }
-			set
-			{
-				m_XMin = value.x;
-				m_YMin = value.y;
-			}
-		}
-
 		public Vector2 size
 		{
 			get { return new Vector2(m_Width, m_Height); }
@@ -113,11 +98,6 @@ namespace UnityEngine
 		public bool Contains(Vector2 point)
 		{
 			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public bool Contains(Vector3 point)
-		{
-			return Contains((Vector2)point);
 		}
 
 		public static bool operator ==(Rect a, Rect b)

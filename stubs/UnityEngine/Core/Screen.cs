@@ -31,11 +31,6 @@ namespace UnityEngine
 			get { return screenHeight; }
 		}
 
-		public static float dpi
-		{
-			get { return 326f; }
-		}
-
 		public static Resolution currentResolution
 		{
 			get { return new Resolution { width = screenWidth, height = screenHeight, refreshRate = 60 }; }

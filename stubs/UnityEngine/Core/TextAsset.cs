@@ -5,11 +5,6 @@ namespace UnityEngine
 	{
 		readonly byte[] data;
 
-		public TextAsset(string text)
-		{
-			data = System.Text.Encoding.UTF8.GetBytes(text ?? "");
-		}
-
 		internal TextAsset(byte[] bytes)
 		{
 			data = bytes;
@@ -22,11 +17,6 @@ namespace UnityEngine
 				int skip = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? 3 : 0;
 				return System.Text.Encoding.UTF8.GetString(data, skip, data.Length - skip);
 			}
-		}
-
-		public byte[] bytes
-		{
-			get { return (byte[])data.Clone(); }
 		}
 
 		public override string ToString()

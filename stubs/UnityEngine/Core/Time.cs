@@ -33,12 +33,5 @@ namespace UnityEngine
 			get { return Engine.timeScale; }
 			set { Engine.timeScale = value < 0f ? 0f : value; }
 		}
-
-		public static int frameCount
-		{
-			get { return Engine.FrameCount; }
-		}
-
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 	}
 }

@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		Began = 0,
 		Moved = 1,
-		Stationary = 2,
 		Ended = 3,
 		Canceled = 4
 	}
@@ -40,15 +39,5 @@ namespace UnityEngine
 		}
 
 		public Vector2 deltaPosition { get; set; }
-
-		public float deltaTime
-		{
-			get { return Engine.FrameTime; }
-		}
-
-		public int tapCount
-		{
-			get { return 1; }
-		}
 	}
 }
