@@ -75,24 +75,6 @@ namespace Host
 			throw new MissingFieldException(target.GetType().FullName, name);
 		}
 
-		public static T Get<T>(object target, string name)
-		{
-			return (T)Get(target, name);
-		}
-
-		/// <summary>Reads a static field or property of a type by name (null when absent).</summary>
-		public static object GetStatic(Type type, string name)
-		{
-			const BindingFlags S = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
-			FieldInfo f = type.GetField(name, S);
-			if (f != null)
-				return f.GetValue(null);
-			PropertyInfo p = type.GetProperty(name, S);
-			if (p != null && p.CanRead)
-				return p.GetValue(null);
-			return null;
-		}
-
 		/// <summary>Builds a [Serializable] data object and sets its fields: New&lt;UnitProperties&gt;(("type", ...), ...).</summary>
 		public static T New<T>(params (string name, object value)[] fields)
 		{

@@ -26,22 +26,6 @@ namespace Host
 		public const string FightWonDialogueFile = "FightWon";
 		public const string FightWonDialogueLine = "Thanks";
 
-		/// <summary>The weak enemy the battle-end win test gives the level's fight NPC: a lone, frail necromancer.</summary>
-		public static readonly FightSide WeakFightNPC = new FightSide
-		{
-			Mage = BoardEntityType.EnemyMage,
-			MageLevel = 1,
-			MageHP = 8,
-		};
-
-		/// <summary>The overwhelming enemy the battle-end loss test gives it: a necromancer with a host of ghosts.</summary>
-		public static readonly FightSide StrongFightNPC = new FightSide
-		{
-			Mage = BoardEntityType.EnemyMage,
-			MageLevel = 1,
-			Units = { (BoardEntityType.Ghost, 10) },
-		};
-
 		/// <summary>The hero's first unit kind, by hero.</summary>
 		public static BoardEntityType FirstUnitOf(PlayerCharacterType hero)
 		{

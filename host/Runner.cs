@@ -9,7 +9,7 @@ using UnityEngine;
 namespace Host
 {
 	/// <summary>
-	/// Runs the host's commands (see DESIGN.md, "The host"). Every command is echoed as "> command";
+	/// Runs the host's commands (see README.md, "Commands"). Every command is echoed as "> command";
 	/// what the game logs follows. Output goes to Console.Out as it is at the time of each call, so a
 	/// test that redirects Console.Out sees it.
 	///

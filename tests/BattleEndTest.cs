@@ -1,6 +1,6 @@
 // Issue 17: the end of a campaign fight, won (results, XP and level, army and cards written back, the
 // way back to the map, the fight NPC's outcomes with their popups, the save, the achievements as hits
-// land), retried from the results screen, and lost (the level reloads). The level's fight NPC gets the battle-end data's weak (or
+// land), retried from the results screen, and lost (the level reloads). The level's fight NPC gets a weak (or
 // overwhelming) enemy, so that the fight is decided by attacks within a few turns.
 using System.Collections.Generic;
 using System.Linq;
@@ -10,6 +10,22 @@ using Xunit;
 
 public class BattleEndTest : HostTest
 {
+	/// <summary>The weak enemy the win tests give the level's fight NPC: a lone, frail necromancer.</summary>
+	static readonly GameData.FightSide WeakFightNPC = new GameData.FightSide
+	{
+		Mage = BoardEntityType.EnemyMage,
+		MageLevel = 1,
+		MageHP = 8,
+	};
+
+	/// <summary>The overwhelming enemy the loss test gives it: a necromancer with a host of ghosts.</summary>
+	static readonly GameData.FightSide StrongFightNPC = new GameData.FightSide
+	{
+		Mage = BoardEntityType.EnemyMage,
+		MageLevel = 1,
+		Units = { (BoardEntityType.Ghost, 10) },
+	};
+
 	// The level's fight NPC as built, kept while a test gives it another enemy.
 	readonly GameData.FightSide levelFight = new GameData.FightSide();
 
@@ -77,7 +93,7 @@ public class BattleEndTest : HostTest
 	public void AWonFightShowsTheResultsThenDoneGivesXpArmyCardsAndOutcomesBackOnTheMapAndSaves()
 	{
 		// Act 2: the necromancer with 6 skeletons and 3 ghosts, against a lone, frail necromancer.
-		WithEnemy(GameData.WeakFightNPC);
+		WithEnemy(WeakFightNPC);
 		Vector3 stood = EnterFight("Level_08_Act2_chapter_1");
 		string fight = FightToTheResults();
 		// Achievements are reported as the hits land.
@@ -122,7 +138,7 @@ public class BattleEndTest : HostTest
 	[Fact]
 	public void RetryOnTheResultsScreenSetsTheSameFightUpAgain()
 	{
-		WithEnemy(GameData.WeakFightNPC);
+		WithEnemy(WeakFightNPC);
 		EnterFight("Level_08_Act2_chapter_1");
 		BoardEntity mage = Units.getEnemyUnits().Single();
 		Vector2 mageAt = mage.Properties.BoardPosition;
@@ -134,7 +150,7 @@ public class BattleEndTest : HostTest
 		Assert.Equal(GameMaster.GameState.FIGHT, GameMaster.Instance.GetGameState());
 		Assert.IsType<InBattleState>(BattleMaster.Instance.BattleFSM.CurrentBattleState);
 		BoardEntity again = Units.getEnemyUnits().Single();
-		Assert.Equal(GameData.WeakFightNPC.MageHP, again.Properties.HP);
+		Assert.Equal(WeakFightNPC.MageHP, again.Properties.HP);
 		Assert.Equal(mageAt, again.Properties.BoardPosition);
 		Assert.Equal("PlayerUnit_02", Units.getCurrentUnit().name);
 		Assert.Equal(0, PlayerData.Instance.Stats.XP);
@@ -144,7 +160,7 @@ public class BattleEndTest : HostTest
 	public void ALostFightReloadsTheLevel()
 	{
 		// Act 1's second chapter: the paladin alone, against a host of ghosts; he only skips.
-		WithEnemy(GameData.StrongFightNPC);
+		WithEnemy(StrongFightNPC);
 		EnterFight("Level_06_Act1_chapter_2");
 		for (int i = 0; i < 40 && Application.loadedLevelName != "Level_03_SceneLoader"; i++)
 			PlayTurn(false);
