@@ -149,6 +149,10 @@ namespace Host
 					float[] f = args.Take(8).Select(Float).ToArray();
 					TwoFingers(new Vector2(f[0], f[1]), new Vector2(f[2], f[3]), new Vector2(f[4], f[5]), new Vector2(f[6], f[7]));
 					break;
+				case "tilt":
+					Need(args, 3, "tilt X Y Z");
+					Input.SetAcceleration(new Vector3(Float(args[0]), Float(args[1]), Float(args[2])));
+					break;
 				case "key":
 					Need(args, 1, "key KEY");
 					KeyCode key;
@@ -168,7 +172,7 @@ namespace Host
 					Finished = true;
 					break;
 				default:
-					throw new CommandError("unknown command " + command + " (wait, frames, click, slide, check, tap, tapat, draw, twofingers, key, screen, where, quit)");
+					throw new CommandError("unknown command " + command + " (wait, frames, click, slide, check, tap, tapat, draw, twofingers, tilt, key, screen, where, quit)");
 			}
 		}
 

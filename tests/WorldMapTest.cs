@@ -250,7 +250,7 @@ public class WorldMapTest : HostTest
 	}
 
 	[Fact]
-	public void TheWorldCameraFollowsTheHeroAndTheFreeCameraPinchesAndTwists()
+	public void TheWorldCameraFollowsTheHeroAndTheFreeCameraPinchesTwistsAndTilts()
 	{
 		StartLevel();
 		Run("tapat WalkSpot\nwait 1");
@@ -287,5 +287,9 @@ public class WorldMapTest : HostTest
 		Vector3 after = MainCamera.position - anchor;
 		float turned = Vector3.Angle(new Vector3(before.x, 0f, before.z), new Vector3(after.x, 0f, after.z));
 		Assert.InRange(turned, 20f, 40f);
+
+		// A device tilted past its dead zone from the pose a tap took turns the camera too.
+		Run("tilt 0.95 0.3 -0.1\nwait 1");
+		Assert.True(Vector3.Angle(after, MainCamera.position - anchor) > 5f, "camera " + MainCamera.position);
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Input (engine not rebuilt): touches, mouse and keys, set by the host per frame; axes and tilt at rest.
+// Stand-in for UnityEngine's Input (engine not rebuilt): touches, mouse, keys and tilt, set by the host per frame; axes at rest.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,6 +19,7 @@ namespace UnityEngine
 		// A device held in the hand at rest: gravity along the screen (the tilt input's own rest
 		// pose, y 0.65) and into it.
 		static readonly Vector3 restAcceleration = new Vector3(0f, 0.65f, -0.76f);
+		static Vector3 accel = restAcceleration;
 
 		// --- host setters ---
 
@@ -38,6 +39,11 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key)
 		{
 			pendingKeys.Add(key);
+		}
+
+		public static void SetAcceleration(Vector3 a)
+		{
+			accel = a;
 		}
 
 		internal static void BeginFrame()
@@ -61,6 +67,7 @@ namespace UnityEngine
 			keysLastFrame = keysHeld;
 			keysHeld = new HashSet<KeyCode>();
 			keysUp = new HashSet<KeyCode>();
+			accel = restAcceleration;
 		}
 
 		internal static void ResetAll()
@@ -73,6 +80,7 @@ namespace UnityEngine
 			keysHeld = new HashSet<KeyCode>();
 			keysLastFrame = new HashSet<KeyCode>();
 			keysUp = new HashSet<KeyCode>();
+			accel = restAcceleration;
 		}
 
 		// --- what the game reads ---
@@ -129,7 +137,7 @@ namespace UnityEngine
 
 		public static Vector3 acceleration
 		{
-			get { return restAcceleration; }
+			get { return accel; }
 		}
 	}
 }
