@@ -82,13 +82,6 @@ public class PlayerData : MonoBehaviour, IStoreable
 
 	#region IStoreable implementation
 
-	public void loadDefaultData()
-	{
-		stats.loadDefaultData();
-		unitsData.loadDefaultData();
-		spellsData.loadDefaultData();
-	}
-
 	public void loadData()
 	{
 		stats.loadData();

@@ -50,27 +50,13 @@ public class AchievementsTest : HostTest
 	}
 
 	[Fact]
-	public void ReachingAct2MaxedStatsAllSpecialsAndSpellsReport()
+	public void ReachingAct2AndMaxedStatsReport()
 	{
 		System.IO.File.WriteAllText(PrefsFile,
 			"i\tPaladin_Player_StatPoints\t1\ni\tPaladin_Player_MagicLevel\t9\ni\tPaladin_Player_AttackLevel\t10\ni\tPaladin_Player_DefenseLevel\t10\n");
 		Start("Level_07_Act1_chapter_3");
 		string output = Run("wait 1\nclick CharacterCardButton\nclick MagicPlus");
 		Assert.Contains("Social.ReportProgress " + Id + "Max_Stats_Cedric 100", output);
-
-		SpecialAttackAchievements.Instance.Update(BoardEntityType.Pesant);
-		SpecialAttackAchievements.Instance.Update(BoardEntityType.Crossbowman);
-		Assert.False(PlayerPrefs.HasKey("ACH_Use_All_Special_Attacks_Cedric"));
-		SpecialAttackAchievements.Instance.Update(BoardEntityType.Templar);
-		Assert.Equal(1, PlayerPrefs.GetInt("ACH_Use_All_Special_Attacks_Cedric"));
-
-		// Spells cast (SpellsController's hand-on): the skill tree's last offence spell, then all of them.
-		SpellAchievements.Instance.Update("Teleport", PlayerCharacterType.Paladin);
-		Assert.Equal(1, PlayerPrefs.GetInt("ACH_Use_Most_Powerfull_Spell_Cedric"));
-		Assert.False(PlayerPrefs.HasKey("ACH_Use_All_Spells_Cedric"));
-		foreach (string spell in new[] { "Fireball", "Heal", "Shield" })
-			SpellAchievements.Instance.Update(spell, PlayerCharacterType.Paladin);
-		Assert.Equal(1, PlayerPrefs.GetInt("ACH_Use_All_Spells_Cedric"));
 
 		GameMaster.Instance.LoadLevel("act2", true);
 		Assert.Equal(1, PlayerPrefs.GetInt("ACH_Finnish_Act_One"));

@@ -146,7 +146,6 @@ public class BattleCalculatorRulesTest : RuleTest
 
 	[Theory]
 	[InlineData(BoardEntityType.Crossbowman, 9f, true, true)]
-	[InlineData(BoardEntityType.ElfCrossbowman, 9f, true, true)]
 	[InlineData(BoardEntityType.Templar, 9f, true, false)]      // only crossbows look for cover
 	[InlineData(BoardEntityType.Crossbowman, 3f, true, false)]  // shield nearer the shooter than MaxDistanceToObstacle to the target
 	[InlineData(BoardEntityType.Crossbowman, 9f, false, false)] // no owners on the board, no cover

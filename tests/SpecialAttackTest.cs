@@ -32,6 +32,9 @@ public class SpecialAttackTest : CampaignFightTest
 	{
 		System.IO.File.Delete(PrefsFile);   // a new game: the special's description shows again
 		EnterFight(() => Place("EnemyUnit_01", 5, 4), level: Act1, hero: "Paladin", attackLevel: 1);
+		// The hero's other two units have used theirs already.
+		PlayerPrefs.SetInt("SpecialAttackUsed_Pesant", 1);
+		PlayerPrefs.SetInt("SpecialAttackUsed_Templar", 1);
 		BoardEntity crossbowmen = Unit("PlayerUnit_01");
 		Assert.Same(crossbowmen, Current);
 		UseSpecial();
@@ -52,6 +55,7 @@ public class SpecialAttackTest : CampaignFightTest
 		string shot = Run("frames 2\nscreen");
 		Assert.Null(Host.Runner.FindActiveOrNull("QTE/BubbleQTE(Clone)"));
 		Assert.Equal(1, PlayerPrefs.GetInt("SpecialAttackUsed_Crossbowman"));
+		Assert.Equal(1, PlayerPrefs.GetInt("ACH_Use_All_Special_Attacks_Cedric"));
 		return shot;
 	}
 

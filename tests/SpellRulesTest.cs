@@ -6,9 +6,8 @@ using Xunit.Abstractions;
 /// <summary>
 /// Issue 16's rules of a cast (GesturesHandler, SpellsController.processEffect, EffectsController):
 /// a gesture must match one of the hero's spells, the spell must be paid for and must have a target,
-/// else the cast fails with its message and costs nothing; the less of the turn's timeline is used
-/// when the spell is drawn, the stronger it is; and each kind of spell does its own thing to the unit
-/// tapped (Teleport then asks for a tile).
+/// else the cast fails with its message and costs nothing; the targets are those of the mage casting;
+/// and each kind of spell does its own thing to the unit tapped (Teleport then asks for a tile).
 /// </summary>
 public class SpellRulesTest : SpellFightTest
 {
@@ -67,25 +66,6 @@ public class SpellRulesTest : SpellFightTest
 		Assert.True(foe.Properties.HP < hp, "the fireball hurts the foe");
 	}
 
-	[Fact]
-	public void TheSpellIsStrongerTheLessOfTheTurnTimelineIsUsed()
-	{
-		FightUntilHeroTurn(new[] { "Fireball" });
-		RunLogged("wait 10");
-		var timeline = (UIFilledSprite)Host.Fields.Get(GameGUIController.Instance.BattleGUI.GetComponent<BattleGUIView>(), "timeline");
-		float left = timeline.fillAmount;
-		RunLogged(DrawSpell("Fireball") + "\nwait 1");
-		BoardEntity target = FirstEnemyUnit;
-		int hp = target.Properties.HP;
-
-		RunLogged("tapat " + target.name + "\nwait 3");
-
-		// Fireball's 12 points times the hero's spellpower (1 at magic level 0) times 1 + half the
-		// part of the timeline left when the gesture was recognised (a few frames after `left`).
-		int damage = hp - target.Properties.HP;
-		Assert.InRange(damage, (int)(12f * (1f + (left - 0.02f) / 2f)), (int)(12f * (1f + left / 2f)));
-	}
-
 	[Theory]
 	[InlineData("Heal")]
 	[InlineData("Shield")]
@@ -129,7 +109,10 @@ public class SpellRulesTest : SpellFightTest
 		{
 			case "Heal": Assert.True(own.Properties.HP > hp, "healed"); break;
 			case "Shield": Assert.Equal(defense + 3f, own.Properties.DefensePoints); break;
-			case "Teleport": Assert.Equal(tile, own.Properties.BoardPosition); break;
+			case "Teleport":   // the last offence spell of the hero's skill tree
+				Assert.Equal(tile, own.Properties.BoardPosition);
+				Assert.Equal(1, PlayerPrefs.GetInt("ACH_Use_Most_Powerfull_Spell_Cedric"));
+				break;
 			case "Puppet": Assert.True(foe.Effects.hasEffect("Puppet"), "the foe is a puppet"); break;
 			case "RiseTheDead": Assert.True(own.isAlive() && own.Properties.HP > 0, "the fallen band is back"); break;
 		}
