@@ -288,8 +288,12 @@ public class WorldMapTest : HostTest
 		float turned = Vector3.Angle(new Vector3(before.x, 0f, before.z), new Vector3(after.x, 0f, after.z));
 		Assert.InRange(turned, 20f, 40f);
 
-		// A device tilted past its dead zone from the pose a tap took turns the camera too.
-		Run("tilt 0.95 0.3 -0.1\nwait 1");
-		Assert.True(Vector3.Angle(after, MainCamera.position - anchor) > 5f, "camera " + MainCamera.position);
+		// A device tilted past its dead zone from the pose a tap took turns the camera too, for as long
+		// as it is held so.
+		Run("tilt 0.95 0.3 -0.1\nwait 0.5");
+		Vector3 tilted = MainCamera.position - anchor;
+		Assert.True(Vector3.Angle(after, tilted) > 5f, "camera " + MainCamera.position);
+		Run("wait 0.5");
+		Assert.True(Vector3.Angle(tilted, MainCamera.position - anchor) > 5f, "camera " + MainCamera.position);
 	}
 }

@@ -67,7 +67,6 @@ namespace UnityEngine
 			keysLastFrame = keysHeld;
 			keysHeld = new HashSet<KeyCode>();
 			keysUp = new HashSet<KeyCode>();
-			accel = restAcceleration;
 		}
 
 		internal static void ResetAll()
