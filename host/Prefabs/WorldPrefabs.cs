@@ -42,10 +42,7 @@ namespace Host
 			// The twist turns the free camera only: its recognizer sits on a free-camera node that
 			// switches itself off on Awake unless the free camera is on in the options.
 			GameObject twist = Build.Go("FreeCameraTwist", go);
-			Build.Add<SettingDependentState>(twist,
-				("keyToCheck", SettingDependentState.Key.USE_FREE_CAMERA),
-				("actionToTake", SettingDependentState.Action.DEACTIVATE_ON_AWAKE),
-				("actionIfKeyPresent", false));
+			WorldMap.FreeCameraOnly(twist);
 			Build.Add<TwistRecognizer>(twist).EventMessageTarget = go;
 			return go;
 		}

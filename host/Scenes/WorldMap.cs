@@ -73,10 +73,7 @@ namespace Host
 		static void FreeCamera(CampaignLevelScene.Level level)
 		{
 			GameObject go = Host.Build.Go("FreeCamera");
-			Host.Build.Add<SettingDependentState>(go,
-				("keyToCheck", SettingDependentState.Key.USE_FREE_CAMERA),
-				("actionToTake", SettingDependentState.Action.DEACTIVATE_ON_AWAKE),
-				("actionIfKeyPresent", false));
+			FreeCameraOnly(go);
 			LayerMask obstacles = GameData.CameraObstacleLayers;
 			FreeCameraInputFacade facade = Host.Build.Add<FreeCameraInputFacade>(go,
 				("distance", GameData.FreeCameraDistance),
@@ -94,6 +91,15 @@ namespace Host
 			Host.Build.Add<CustomCameraTrigger>(trigger,
 				("propertiesHolder", holder),
 				("returnToOldCameraWhenExit", false));
+		}
+
+		/// <summary>The object switches itself off on Awake unless the free camera is on in the options.</summary>
+		public static void FreeCameraOnly(GameObject go)
+		{
+			Host.Build.Add<SettingDependentState>(go,
+				("keyToCheck", SettingDependentState.Key.USE_FREE_CAMERA),
+				("actionToTake", SettingDependentState.Action.DEACTIVATE_ON_AWAKE),
+				("actionIfKeyPresent", false));
 		}
 
 		static AnimationCurve DeadZoneCurve()
