@@ -59,12 +59,12 @@ public class SettingsTest : HostTest
 		Run("wait 2");
 		Assert.Equal("Nowa gra", Label("NewGame/Label"));
 
-		// A new game wipes the saved data, but the language stays Polish in the prologue (its HUD shown).
+		// A new game wipes the saved data, but the language stays Polish in the prologue (its first
+		// fight's GUI, once the walk tutorial is played).
 		Run("click NewGame\nwait 20");
 		Assert.Equal("Level_04_Prologue", Application.loadedLevelName);
-		GameGUIController.Instance.HUD.gameObject.SetActive(true);
-		Run("frames 1");
-		Assert.Equal("Bohater", Label("HUD/CharacterCardButton/Label"));
+		Run("tapat WalkTarget\nwait 8");
+		Assert.Equal("Pomiń", Label("BattleGUI/SkipButton/Label"));
 	}
 
 	[Fact]
