@@ -69,7 +69,8 @@ public class BoardPathBuilder : MonoBehaviour
 		}
 
 		BoardPath path = new BoardPath();
-		int fromX = (int)_from.x, fromY = (int)_from.y, toX = (int)_to.x, toY = (int)_to.y;
+		// Cells are the nearest whole indices: WorldPathfinder's start and goal rows are halves for an odd length.
+		int fromX = (int)(_from.x + 0.5f), fromY = (int)(_from.y + 0.5f), toX = (int)(_to.x + 0.5f), toY = (int)(_to.y + 0.5f);
 		if (!isInside(fromX, fromY, width, height) || !isInside(toX, toY, width, height))
 		{
 			return path;

@@ -114,6 +114,7 @@ public class BattleEndTest : HostTest
 		Assert.False(CampaignLevelScene.LastArena.Battle.activeInHierarchy);
 		Assert.True(Vector3.Distance(stood, GameMaster.Instance.Player.transform.position) < 0.5f,
 			"the hero is back at " + GameMaster.Instance.Player.transform.position + ", not where it stood, " + stood);
+		Assert.Equal(stood.y, GameMaster.Instance.Player.transform.position.y, 2);
 		// XP, level and its stat points, the surviving army with the outcome's 2 skeletons: saved.
 		Assert.Equal(200, PlayerPrefs.GetInt("Mage_Player_XP"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Mage_Player_Level"));

@@ -137,13 +137,26 @@ public class WorldMapTest : HostTest
 	}
 
 	[Fact]
-	public void ATriggerThatPushesBackLeavesTheHeroJustOutsideIt()
+	public void APushBackOrARetreatLeavesTheHeroOnTheFloorJustOutsideTheTriggerAndATapWalksTheWholeDetour()
 	{
 		StartLevel();
-		// The shop's stall pushes the hero out by the overlap (its radius plus the hero's 0.6).
+		// The shop's stall pushes the hero out by the overlap (its radius plus the hero's 0.6), lifted
+		// 0.1; he is back on the floor and walks round the rock to the spot tapped.
 		Run("tapat " + WorldShop.TriggerName + "\nwait 4");
 		Vector3 stall = At(WorldShop.TriggerName);
 		Assert.InRange(Flat(Hero, stall), Host.GameData.ShopTriggerRadius + 0.4f, Host.GameData.ShopTriggerRadius + 0.8f);
+		Assert.Equal(0f, Hero.y, 2);
+		Run("click Back\nwait 1\ntapat BehindRock\nwait 8");
+		Assert.True(Flat(Hero, At("BehindRock")) < 0.6f, "hero at " + Hero);
+
+		// The fight's popup, Retreat; from a spot 7 cells from the one behind the rock (a grid of
+		// odd length), the detour ends on the cell nearest to it.
+		WalkIntoFight();
+		Run("wait 1\nclick RetreatButton\nwait 1");
+		Assert.Equal(0f, Hero.y, 2);
+		Run("tap " + At(CameraManager.Instance.MainCamera.WorldToScreenPoint(new Vector3(7f, 0f, 2.6f))) + "\nwait 5\ntapat BehindRock\nwait 5");
+		Assert.True(Flat(Hero, At("BehindRock")) < 0.6f, "hero at " + Hero);
+		Assert.Equal(0f, Hero.y, 2);
 	}
 
 	[Fact]

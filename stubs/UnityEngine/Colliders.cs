@@ -79,37 +79,64 @@ namespace UnityEngine
 		[SerializeField] private float m_Radius = 0.5f;
 		[SerializeField] private float m_Height = 2f;
 		[System.NonSerialized] private Vector3 m_Velocity;
+		[System.NonSerialized] private bool m_Grounded;
+		[System.NonSerialized] private float m_FallSpeed;
+		const float Skin = 0.01f;
 
 		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
 		public float radius { get { return m_Radius; } set { m_Radius = value; } }
 		public float height { get { return m_Height; } set { m_Height = value; } }
 		public Vector3 velocity { get { return m_Velocity; } }
-		// Movement is gravity-free ground movement, so the controller always stands on the ground.
-		public bool isGrounded { get { return true; } }
+		// Whether the last move ended with the feet on a solid collider.
+		public bool isGrounded { get { return m_Grounded; } }
 
-		// Moves by motion (no collision response); an inactive or disabled controller does not move.
+		// Moves by motion; a downward part stops on the first solid collider below (no other collision
+		// response). An inactive or disabled controller does not move.
 		public void Move(Vector3 motion)
 		{
 			if (!IsLive())
 			{
 				return;
 			}
-			transform.position = transform.position + motion;
+			float fall = System.Math.Max(0f, -motion.y);
+			transform.position = transform.position + new Vector3(motion.x, System.Math.Max(0f, motion.y), motion.z);
+			float floor = FloorBelow(fall);
+			m_Grounded = floor <= fall + Skin;
+			transform.position = transform.position + Vector3.down * System.Math.Min(fall, floor);
 			float dt = Time.deltaTime;
 			m_Velocity = dt > 0f ? motion * (1f / dt) : Vector3.zero;
 		}
 
-		// Moves at speed (units per second) along the ground for this frame; the vertical part is ignored.
+		// Moves at speed (units per second) along the ground for this frame, falling by gravity while not grounded.
 		public bool SimpleMove(Vector3 speed)
 		{
 			if (!IsLive())
 			{
 				return true;
 			}
+			m_FallSpeed = m_Grounded ? 0f : m_FallSpeed + 9.81f * Time.deltaTime;
 			Vector3 flat = new Vector3(speed.x, 0f, speed.z);
-			transform.position = transform.position + flat * Time.deltaTime;
+			Move((flat + Vector3.down * m_FallSpeed) * Time.deltaTime);
 			m_Velocity = flat;
-			return true;
+			return m_Grounded;
+		}
+
+		// How far the feet are above the first solid collider below, looked for up to range (beyond it: more than range).
+		float FloorBelow(float range)
+		{
+			Shape body = GetShape();
+			Vector3 feet = body.a + Vector3.up * Skin;
+			float nearest = float.PositiveInfinity;
+			foreach (Collider c in Physics.LiveColliders(-1))
+			{
+				float dist;
+				Vector3 point, normal;
+				if (c != this && !c.isTrigger && c.GetShape().Sweep(feet, Vector3.down, body.r, range + 2f * Skin, out dist, out point, out normal))
+				{
+					nearest = System.Math.Min(nearest, dist - Skin);
+				}
+			}
+			return System.Math.Max(0f, nearest);
 		}
 
 		internal override Shape GetShape()
