@@ -94,7 +94,7 @@ namespace Host
 
 		/// <summary>
 		/// The fight at the walk tutorial's end ("WalkTutorialFightNPC", where the mage tutorial runs): a
-		/// frail necromancer with one skeleton for the first spell, a fight a new player's peasants win.
+		/// frail necromancer with one skeleton for the first spell, a fight a new player's templars win.
 		/// </summary>
 		public static readonly FightSide WalkTutorialFight = new FightSide
 		{

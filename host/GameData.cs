@@ -74,13 +74,15 @@ namespace Host
 		/// Ghost, DeathAngel; Elf: ElfCrossbowman, ElfAssassin, Troll), the enemy-only undead, and the
 		/// six mages (their fight numbers come from LevelUpSettings; here only the board entry).
 		/// Peasants act before crossbowmen, which shoot across the board, and both before the hero: the
-		/// army fight tutorial moves the first unit, then has the second shoot.
+		/// army fight tutorial moves the first unit, then has the second shoot. Templars have no
+		/// dexterity of their own, so they act after the hero (his on a tie): the prologue's first
+		/// fight, with the templars it starts with, opens on the hero's turn, where the mage tutorial runs.
 		/// </summary>
 		public static readonly Unit[] Units =
 		{
 			new Unit { Type = BoardEntityType.Pesant,         Value = 10, HP = 10, Damage = 3, Defense = 1, Dexterity = 5, Luck = 1, Range = 1, Move = 3 },
 			new Unit { Type = BoardEntityType.Crossbowman,    Value = 20, HP = 8,  Damage = 4, Defense = 1, Dexterity = 4, Luck = 2, Range = 16, Move = 2 },
-			new Unit { Type = BoardEntityType.Templar,        Value = 40, HP = 25, Damage = 6, Defense = 4, Dexterity = 3, Luck = 1, Range = 1, Move = 3, SpecialAtAttackLevel = 2 },
+			new Unit { Type = BoardEntityType.Templar,        Value = 40, HP = 25, Damage = 6, Defense = 4, Dexterity = 0, Luck = 1, Range = 1, Move = 3, SpecialAtAttackLevel = 2 },
 			new Unit { Type = BoardEntityType.Undead,         Value = 10, HP = 12, Damage = 3, Defense = 1, Dexterity = 2, Luck = 0, Range = 1, Move = 2 },
 			new Unit { Type = BoardEntityType.Ghost,          Value = 25, HP = 10, Damage = 4, Defense = 2, Dexterity = 6, Luck = 2, Range = 1, Move = 5, Flying = true },
 			new Unit { Type = BoardEntityType.DeathAngel,     Value = 50, HP = 30, Damage = 8, Defense = 3, Dexterity = 4, Luck = 2, Range = 1, Move = 4, Flying = true, SpecialAtAttackLevel = 2 },
@@ -176,7 +178,7 @@ namespace Host
 		public static readonly LevelStart[] LevelStarts =
 		{
 			new LevelStart { Number = 3,  Hero = PlayerCharacterType.Paladin, Gold = 50,
-				Units = { (BoardEntityType.Pesant, 5) }, Spells = { "Fireball", "Heal" } },
+				Units = { (BoardEntityType.Templar, 2) }, Spells = { "Fireball", "Heal" } },
 			new LevelStart { Number = 4,  Hero = PlayerCharacterType.Paladin, Gold = 100,
 				Units = { (BoardEntityType.Crossbowman, 3) } },
 			new LevelStart { Number = 5,  Hero = PlayerCharacterType.Paladin, Gold = 100 },

@@ -129,10 +129,14 @@ public class BattleEndTest : HostTest
 		Assert.Contains("UnlockedPopup/Header \"The way onward is open!\"", back);
 		Assert.Contains("GameGUI/Popup/Header \"Level up! You are now level 1.\"", back);
 		Assert.Contains("state WORLD_MAP", Run("click Next\nscreen"));
-		Assert.Contains("UnlockedPopup/Header \"2 x Skeleton joined your army.\"", Run("click Close\nscreen"));
-		Assert.Contains("UnlockedPopup/Header \"New card: Tactics\"", Run("click Close\nscreen"));
+		// Taps on the popups' close button: the level-up in front goes first, then the unlocks.
+		string levelUpClosed = Run("tapat UnlockedPopup/Close\nscreen");
+		Assert.DoesNotContain("GameGUI/Popup/Header", levelUpClosed);
+		Assert.Contains("UnlockedPopup/Header \"The way onward is open!\"", levelUpClosed);
+		Assert.Contains("UnlockedPopup/Header \"2 x Skeleton joined your army.\"", Run("tapat UnlockedPopup/Close\nscreen"));
+		Assert.Contains("UnlockedPopup/Header \"New card: Tactics\"", Run("tapat UnlockedPopup/Close\nscreen"));
 		// The last popup closed: on to the next level, the card saved on the way.
-		Assert.Contains("scene Level_09_Act2_chapter_2", Run("click Close\nwait 6\nscreen"));
+		Assert.Contains("scene Level_09_Act2_chapter_2", Run("tapat UnlockedPopup/Close\nwait 6\nscreen"));
 		Assert.Equal("ArrangeUnits_0", PlayerPrefs.GetString("Mage_PlayerCards_01"));
 
 		// The card won: the hero arranges his units before the next level's fight.

@@ -34,8 +34,8 @@ public class CampaignFlowTest : HostTest
 		Assert.Equal(GameObject.Find("StartPoint").transform.position, player.transform.position);
 		Assert.Equal(PlayerCharacterType.Paladin, PlayerData.Instance.Stats.CurrentCharacter);
 		Assert.Equal(50, PlayerPrefs.GetInt("Paladin_Player_Gold"));
-		Assert.Equal("Pesant", PlayerPrefs.GetString("Paladin_PlayerUnits_Unit_01"));
-		Assert.Equal(5, PlayerPrefs.GetInt("Paladin_PlayerUnits_UnitStacked_01"));
+		Assert.Equal("Templar", PlayerPrefs.GetString("Paladin_PlayerUnits_Unit_01"));
+		Assert.Equal(2, PlayerPrefs.GetInt("Paladin_PlayerUnits_UnitStacked_01"));
 		Assert.Equal("Fireball", PlayerPrefs.GetString("Paladin_PlayerSpells_Spell_01"));
 		Assert.Equal("Level_04_Prologue", PlayerPrefs.GetString("SpawnLevel"));
 		Assert.Equal(0.3f, PlayerPrefs.GetFloat("KEY_MUSIC_VOLUME"), 3);
@@ -62,7 +62,7 @@ public class CampaignFlowTest : HostTest
 		// The saved profile, not the level's start data given again.
 		Assert.Equal(50, PlayerData.Instance.Stats.Gold);
 		Assert.Equal(1, PlayerData.Instance.TotalUnits);
-		Assert.Equal(5, PlayerData.Instance.Units[0].StackedUnits);
+		Assert.Equal(2, PlayerData.Instance.Units[0].StackedUnits);
 	}
 
 	[Fact]

@@ -27,26 +27,39 @@ public class TutorialTest : SpellFightTest
 		Assert.Null(Host.Runner.FindActiveOrNull("WalkTarget"));
 		Assert.Equal(1, PlayerPrefs.GetInt("WalkTutorialPassed"));
 		Assert.Equal(GameMaster.GameState.FIGHT, GameMaster.Instance.GetGameState());
-		PlayOnToHeroTurn();
+		// The hero acts first (the templars, as slow as he is, after him): the mage tutorial starts
+		// on the fight's first turn and takes the walk tutorial's blocker over.
+		Assert.Same(Hero, BattleMaster.Instance.UnitsController.getCurrentUnit());
 
 		// Only the tutorial's own prompt takes a tap: skipping is blocked.
 		string start = RunLogged("tapat SkipButton\nwait 1\nscreen");
 		Assert.Contains("Tutorial/ShowSpellbookArrow/Label \"Tap the spellbook to see your spells.\"", start);
 		Assert.IsType<PlayerMageTurn>(BattleMaster.Instance.BattleFSM.CurrentBattleState.CurrentTurnState);
 
-		Assert.Contains("Tutorial/ShowPickSpell/Label", RunLogged("click OpenSpellbook\nscreen"));
-		Assert.Contains("Tutorial/ShowRepeatSpell/Label", RunLogged("click PickSpell\nwait 1\nscreen"));
+		Assert.Contains("Tutorial/ShowPickSpell/Label", RunLogged("tapat OpenSpellbook\nscreen"));
+		Assert.Contains("Tutorial/ShowRepeatSpell/Label", RunLogged("tapat PickSpell\nwait 1\nscreen"));
 		Assert.Contains("Tutorial/PickTarget/Label", RunLogged(DrawSpell("Fireball") + "\nwait 1\nscreen"));
-		Assert.Contains("Tutorial/SpellcastInfo/Label", RunLogged("tapat " + FirstEnemyUnit.name + "\nwait 4\nscreen"));
-		Assert.Contains("Tutorial/CastSpeedInfo/Label", RunLogged("click SpellcastInfoOK\nscreen"));
-		RunLogged("click CastSpeedInfoOK\nwait 2");
-		PlayOnToHeroTurn();
-		Assert.Contains("Tutorial/CastOwnSpell/Label", RunLogged("screen\nclick CastOwnSpellOK"));
+		Assert.Contains("Tutorial/SpellcastInfo/Label", RunLogged("tapat " + FirstEnemyUnit.name + "/Mesh/Chest\nwait 4\nscreen"));
+		Assert.Contains("Tutorial/CastSpeedInfo/Label", RunLogged("tapat SpellcastInfoOK\nscreen"));
+		RunLogged("tapat CastSpeedInfoOK\nwait 2");
 
-		// The fight is won (its enemies struck down), and the hero is back on the map.
-		foreach (BoardEntity enemy in BattleMaster.Instance.UnitsController.getEnemyUnits().ToList())
-			enemy.performHit(1000);
-		RunLogged("wait 1\nclick SkipButton\nwait 5\nclick DoneFightButton\nwait 3");
+		// The rest of the fight by taps: the templars strike the necromancer down; at each of his
+		// turns the hero is asked to cast on his own, and skips.
+		bool askedToCast = false;
+		for (int i = 0; i < 40 && Host.Runner.FindActiveOrNull("DoneFightButton") == null; i++)
+		{
+			BoardEntity current = BattleMaster.Instance.UnitsController.getCurrentUnit();
+			if (current != null && current.isPlayerUnit())
+				StrikeOrApproach(current, BattleMaster.Instance.UnitsController.getEnemyUnits().First(e => e.isAlive()));
+			else if (current == Hero && Host.Runner.FindActiveOrNull("CastOwnSpellOK") != null)
+			{
+				askedToCast = true;
+				RunLogged("tapat CastOwnSpellOK\nwait 1\ntapat SkipButton");
+			}
+			RunLogged("wait 1.5");
+		}
+		Assert.True(askedToCast, "the hero was never asked to cast on his own");
+		RunLogged("tapat DoneFightButton\nwait 3");
 		int level = PlayerData.Instance.Stats.Level;
 		Assert.Equal(Host.GameData.XpPerLevel[level - 1], PlayerData.Instance.Stats.XP);
 		Assert.Equal(1, PlayerPrefs.GetInt(TutorialController.TUTORIAL_PLAYED));
@@ -79,9 +92,12 @@ public class TutorialTest : SpellFightTest
 	[Fact]
 	public void ArmyFightTutorialPointsTheWayAndBlocksSkippingUntilTheUnitMoves()
 	{
-		// Crossbowmen bought at the prologue's stall: the peasants move first, the crossbowmen shoot.
-		EnterPrologueFight(new string[0], beforeFight: () => PlayerData.Instance.addUnit(BoardEntityType.Crossbowman.ToString(), 3),
-			npc: "TutorialFightNPC");
+		// Crossbowmen and peasants bought at the prologue's stall: the peasants move first, the crossbowmen shoot.
+		EnterPrologueFight(new string[0], beforeFight: () =>
+		{
+			PlayerData.Instance.addUnit(BoardEntityType.Crossbowman.ToString(), 3);
+			PlayerData.Instance.addUnit(BoardEntityType.Pesant.ToString(), 5);
+		}, npc: "TutorialFightNPC");
 		BoardEntity unit = BattleMaster.Instance.UnitsController.getCurrentUnit();
 		Assert.True(unit.isPlayerUnit());
 
@@ -125,7 +141,8 @@ public class TutorialTest : SpellFightTest
 		EnterPrologueFight(new string[0], new[] { "Plague" }, beforeFight: () =>
 		{
 			PlayerData.Instance.Stats.CurrentStatPoints = 1;
-			PlayerData.Instance.Stats.IncrementStat(HeroCardModel.MageStat.ATTACK);   // the units' specials need attack level 1
+			PlayerData.Instance.Stats.IncrementStat(HeroCardModel.MageStat.ATTACK);   // the peasants' special needs attack level 1
+			PlayerData.Instance.addUnit(BoardEntityType.Pesant.ToString(), 5);         // bought at the stall, they act first
 		});
 		if (button == "CardsBookmark")
 		{

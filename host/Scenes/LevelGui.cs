@@ -52,6 +52,8 @@ namespace Host
 
 			UnlockedPopupController unlockedPopup = Popup(hubGo, "UnlockedPopup");
 			UnlockedPopupController popup = Popup(hubGo, "Popup");
+			// The level-ups in front: taps close them before the unlocks, the last of which may load the next level.
+			popup.transform.localPosition = new Vector3(0f, 0f, -1f);
 
 			// Screen fade: a full-screen sprite coloured by the fade, with its decorations.
 			GameObject fadeGo = Host.Build.Go("ScreenFade", hubGo);
