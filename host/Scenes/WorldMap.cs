@@ -130,7 +130,7 @@ namespace Host
 		#region Triggers
 
 		/// <summary>A trigger sphere on the Ignore Raycast layer (taps and path casts pass through it).</summary>
-		static GameObject TriggerObject(string name, GameObject parent, Vector3 position, float radius)
+		public static GameObject TriggerObject(string name, GameObject parent, Vector3 position, float radius)
 		{
 			GameObject go = Host.Build.Go(name, parent, position);
 			go.layer = IgnoreRaycastLayer;

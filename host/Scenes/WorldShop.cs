@@ -153,22 +153,14 @@ namespace Host
 		/// </summary>
 		static void Market(CampaignLevelScene.Level level)
 		{
-			GameObject go = Host.Build.Go(MarketName, level.Triggers, GameData.MarketTriggerPosition);
-			go.layer = 2;
-			SphereCollider sphere = Host.Build.Add<SphereCollider>(go);
-			sphere.radius = GameData.ShopTriggerRadius;
-			sphere.isTrigger = true;
+			GameObject go = WorldMap.TriggerObject(MarketName, level.Triggers, GameData.MarketTriggerPosition, GameData.ShopTriggerRadius);
 			Host.Build.Add<ShopTrigger>(go);
 		}
 
 		/// <summary>"Stall" under level.Triggers: a trigger sphere (layer 2) with ShopDefinitions (the stock) and the ShopTrigger.</summary>
 		static void Stall(CampaignLevelScene.Level level)
 		{
-			GameObject go = Host.Build.Go(TriggerName, level.Triggers, GameData.ShopTriggerPosition);
-			go.layer = 2;
-			SphereCollider sphere = Host.Build.Add<SphereCollider>(go);
-			sphere.radius = GameData.ShopTriggerRadius;
-			sphere.isTrigger = true;
+			GameObject go = WorldMap.TriggerObject(TriggerName, level.Triggers, GameData.ShopTriggerPosition, GameData.ShopTriggerRadius);
 			var stock = GameData.ShopStock.Select(s => Fields.New<UnitsPropertiesNPC>(("unitType", s.type), ("stackedUnits", s.stock))).ToList();
 			ShopDefinitions definitions = Host.Build.Add<ShopDefinitions>(go, ("shopUnitsAllowed", stock), ("destroyIfEmpty", go));
 			Host.Build.Add<ShopTrigger>(go, ("unitsShopDefinitions", definitions));
