@@ -95,6 +95,8 @@ namespace Host
 		/// <summary>
 		/// The fight at the walk tutorial's end ("WalkTutorialFightNPC", where the mage tutorial runs): a
 		/// frail necromancer with one skeleton for the first spell, a fight a new player's templars win.
+		/// Winning it gives peasants (a UnitsFightOutcome): by the army fight tutorial a unit acts before
+		/// the hero even when nothing was bought at the stall.
 		/// </summary>
 		public static readonly FightSide WalkTutorialFight = new FightSide
 		{
@@ -103,6 +105,7 @@ namespace Host
 			MageHP = 8,
 			Units = { (BoardEntityType.Undead, 1) },
 		};
+		public static readonly (BoardEntityType type, int stack) WalkTutorialReward = (BoardEntityType.Pesant, FightRewardStack);
 
 		/// <summary>
 		/// The prologue's army fight tutorial fight ("TutorialFightNPC", fight mode Tutorial2, where

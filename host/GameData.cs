@@ -73,15 +73,16 @@ namespace Host
 		/// The roster: the three factions' units (Paladin: Pesant, Crossbowman, Templar; Mage: Undead,
 		/// Ghost, DeathAngel; Elf: ElfCrossbowman, ElfAssassin, Troll), the enemy-only undead, and the
 		/// six mages (their fight numbers come from LevelUpSettings; here only the board entry).
-		/// Peasants act before crossbowmen, which shoot across the board, and both before the hero: the
-		/// army fight tutorial moves the first unit, then has the second shoot. Templars have no
-		/// dexterity of their own, so they act after the hero (his on a tie): the prologue's first
-		/// fight, with the templars it starts with, opens on the hero's turn, where the mage tutorial runs.
+		/// Peasants act before crossbowmen, which shoot across the board (a 15x12 board is 25 cells
+		/// corner to corner), and both before the hero: the army fight tutorial moves the first unit,
+		/// then has the second shoot. Templars have no dexterity of their own, so they act after the
+		/// hero (his on a tie): the prologue's first fight, with the templars it starts with, opens on
+		/// the hero's turn, where the mage tutorial runs.
 		/// </summary>
 		public static readonly Unit[] Units =
 		{
 			new Unit { Type = BoardEntityType.Pesant,         Value = 10, HP = 10, Damage = 3, Defense = 1, Dexterity = 5, Luck = 1, Range = 1, Move = 3 },
-			new Unit { Type = BoardEntityType.Crossbowman,    Value = 20, HP = 8,  Damage = 4, Defense = 1, Dexterity = 4, Luck = 2, Range = 16, Move = 2 },
+			new Unit { Type = BoardEntityType.Crossbowman,    Value = 20, HP = 8,  Damage = 4, Defense = 1, Dexterity = 4, Luck = 2, Range = 25, Move = 2 },
 			new Unit { Type = BoardEntityType.Templar,        Value = 40, HP = 25, Damage = 6, Defense = 4, Dexterity = 0, Luck = 1, Range = 1, Move = 3, SpecialAtAttackLevel = 2 },
 			new Unit { Type = BoardEntityType.Undead,         Value = 10, HP = 12, Damage = 3, Defense = 1, Dexterity = 2, Luck = 0, Range = 1, Move = 2 },
 			new Unit { Type = BoardEntityType.Ghost,          Value = 25, HP = 10, Damage = 4, Defense = 2, Dexterity = 6, Luck = 2, Range = 1, Move = 5, Flying = true },

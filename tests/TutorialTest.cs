@@ -65,7 +65,7 @@ public class TutorialTest : SpellFightTest
 		Assert.Equal(1, PlayerPrefs.GetInt(TutorialController.TUTORIAL_PLAYED));
 
 		// A level-up popup a level gained (the fight's XP, then the tutorial's level), one after another;
-		// the card's prompt once the last is closed.
+		// the card's prompt once the last is closed. Behind them, the peasants the fight gave.
 		for (int gained = 1; gained <= level; gained++)
 		{
 			string popup = RunLogged("screen");
@@ -73,11 +73,14 @@ public class TutorialTest : SpellFightTest
 			Assert.DoesNotContain("Tutorial/ShowOpenCharacterCard", popup);
 			RunLogged("tapat GameGUI/Popup/Close\nwait 1");
 		}
-		Assert.Contains("Tutorial/ShowOpenCharacterCard/Label", RunLogged("screen"));
+		string cardPrompt = RunLogged("screen");
+		Assert.Contains("Tutorial/ShowOpenCharacterCard/Label", cardPrompt);
+		Assert.Contains("UnlockedPopup/Header \"2 x Peasant joined your army.\"", cardPrompt);
+		Assert.Equal(2, PlayerData.Instance.Units.Single(u => u.Name == "Pesant").StackedUnits);
 		string card = RunLogged("tapat CharacterCardButton\nwait 1\nscreen");
 		Assert.Contains("CharacterCard/HeroCard/HeroTab/Level \"" + level + "\"", card);
 		Assert.Contains("Tutorial/StatsInfo/Label", card);
-		RunLogged("tapat MagicPlus\nwait 1");
+		RunLogged("tapat MagicPlus\nwait 1\ntapat UnlockedPopup/Close\nwait 1");
 		Assert.False(GameGUIController.Instance.Tutorial.IsInTutorial());
 		Assert.Null(Host.Runner.FindActiveOrNull("CharacterCard"));
 
@@ -89,17 +92,27 @@ public class TutorialTest : SpellFightTest
 		Assert.True((GameMaster.Instance.Player.transform.position - beyond).magnitude < 1f, "the hero is at " + GameMaster.Instance.Player.transform.position);
 	}
 
-	[Fact]
-	public void ArmyFightTutorialPointsTheWayAndBlocksSkippingUntilTheUnitMoves()
+	/// <summary>
+	/// The army fight tutorial with the peasants the walk tutorial's fight gave, and what 50 gold buys
+	/// at the stall: nothing (the hero takes the shot step with a spell), or a peasant, then
+	/// crossbowmen, who stand third down the first column.
+	/// </summary>
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void ArmyFightTutorialTakesTheMoveShotAndAttackStepsEachByItsTap(bool bought)
 	{
-		// Crossbowmen and peasants bought at the prologue's stall: the peasants move first, the crossbowmen shoot.
 		EnterPrologueFight(new string[0], beforeFight: () =>
 		{
-			PlayerData.Instance.addUnit(BoardEntityType.Crossbowman.ToString(), 3);
-			PlayerData.Instance.addUnit(BoardEntityType.Pesant.ToString(), 5);
+			PlayerData.Instance.addUnit(Host.GameData.WalkTutorialReward.type.ToString(), Host.GameData.WalkTutorialReward.stack);
+			if (bought)
+			{
+				PlayerData.Instance.addUnit(BoardEntityType.Pesant.ToString(), 1);
+				PlayerData.Instance.addUnit(BoardEntityType.Crossbowman.ToString(), 2);
+			}
 		}, npc: "TutorialFightNPC");
 		BoardEntity unit = BattleMaster.Instance.UnitsController.getCurrentUnit();
-		Assert.True(unit.isPlayerUnit());
+		Assert.Equal(BoardEntityType.Pesant, unit.Properties.Type);
 
 		string move = RunLogged("click SkipButton\nwait 1\nscreen");
 		Assert.Contains("Tutorial2/MoveActionLabel/Label \"Tap a tile to move your unit.\"", move);
@@ -121,16 +134,55 @@ public class TutorialTest : SpellFightTest
 		int arrows = shot.Split('\n').Count(l => l.Contains("Tutorial2/Arrows/Arrow(Clone)/Sprite"));
 		Assert.Equal(BattleMaster.Instance.UnitsController.getEnemyUnits().Count, arrows);
 
-		// The second unit (the crossbowmen) shoots as asked; the arrows and the label go.
+		// The second to act shoots as asked: the crossbowmen (the tiles are blocked: no walking off),
+		// or the hero, whose spell strikes from where he stands. The arrows and the label go.
 		BoardEntity shooter = BattleMaster.Instance.UnitsController.getCurrentUnit();
-		Assert.Equal(BoardEntityType.Crossbowman, shooter.Properties.Type);
-		Vector2 stand = shooter.Properties.BoardPosition;
-		Vector3 free = Camera.main.WorldToScreenPoint(BoardField.Instance.TryGetNodeAt(stand + new Vector2(1f, 0f)).WorldPosition);
-		RunLogged("tap " + At(free) + "\nwait 3");
-		Assert.Equal(stand, shooter.Properties.BoardPosition);   // the tiles are blocked: no walking off
-		string after = RunLogged("tapat " + BattleMaster.Instance.UnitsController.getEnemyUnits().Last().name + "/Mesh/Chest\nwait 4\nscreen");
+		BoardEntity target = BattleMaster.Instance.UnitsController.getEnemyUnits().Last();
+		if (bought)
+		{
+			Assert.Equal(BoardEntityType.Crossbowman, shooter.Properties.Type);
+			Vector2 stand = shooter.Properties.BoardPosition;
+			Vector3 free = Camera.main.WorldToScreenPoint(BoardField.Instance.TryGetNodeAt(stand + new Vector2(1f, 0f)).WorldPosition);
+			RunLogged("tap " + At(free) + "\nwait 3");
+			Assert.Equal(stand, shooter.Properties.BoardPosition);
+		}
+		else
+		{
+			Assert.Same(Hero, shooter);
+			RunLogged("click SpellsButton\nwait 1\nclick SpellSlots/Slot1\nwait 1\n" + DrawSpell("Fireball") + "\nwait 1");
+		}
+		string after = RunLogged("tapat " + target.name + "/Mesh/Chest\nwait 4\nscreen");
 		Assert.DoesNotContain("Tutorial2/ShotActionLabel", after);
 		Assert.DoesNotContain("Tutorial2/Arrows/Arrow(Clone)/Sprite", after);
+
+		// Play goes on (the peasants close in, the others wait) until a foe is in the peasants' reach:
+		// the attack step points at it, then asks for the side to strike from; that strike ends the tutorial.
+		for (int i = 0; i < 30; i++)
+		{
+			RunLogged("wait 1.5");
+			if (Host.Runner.FindActiveOrNull("Tutorial2/AttackActionLabel") != null)
+				break;
+			BoardEntity current = BattleMaster.Instance.UnitsController.getCurrentUnit();
+			if (current == unit)
+				StrikeOrApproach(unit, BattleMaster.Instance.UnitsController.getEnemyUnits().Where(e => e.isAlive()).OrderBy(e => Vector2.Distance(e.Properties.BoardPosition, unit.Properties.BoardPosition)).First());
+			else if (current != null && (current.isPlayerUnit() || current == Hero))
+				RunLogged("click SkipButton");
+		}
+		Assert.Contains("Tutorial2/AttackActionLabel/Label \"Tap an enemy to attack it.\"", RunLogged("screen"));
+		BoardEntity foe = BattleCalculator.GetAllFoesWithinReach(unit, BoardField.Instance.GetWalkableArea(unit)).First();
+		string strike = RunLogged("tapat " + foe.name + "/Mesh/Chest\nframes 1\nscreen");
+		Assert.DoesNotContain("Tutorial2/AttackActionLabel", strike);
+		if (!unit.IsMoving())
+		{
+			// Sides to strike from are offered: the tutorial asks for one, and the unit walks there
+			// (a tap counts a second after the foe's).
+			Assert.Contains("Tutorial2/ChooseAttackArrowActionLabel/Label \"Choose the side to attack from.\"", strike);
+			Vector2 side = new[] { new Vector2(-1f, 0f), new Vector2(0f, -1f), new Vector2(0f, 1f), new Vector2(1f, 0f) }.Select(d => foe.Properties.BoardPosition + d)
+				.First(c => c != unit.Properties.BoardPosition && BoardAttackArrows.Instance.tileHasArrow((int)c.x, (int)c.y));
+			RunLogged("wait 1.2\ntap " + At(CellOnScreen(side)));
+		}
+		RunLogged("wait 3");
+		Assert.Null(Host.Runner.FindActiveOrNull("Tutorial2"));
 	}
 
 	[Theory]

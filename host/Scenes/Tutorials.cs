@@ -253,19 +253,22 @@ namespace Host
 			Build.Go("Mesh", arrow);
 			FightNPC next = BattleSetup.FightNpc(level.Triggers, "WalkTutorialFightNPC", at, GameData.FightTriggerRadius, GameData.WalkTutorialFight, CampaignLevelScene.LastArena);
 			Fields.Set(next.GetComponent<FightTrigger>(), "startImmediate", true);
-			EndsWhenWon(next);
+			var reward = ScriptableObject.CreateInstance<UnitsFightOutcome>();
+			reward.EntityType = GameData.WalkTutorialReward.type.ToString();
+			reward.StackAmount = GameData.WalkTutorialReward.stack;
+			EndsWhenWon(next, reward);
 			SphereCollider sphere = next.GetComponent<SphereCollider>();
 			sphere.enabled = false;
 			Build.Add<WalkToPointTutorial>(Build.Go("WalkToPointTutorial", parent),
 				("collisionTarget", target), ("arrow", arrow), ("colliderToEnableAtEnd", sphere));
 		}
 
-		/// <summary>The fight's outcome once won: its NPC is gone, so its trigger offers it no more.</summary>
-		static void EndsWhenWon(FightNPC npc)
+		/// <summary>The fight's outcomes once won: its NPC is gone, so its trigger offers it no more, and the others given.</summary>
+		static void EndsWhenWon(FightNPC npc, params FightOutcomeBase[] others)
 		{
 			var gone = ScriptableObject.CreateInstance<ActivateFightOutcome>();
 			gone.ObjectsToDeactivate = new List<GameObject> { npc.gameObject };
-			Build.Add<FightOutcomesHolder>(npc.gameObject, ("fightOutcomes", new List<FightOutcomeBase> { gone }));
+			Build.Add<FightOutcomesHolder>(npc.gameObject, ("fightOutcomes", new List<FightOutcomeBase> { gone }.Concat(others).ToList()));
 		}
 
 		static GameObject BattleViewObject(GameObject battleGui, string field)
