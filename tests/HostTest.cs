@@ -115,10 +115,7 @@ public abstract class HostTest : IDisposable
 		if (Host.Runner.FindActiveOrNull("CancelAttackButton") != null)
 		{
 			// Sides to strike from are offered: the first arrowed cell next to the foe.
-			Vector2 at = target.Properties.BoardPosition;
-			Vector2 side = new[] { new Vector2(-1f, 0f), new Vector2(0f, -1f), new Vector2(0f, 1f), new Vector2(1f, 0f) }.Select(d => at + d)
-				.First(c => BoardAttackArrows.Instance.tileHasArrow((int)c.x, (int)c.y));
-			output += Run("tap " + At(CellOnScreen(side)));
+			output += Run("tap " + At(CellOnScreen(ArrowedSideOf(target))));
 		}
 		else if (Units.getCurrentUnit() == current && current.Properties.BoardPosition == from && !current.IsMoving())
 		{
@@ -127,6 +124,14 @@ public abstract class HostTest : IDisposable
 			output += Run("tap " + At(CellOnScreen(new Vector2(cell.X, cell.Y))));
 		}
 		return output;
+	}
+
+	/// <summary>The first cell beside the foe that an attack arrow marks (a side to strike it from).</summary>
+	protected static Vector2 ArrowedSideOf(BoardEntity target)
+	{
+		Vector2 at = target.Properties.BoardPosition;
+		return new[] { new Vector2(-1f, 0f), new Vector2(0f, -1f), new Vector2(0f, 1f), new Vector2(1f, 0f) }.Select(d => at + d)
+			.First(c => BoardAttackArrows.Instance.tileHasArrow((int)c.x, (int)c.y));
 	}
 
 	public virtual void Dispose()

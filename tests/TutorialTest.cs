@@ -177,9 +177,7 @@ public class TutorialTest : SpellFightTest
 			// Sides to strike from are offered: the tutorial asks for one, and the unit walks there
 			// (a tap counts a second after the foe's).
 			Assert.Contains("Tutorial2/ChooseAttackArrowActionLabel/Label \"Choose the side to attack from.\"", strike);
-			Vector2 side = new[] { new Vector2(-1f, 0f), new Vector2(0f, -1f), new Vector2(0f, 1f), new Vector2(1f, 0f) }.Select(d => foe.Properties.BoardPosition + d)
-				.First(c => c != unit.Properties.BoardPosition && BoardAttackArrows.Instance.tileHasArrow((int)c.x, (int)c.y));
-			RunLogged("wait 1.2\ntap " + At(CellOnScreen(side)));
+			RunLogged("wait 1.2\ntap " + At(CellOnScreen(ArrowedSideOf(foe))));
 		}
 		RunLogged("wait 3");
 		Assert.Null(Host.Runner.FindActiveOrNull("Tutorial2"));
