@@ -13,6 +13,7 @@ public class ActionsQueuer : MonoBehaviour
 	private static ActionsQueuer _instance;
 	private float refreshTime = 0.2f;
 	private List<IQueuedAction> actionsList = new List<IQueuedAction>();
+	private bool isRunning = false;
 	
 	public static ActionsQueuer Instance
 	{ 
@@ -27,9 +28,9 @@ public class ActionsQueuer : MonoBehaviour
 	public void addAction(IQueuedAction _action)
 	{
 		actionsList.Add(_action);
-		// The loop starts only when the list goes from empty to one. Later adds join the running
+		// The loop starts only when none is running. Later adds join the running
 		// loop.
-		if(actionsList.Count == 1)
+		if(!isRunning)
 		{
 			StartCoroutine("updateCheck");			
 		}
@@ -47,6 +48,7 @@ public class ActionsQueuer : MonoBehaviour
 	
 	private IEnumerator updateCheck()
 	{
+		isRunning = true;
 		yield return new WaitForSeconds(refreshTime);
 		while(actionsList.Count > 0)
 		{
@@ -71,6 +73,7 @@ public class ActionsQueuer : MonoBehaviour
 			}
 			yield return new WaitForSeconds(refreshTime);
 		}
+		isRunning = false;
 		NotifyQueueEnd();
 	}
 	
@@ -94,6 +97,7 @@ public class ActionsQueuer : MonoBehaviour
 	private void OnDisable()
 	{
 		StopCoroutine("updateCheck");	
+		isRunning = false;
 	}
 	
 	private void Awake()
