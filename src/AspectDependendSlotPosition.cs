@@ -14,8 +14,8 @@ public sealed class AspectDependendSlotPosition : MonoBehaviour
     {
         get
         {
-            currentResolution.x = Screen.currentResolution.width;
-            currentResolution.y = Screen.currentResolution.height;
+            currentResolution.x = Screen.width;
+            currentResolution.y = Screen.height;
             return currentResolution;
         }
     }
