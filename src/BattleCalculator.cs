@@ -171,7 +171,7 @@ public class BattleCalculator : MonoBehaviour
         float distanceToShield = (target - shorthestDistance).magnitude;
         // Cover only counts when the nearest shield is within MaxDistanceToObstacle of the
         // defender. A shield near the attacker does not count.
-        if (distanceToShield < DamageTypeSettings.Instance.MaxDistanceToObstacle)
+        if (shorthestDistance != origin && distanceToShield < DamageTypeSettings.Instance.MaxDistanceToObstacle)
         {
             isCover = true;
         }
