@@ -97,6 +97,7 @@ public class BattleFSM : MonoBehaviour {
 	private IEnumerator selectActionDelayedCoroutine(Action _action, float _seconds)
 	{
 		yield return new WaitForSeconds(_seconds);
+		if(currentBattleState!=null)
 		selectAction(_action);
 	}
 }
