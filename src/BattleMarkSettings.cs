@@ -30,6 +30,7 @@ public class BattleMarkSettings : MonoBehaviour
 
 
 	Dictionary<SkinnedMeshRenderer, Shader> shaderBackup = new Dictionary<SkinnedMeshRenderer, Shader>();
+	Dictionary<SkinnedMeshRenderer, Transform> anchorBackup = new Dictionary<SkinnedMeshRenderer, Transform>();
 
 
     public void AssignOutlineShader(GameObject rootObject)
@@ -84,6 +85,7 @@ public class BattleMarkSettings : MonoBehaviour
         SkinnedMeshRenderer renderer = SkinnedMeshRenderer(rootObject);
 
         shaderBackup.Add(renderer, renderer.material.shader);
+        anchorBackup[renderer] = renderer.lightProbeAnchor;
 
         
     }
@@ -97,7 +99,12 @@ public class BattleMarkSettings : MonoBehaviour
         {
             renderer.material.shader = shaderBackup[renderer];
             shaderBackup.Remove(renderer);
-            renderer.lightProbeAnchor = null;
+            Transform anchor;
+            if (anchorBackup.TryGetValue(renderer, out anchor))
+            {
+                renderer.lightProbeAnchor = anchor;
+                anchorBackup.Remove(renderer);
+            }
         }
     }
 
