@@ -47,8 +47,7 @@ public class BattlePopupModel : Model
         float successrate = player_level / enemy_level;
 
         // Bands of the ratio: below 0.5 is Ultra, then Heroic up to 0.8, Challenging up to 1.5,
-        // Moderate up to 2.5, and Small up to 4. At 4 or above, or for NaN, no label is set, so
-        // the previous text remains.
+        // Moderate up to 2.5, and Small for anything above that, including 4 or more and NaN.
         if (successrate < 0.5f)
         {
             v.setSuccessRate(LanguageManager.Instance.getValue("Ultra"));
@@ -65,7 +64,7 @@ public class BattlePopupModel : Model
         {
             v.setSuccessRate(LanguageManager.Instance.getValue("Moderate"));
         }
-        else if(successrate >= 2.5f && successrate < 4f)
+        else
         {
             v.setSuccessRate(LanguageManager.Instance.getValue("Small"));
         }
