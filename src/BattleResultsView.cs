@@ -200,9 +200,9 @@ public class BattleResultsView : View
         int count = 0;
         for (int i = 0; i < entities.Count; ++i)
         {
-            // The enemy mage and the player are left out. This loop has no limit of three, so
-            // there must be as many slots as enemy stacks that took losses.
-            if (entities[i].Stack > 0 && !entities[i].Entity.isEnemyUnitMage() && !entities[i].Entity.IsPlayer())
+            // The enemy mage and the player are left out. Only as many stacks as there are
+            // defeated-unit slots are listed.
+            if (entities[i].Stack > 0 && !entities[i].Entity.isEnemyUnitMage() && !entities[i].Entity.IsPlayer() && count < this.unitsDefeatedSlots.Count)
             {
                 this.unitsDefeatedSprite[count].spriteName = entities[i].Entity.Properties.NguiSpriteName;
                 this.unitDefeatedStacks[count].text = entities[i].Stack.ToString();
