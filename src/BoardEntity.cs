@@ -626,7 +626,7 @@ public abstract class BoardEntity : Entity {
   /// </summary>
   IEnumerator adjustRotation(Vector3 direction) {
     yield return null;
-    while (direction != Vector3.zero && Mathf.Abs(meshRotation.eulerAngles.y - Quaternion.LookRotation(direction).eulerAngles.y) > 5.0f) {
+    while (direction != Vector3.zero && Mathf.Abs(Mathf.DeltaAngle(meshRotation.eulerAngles.y, Quaternion.LookRotation(direction).eulerAngles.y)) > 5.0f) {
       meshRotation = Quaternion.Lerp(meshRotation, Quaternion.LookRotation(direction), Time.deltaTime * movementProperties.RotationRate);
       mesh.transform.rotation = meshRotation;
       yield return null;
