@@ -241,7 +241,7 @@ public partial class BoardField : MonoBehaviour
                             }
                         }
 					}
-					else
+					else if (_newFieldState == BoardNodeState.FREE)
 					{
 						this.releaseTakenField(node.VisualRepresentation);
 						node.VisualRepresentation = this.getEmptyFieldVisual();
