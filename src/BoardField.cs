@@ -181,11 +181,11 @@ public partial class BoardField
             var startY = _y - range;
             var stopY = _y + range;
 
-            // Upper bounds are exclusive, so the top row and right column of each square are never
-            // checked; with range 1 around (5,5) only x and y in 4..5 are scanned.
-            for (int y = startY; y < stopY; y++)
+            // Upper bounds are inclusive, so the whole square is checked; with range 1 around
+            // (5,5) x and y in 4..6 are scanned.
+            for (int y = startY; y <= stopY; y++)
             {
-                for (int x = startX; x < stopX; x++)
+                for (int x = startX; x <= stopX; x++)
                 {
                     if (x < 0 || y < 0 || x >= width || y >= height || (y == _y && x == _x))
                         continue;
