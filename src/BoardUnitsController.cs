@@ -358,8 +358,15 @@ public class BoardUnitsController : MonoBehaviour {
                 change = true;
                 unitsTurnQueue.RemoveAt(i);
                 i--;
-                if (i < currentUnit || currentUnit >= unitsTurnQueue.Count)
+                if (i < currentUnit || currentUnit >= unitsTurnQueue.Count) {
                     currentUnit--;
+                    if (currentUnit < 0) {
+                        currentUnit = unitsTurnQueue.Count - 1;
+                        // The advance from the last unit back to index 0 must not count a new round.
+                        if (lastUnit != null)
+                            currentTurn--;
+                    }
+                }
             }
         }
         if (change) {
