@@ -186,9 +186,9 @@ public class BoardUnitsCreator : MonoBehaviour {
                 _spawnInfo._1stData._owner = playerUnitsObjects[i].GetComponent<Mage>();
             }
         }
-        // Units are hidden and marked for summoning only when there is at least one. The owner is
-        // dereferenced here, so the side needs a mage in its list.
-        if (_spawnInfo._1stData._units.Count > 0) {
+        // Units are hidden and marked for summoning only when the side has a mage and at least one
+        // unit. Otherwise they stay visible.
+        if (_spawnInfo._1stData._owner != null && _spawnInfo._1stData._units.Count > 0) {
             HideUnits(playerUnitsObjects);
 
             _spawnInfo._1stNeedToBeSummoned = true;
