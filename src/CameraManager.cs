@@ -29,6 +29,7 @@ public class CameraManager : MonoBehaviour
 	private WorldCamera worldCameraComponent;
 	private DragRecognizer dragRecognizer;
 	private float mainFarClip;
+	private float mainFieldOfView;
 	private int cullingMask;
 			
 	private Vector3 preShakePosition;
@@ -100,13 +101,15 @@ public class CameraManager : MonoBehaviour
 			// A disable request made while no main camera existed is applied here, so the new
 			// camera starts in the requested state.
 			mainCamera.enabled = !_disableNextMainCamera;
+			_disableNextMainCamera = false;
 					
 			currentCamera = mainCamera;
 			Camera.SetupCurrent(currentCamera);
-			// Culling mask and far clip are cached now because CopyFrom in the fight and dialogue
-			// modes overwrites them; activateWorldCamera restores them.
+			// Culling mask, far clip and field of view are cached now because CopyFrom in the fight
+			// and dialogue modes overwrites them; activateWorldCamera restores them.
 			cullingMask = currentCamera.cullingMask;
 			mainFarClip = currentCamera.farClipPlane;
+			mainFieldOfView = currentCamera.fieldOfView;
 					
 			// The camera was already dereferenced above, so a null value fails before this check.
 			if (mainCamera != null)
@@ -127,10 +130,11 @@ public class CameraManager : MonoBehaviour
 			worldCameraComponent.enabled = true;
 			dragRecognizer.enabled = false;
 					
-			// currentCamera is the main camera, so this copy mainly resets settings changed by the
-			// battle or dialogue copies before the cached values go back on.
+			// currentCamera is the main camera, so this copy changes nothing; the cached values
+			// put back the settings changed by the battle or dialogue copies.
 			currentCamera.CopyFrom(mainCamera);
 			currentCamera.farClipPlane = mainFarClip;
+			currentCamera.fieldOfView = mainFieldOfView;
 			currentCamera.cullingMask = cullingMask;
 					
 			// Vector3.one means no world pose was saved yet; the pose is restored only when coming
