@@ -47,9 +47,9 @@ public class CardSaved
     public static CardSaved Load(int index, string mageName)
     {
         string[] spellNameAndId = StoredData.LoadStringValue(mageName + "_PlayerCards_" + index.ToString("00")).Split(new string[]{"_"},System.StringSplitOptions.None);
-        // Splits on every underscore, so a name containing "_" breaks the parse.
-        string spellName = spellNameAndId[0];
-        int id = int.Parse(spellNameAndId[1]);
+        // Splits on every underscore; the last piece is the id and the rest rejoin into the name.
+        string spellName = string.Join("_", spellNameAndId, 0, spellNameAndId.Length - 1);
+        int id = int.Parse(spellNameAndId[spellNameAndId.Length - 1]);
         if(id >= idCounter)
         {
             idCounter = id + 1;
