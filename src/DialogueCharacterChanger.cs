@@ -11,6 +11,7 @@ public class DialogueCharacterChanger : MonoBehaviour
     private CharacterDialogueState characterState = CharacterDialogueState.IS_OUT;
     private CharModelToName currentCharacterModel;
     private CharModelToName pendingCharacterModel;
+    private Coroutine enterRoutine;
     private Transform leftSpot;
     private UILabel nameLabel;
 
@@ -53,7 +54,7 @@ public class DialogueCharacterChanger : MonoBehaviour
         switch (characterState)
         {
             case CharacterDialogueState.IS_OUT:
-                StartCoroutine(EnterCurrentCharacter(UpdateState));
+                enterRoutine = StartCoroutine(EnterCurrentCharacter(UpdateState));
                 break;
             case CharacterDialogueState.IN_PLACE:
                 if (pendingCharacterModel != null)
@@ -61,7 +62,11 @@ public class DialogueCharacterChanger : MonoBehaviour
                 break;
             case CharacterDialogueState.ENTERING:
                 if (pendingCharacterModel != null)
+                {
+                    if (enterRoutine != null)
+                        StopCoroutine(enterRoutine);
                     StartCoroutine(ExitCurrentCharacter(UpdateState));
+                }
                 break;
             case CharacterDialogueState.LEAVING:
                 // A request made while leaving is picked up when the exit coroutine calls back

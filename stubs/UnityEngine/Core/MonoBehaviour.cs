@@ -56,6 +56,14 @@ namespace UnityEngine
 			}
 		}
 
+		public void StopCoroutine(Coroutine routine)
+		{
+			if (routine != null && routine.owner == this)
+			{
+				routine.Stop();
+			}
+		}
+
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine co in Engine.coroutines)
