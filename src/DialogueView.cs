@@ -149,7 +149,8 @@ public class DialogueView : View
         ResetLastCharactersBrightness();
 
         initializeView();
-        charactersChanged.Disable();
+        if (charactersChanged != null)
+            charactersChanged.Disable();
         CharacterModelsCleanUp();
     }
 
