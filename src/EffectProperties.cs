@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Inspector-set numbers and flags for an effect, applied to unit properties and, for mages, to
@@ -36,6 +37,7 @@ public class EffectProperties : IApplicable<UnitProperties>, IApplicable<MagePro
 	[SerializeField] private Vector2 areaEffect = Vector2.zero;
 	[SerializeField] private bool bonusPropertiesSellpowerDependent;
 	[SerializeField] private bool validatePossibleUnitsBasedOnCost;
+	[System.NonSerialized] private Dictionary<UnitProperties, float[]> droppedBonuses;
 
 
 	public int TurnDuration{ get{ return this.turnDuration;}                                                                                          }
@@ -110,6 +112,10 @@ public class EffectProperties : IApplicable<UnitProperties>, IApplicable<MagePro
 			if(this.dropLuckPoints){
 				this.bonusLuckPoints = -(int)_properties.LuckPoints;
 			}
+			if(this.droppedBonuses == null){
+				this.droppedBonuses = new Dictionary<UnitProperties, float[]>();
+			}
+			this.droppedBonuses[_properties] = new float[]{ this.bonusMovePoints, this.bonusAttackPoints, this.bonusAttackRange, this.bonusDefensePoints, this.bonusDexterityPoints, this.bonusLuckPoints };
 		}
 		else{
 			// Spellpower 1.6 gives (0.6 / 0.2) = 3; anything at or below 1.2 clamps up to 1, and
@@ -133,6 +139,17 @@ public class EffectProperties : IApplicable<UnitProperties>, IApplicable<MagePro
 		if(this.bonusPropertiesSellpowerDependent){
 			multiplier = (int)((_spellpower - 1f) / 0.2f);
 			multiplier = Mathf.Clamp(multiplier, 1, 10);
+		}
+
+		float[] stored;
+		if(!this.bonusPropertiesSellpowerDependent && this.droppedBonuses != null && this.droppedBonuses.TryGetValue(_properties, out stored)){
+			this.bonusMovePoints = (int)stored[0];
+			this.bonusAttackPoints = stored[1];
+			this.bonusAttackRange = (int)stored[2];
+			this.bonusDefensePoints = stored[3];
+			this.bonusDexterityPoints = (int)stored[4];
+			this.bonusLuckPoints = (int)stored[5];
+			this.droppedBonuses.Remove(_properties);
 		}
 
 		_properties.removePropertiesFromEffect(this, multiplier);
