@@ -128,6 +128,7 @@ public abstract class EffectsController : MonoBehaviour, IEffectsController
 		else{
 			Debug.LogWarning("NO AVAILABLE UNITS TO CAST EFFECT");
 			GameGUIController.Instance.BattleGUI.messageSpellFailed(this.usedEffect as Spell, SpellcastInfoController.SpellcastInfoType.NoTarget);
+			this.usedEffect = null;
 			BattleMaster.Instance.BattleFSM.selectActionDelayed(Action.SKIP, 2.0f); // IDLE ACTION
 		}
 	}
