@@ -52,7 +52,7 @@ public class EffectsDatabase : MonoBehaviour
 				}
 				if(bestDamagePoints < damagePoints){
 					if((effects[i] as Spell && (effects[i] as Spell).SpellProperties.MPCost <= _maxMp) 
-					   || bestEffect == null){
+					   || (bestEffect == null && !(effects[i] as Spell))){
 						bestDamagePoints = damagePoints;
 						bestEffect = effects[i];
 					}
@@ -77,7 +77,7 @@ public class EffectsDatabase : MonoBehaviour
 			}
 			else if(effects[i].Properties.HealPoints > 0){
 			
-				if(bestEffect == null 
+				if((bestEffect == null && !(effects[i] as Spell))
 				   || (effects[i] as Spell && (effects[i] as Spell).SpellProperties.MPCost <= _maxMp)){
 					bestEffect = effects[i];
 				}
