@@ -37,7 +37,7 @@ public class EntityEffects : UnityEngine.MonoBehaviour {
     public void removeAffectingEffect(string _effect) {
         for (int i = 0; i < activeEffects.Count; i++) {
             if(activeEffects[i].name == _effect) {
-                removeEffectAt(i);
+                removeEffectAt(i--);
             }
         }
     }
