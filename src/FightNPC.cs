@@ -66,6 +66,7 @@ public class FightNPC : MonoBehaviour
     {
         if (fightProperties != null && dialogueOwner != null)
         {
+            dialogueOwner.DialogueEnd -= dialogueEnd;
             dialogueOwner.DialogueEnd += dialogueEnd;
             notifyEnd = endNotifyAction;
         }
