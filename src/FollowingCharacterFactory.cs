@@ -35,13 +35,14 @@ public class FollowingCharacterFactory : MonoBehaviour
     }
 
     /// <summary>
-    /// A duplicate destroys its object but still overwrites the instance and subscribes to restart.
+    /// A duplicate destroys its object and leaves the instance and the restart subscription untouched.
     /// </summary>
     private void Awake()
     {
         if (_Instance != null)
         {
             Destroy(gameObject);
+            return;
         }
         _Instance = this;
         GameMaster.Instance.OnLevelRestart += () =>
