@@ -27,14 +27,14 @@ public class FreeCameraAccelerometerInput : MonoBehaviour
 	
 	private float horizontalZeroPoint = 0;
 	/// <summary>
-	/// Tilt above the zero point is mapped so reaching an acceleration y of 0 gives -1. With zero
-	/// point 0.65 the scale is about -1.54, which also flips the sign.
+	/// Tilt above the zero point is scaled by the inverse of the zero point. With zero
+	/// point 0.65 the scale is about 1.54.
 	/// </summary>
 	private float VerticalZeroPointPositiveScale
 	{
 		get
 		{
-			return (-1.0f/verticalZeroPoint);
+			return (1.0f/verticalZeroPoint);
 		}
 	}
 	
