@@ -148,16 +148,18 @@ public class FreeCameraExProperties : CameraProperties
 			
 			
 			
-			// Starts from the last hit and keeps the nearest one that the backward ray did not
-			// see.
+			// Keeps the nearest hit that the backward ray did not see, falling back to the last
+			// hit if there is none.
 			RaycastHit closestHit = hitsInCamera[hitsInCamera.Length-1];
+			bool foundClosest = false;
 			for(int i=0; i<hitsInCamera.Length; i++)
 			{
                 Collider c = hitsInCamera[i].collider;
 				
-				if(!outsideColliders.Contains(c) && (closestHit.distance> hitsInCamera[i].distance))
+				if(!outsideColliders.Contains(c) && (!foundClosest || closestHit.distance> hitsInCamera[i].distance))
 				{
 					closestHit = hitsInCamera[i];
+					foundClosest = true;
 				}
 			}
 			
