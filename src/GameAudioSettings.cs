@@ -105,14 +105,16 @@ public class GameAudioSettings
 		}
 
 		/// <summary>
-		/// Volume is loaded before mute, so the volume save writes the mute state still held in
-		/// memory, which the mute load then overwrites.
+		/// Both stored values are read before either is set, so the volume save cannot write the
+		/// mute state still held in memory over the stored one.
 		/// </summary>
 		public void Load()
 		{
-			Volume = StoredData.LoadFloatValue(GetVolumeKey());
+			float storedVolume = StoredData.LoadFloatValue(GetVolumeKey());
+			int storedMuted = StoredData.LoadIntValue(GetMutedKey());
+			Volume = storedVolume;
 			// Any nonzero stored int counts as muted.
-			i_Muted = StoredData.LoadIntValue(GetMutedKey());
+			i_Muted = storedMuted;
 		}//Load
 
 		public void Save()
