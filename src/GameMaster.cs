@@ -475,8 +475,9 @@ public class GameMaster : MonoBehaviour
     public void PauseGame()
     {
         IsPaused = true;
-        // Throws if no player exists, for example in menus.
-        player.GetComponent<PlayerControllerAttribute>().DiscardLastInput();
+        // Skipped if no player exists, for example in menus.
+        if (player != null)
+            player.GetComponent<PlayerControllerAttribute>().DiscardLastInput();
         if (GetGameState() == GameState.WORLD_MAP)
         {
             WorldEntity.AllFreezePosition();
