@@ -150,7 +150,7 @@ public class GhostSpecialAttack : IEntitySpecialAttack {
                             center = BoardField.Instance.TryGetEmptyNodeAround(BattleMaster.Instance.UnitsController.getPlayerMage().Properties.BoardPosition);
                         }
 
-                        this.owner.setTilePosition(new Vector2(center.X, center.Y));
+                        this.owner.setTilePosition(center != null ? new Vector2(center.X, center.Y) : this.basePosition);
                     } else {
                         this.owner.setTilePosition(this.basePosition);
                     }
@@ -167,7 +167,7 @@ public class GhostSpecialAttack : IEntitySpecialAttack {
                 } else if (walkableArea.Count <= 1) {
                     BoardNode center = BoardField.Instance.TryGetEmptyNodeAround(this.target.Properties.BoardPosition);
 
-                    if (BattleCalculator.GetDistanceBetweenEntities(new Vector2(center.X, center.Y), Vector2.one, this.target.Properties.BoardPosition, Vector2.one) == 0) {
+                    if (center != null && BattleCalculator.GetDistanceBetweenEntities(new Vector2(center.X, center.Y), Vector2.one, this.target.Properties.BoardPosition, Vector2.one) == 0) {
                         dest = center;
                     } else {
                         this.owner.setTilePosition(this.basePosition);
