@@ -109,6 +109,7 @@ public class HeroCardView : View
 
         // attack slots
         attackPointNodes = new GameObject[LevelUpSettings.Instance.MaxAttackPoints];
+        attackPlusObject.SetActive(false);
         string nodeName = string.Empty;
         for (int i = 1; i <= attackPointNodes.Length; i++)
         {
@@ -139,6 +140,7 @@ public class HeroCardView : View
 
         // defence slots
         defencePointNodes = new GameObject[LevelUpSettings.Instance.MaxDefencePoints];
+        defensePlusObject.SetActive(false);
         nodeName = string.Empty;
         for (int i = 1; i <= defencePointNodes.Length && null != defencePoints; i++)
         {
@@ -167,6 +169,7 @@ public class HeroCardView : View
 
         // magic slots
         magicPointNodes = new GameObject[LevelUpSettings.Instance.MaxMagicPoints];
+        magicPlusObject.SetActive(false);
         nodeName = string.Empty;
         for (int i = 1; i <= magicPointNodes.Length && null != magicPoints; i++)
         {
