@@ -59,7 +59,7 @@ public class MageAction : QueuedAction
 		int borderX = 1;
 		
 		Vector2 newVector = Vector2.zero;
-		while(true)
+		while(borderX < x)
 		{
 			for(int i = borderX; i >= 0; i--)
 			{
@@ -77,6 +77,9 @@ public class MageAction : QueuedAction
 			
 			borderX++;
 		}
+		// A full row leaves the unit where it stands.
+		if(newVector == Vector2.zero)
+			newVector = enemy.Properties.BoardPosition;
 		 
 		SpellsController.Instance.processField(newVector); 
 	}
