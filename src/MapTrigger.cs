@@ -56,7 +56,7 @@ public abstract class MapTrigger : MonoBehaviour, IMapTrigger
         // The last input is discarded even when no push happens, so a held move does not carry the
         // player back in.
         GameMaster.Instance.Player.GetComponent<PlayerControllerAttribute>().DiscardLastInput();
-        if (doShiftBackPlayer || pushPlayerBackType == PushPlayerType.DontPush)
+        if (doShiftBackPlayer && pushPlayerBackType != PushPlayerType.DontPush)
         {
             Vector3 newPos = GameMaster.Instance.Player.transform.position;
             SphereCollider sphereCollider = this.gameObject.collider as SphereCollider;
@@ -85,7 +85,7 @@ public abstract class MapTrigger : MonoBehaviour, IMapTrigger
                     adaptiveShiftDone = true;
                 }
             }
-            // This fallback for non-sphere colliders or Fixed mode moves the player toward the
+            // This fallback for non-sphere colliders or Fixed mode moves the player away from the
             // trigger by shiftBackDistance on the ground plane.
             if (!adaptiveShiftDone)
             {
@@ -93,7 +93,7 @@ public abstract class MapTrigger : MonoBehaviour, IMapTrigger
                 direction.y = 0;
                 direction.Normalize();
                 direction *= shiftBackDistance;
-                newPos = GameMaster.Instance.Player.transform.position - direction;
+                newPos = GameMaster.Instance.Player.transform.position + direction;
             }
 
             RaycastHit hit;
