@@ -57,7 +57,7 @@ public class PlayerMageTurn : BaseTurnState
 		Vector2 gridPosition = BoardHelper.WorldToGridPosition(_position);
 		// selectedEntity must already be set here, because its size and position are read for the
 		// emptiness check, so a tile only counts after a unit was accepted.
-		if (tileSelected == false && unitRequired == false &&
+		if (tileSelected == false && unitRequired == false && selectedEntity != null &&
 			BoardField.Instance.IsPlaceEmpty(gridPosition, selectedEntity.Properties.BoardSize,
 				selectedEntity.Properties.BoardPosition, true))
 		{
