@@ -166,10 +166,9 @@ public class PlayerSpellsData : IStoreable
         string prefix = GameMaster.Instance.GetPlayerCharacterTypeForLevel().ToString();
 
         // gets the spells lists for this character based on the player's current magic and defense levels
-        List<string> offenceSpells = LevelUpSettings.Instance.GetOffenceSpells(prefix, PlayerData.Instance.Stats.MagicLevel);
-        // Both lists are looked up by the character name and the levels currently held in
-        // PlayerData's stats.
-        List<string> defenceSpells = LevelUpSettings.Instance.GetDefenseSpells(prefix, PlayerData.Instance.Stats.DefenseLevel);
+        List<string> offenceSpells = LevelUpSettings.Instance.GetOffenceSpells(prefix, _magicLevel);
+        // Both lists are looked up by the character name and the levels passed in by the caller.
+        List<string> defenceSpells = LevelUpSettings.Instance.GetDefenseSpells(prefix, _defenseLevel);
 
         // add new spells to book, alternating one offence spell and one defence spell per round
         // until one of the lists gets exhausted, then just finish off the remaining spells of the other list
