@@ -33,6 +33,7 @@ public class PopAreaBubblesQTE : PopBubblesQTE {
 
     protected override void End() {
         StopCoroutine("TimeLimitCoroutime");
+        StopAllCoroutines();
         endCalled = true;
         CameraManager.Instance.endActionCamera();
         result = new ValueQTEResult(bubblesPopped);
