@@ -19,13 +19,14 @@ public class QualityCameraSettings : MonoBehaviour
     private List<QualityToCamera> qualityLevelCameras = new List<QualityToCamera>();
     [SerializeField]
     private bool destroyAfter = true;
+    private bool ssaoPending = false;
 
 
     private void Start()
     {
         loadCameraForQualityLevel ();
 
-        if (destroyAfter)
+        if (destroyAfter && !ssaoPending)
         {
             // This object is only a spawner, so it removes itself once the camera is in place.
             Destroy(gameObject);
@@ -47,6 +48,7 @@ public class QualityCameraSettings : MonoBehaviour
                 CameraManager.Instance.MainCamera = go.camera;
                 CameraManager.Instance.activateWorldCamera();
 
+                ssaoPending = true;
                 StartCoroutine(enableSSAO());
                 
                 return;
@@ -68,6 +70,11 @@ public class QualityCameraSettings : MonoBehaviour
         if (_ssao != null)
         {
             _ssao.enabled = true;
+        }
+
+        if (destroyAfter)
+        {
+            Destroy(gameObject);
         }
     }
 }
