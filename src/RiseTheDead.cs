@@ -33,7 +33,7 @@ public class RiseTheDead : Spell
 			
 			// Dead candidates are shown again so they can be picked; HideDeadGhosts hides them
 			// after the cast.
-			if(i < resultList.Count){
+			if(i >= 0 && i < resultList.Count){
 				if(!resultList[i].isAlive() && resultList[i] as Ghost){
 					(resultList[i] as Ghost).FadeIn(null);
 				}
