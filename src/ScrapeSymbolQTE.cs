@@ -59,9 +59,11 @@ public class ScrapeSymbolQTE: AQTE {
 
 				// The texture is copied so that erasing never alters the loaded resource shared by
 				// later runs.
-				erasableTexture = (Texture2D) Instantiate(Resources.Load("Specials/" +  SpecialsSettings.Instance.scrapeQTE.GetRandomScrape()));
+				Object loadedTexture = Resources.Load("Specials/" +  SpecialsSettings.Instance.scrapeQTE.GetRandomScrape());
+				erasableTexture = loadedTexture == null ? null : (Texture2D) Instantiate(loadedTexture);
 
 				if (erasableTexture == null) {
+						result = new BooleanQTEResult (false);
 						End();
 						return;
 				}
