@@ -155,6 +155,9 @@ public class SkeletonSpecialAttack  : IEntitySpecialAttack {
 								newNode = walkables [1];
 						}
 			
+						if (newNode == null) {
+								UnityEngine.Object.Destroy (entity.gameObject);
+						} else {
 			entity.AnimationController.ForceTransition("Rise");
 						entity.setTilePosition (new Vector2 (newNode.X, newNode.Y));
 						entity.AddTemporaryEffect (SpecialsSettings.Instance.scrapeQTE.SpecialParticleEffect, 0f);
@@ -163,6 +166,7 @@ public class SkeletonSpecialAttack  : IEntitySpecialAttack {
 			BattleMaster.Instance.UnitsController.addPlayerUnit (entity);
 			
 			GameGUIController.Instance.BattleGUI.forceUnitStackInfoRefresh();
+						}
 
 						BattleMaster.Instance.BattleFSM.selectActionDelayed (Action.SKIP, 2f);
 				} else {
