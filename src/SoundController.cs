@@ -175,8 +175,8 @@ public class SoundController : MonoBehaviour
 		
 		AudioSource channel = _audioChannels[(int) soundRequest.channel];
 		
-		// A busy channel drops the request instead of queueing it; a null clip also drops it.
-		if (!channel.isPlaying && soundRequest.canInterrupt && null != clip)
+		// A busy channel drops the request instead of queueing it, unless the request can interrupt; a null clip also drops it.
+		if ((!channel.isPlaying || soundRequest.canInterrupt) && null != clip)
 		{
 			channel.clip = clip;
 			channel.Play();
