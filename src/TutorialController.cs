@@ -171,7 +171,7 @@ public class TutorialController : MonoBehaviour {
     public void EntitySelected() {
         // Only counts the first target selection; later selections in the same battle must not
         // advance state past the CAST step.
-        if (!inTutorial || state > 5) {
+        if (!inTutorial || state != 4) {
             return;
         }
 
@@ -252,6 +252,7 @@ public class TutorialController : MonoBehaviour {
     }
 
     private void ShowOpenCard(){
+        GameGUIController.Instance.Popup.getPopupModel().OnAllPopupsClosed -= ShowOpenCard;
         openCharacterCard.Activate(ShowCard);
         showOpenCharacterCard.SetActive(true);
         EnableInputBlocker();
