@@ -68,10 +68,12 @@ public class UnitStackModel : Model
 				continue;
 			}
 
-			// Each call adds the handlers again for units that are still alive, so ForceUpdate can
-			// attach the same handler more than once.
+			// Handlers are removed before being added, so ForceUpdate keeps a single handler per
+			// unit that is still alive.
+			units[i].Properties.OnStackChanged -= unitStackChanged;
 			units[i].Properties.OnStackChanged += unitStackChanged;
 			//Register in order to set fill sprite
+			units[i].Properties.OnHpChanged -= unitHpChanged;
 			units[i].Properties.OnHpChanged += unitHpChanged;
 		}
 
