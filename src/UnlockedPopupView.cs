@@ -48,12 +48,15 @@ public class UnlockedPopupView : View
 			spellIconSprite.atlas = _atlas;
 			cardIconSprite.atlas = _atlas;
 		}
-		// Returns before the card name, spell sign and special attack marker are touched, so they
-		// keep the state left by the previous call.
+		// Text only: hides the icons, card name, spell sign and special attack marker before
+		// returning.
 		if (_spriteName == string.Empty)
 		{
 			spellIconSprite.gameObject.SetActive(value: false);
 			cardIconSprite.gameObject.SetActive(value: false);
+			cardNameTextLabel.gameObject.SetActive(value: false);
+			spellSignSprite.gameObject.SetActive(value: false);
+			specialAttackIconNode.SetActive(value: false);
 			return;
 		}
 		// Default, Spell and SpecialAttack all use the spell icon. Only Card shows the card icon
@@ -64,6 +67,7 @@ public class UnlockedPopupView : View
 			spellIconSprite.gameObject.SetActive(value: true);
 			cardIconSprite.gameObject.SetActive(value: false);
 			cardNameTextLabel.gameObject.SetActive(value: false);
+			spellSignSprite.gameObject.SetActive(value: false);
 		}
 		else
 		{
