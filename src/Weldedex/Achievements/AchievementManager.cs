@@ -92,10 +92,14 @@ namespace Weldedex.Achievements{
 		}
 		protected virtual void Start(){
 			KeyBinding = AchievementKeysBindings.Instance;	
+			if(IsFullyInitialized){
+				StopCoroutine("RequestRetryLoop");
+				StartCoroutine("RequestRetryLoop");
+			}
 					
 		}
 		/// <summary>
-		/// The loop starts only if Instance and KeyBinding are already set when enabled.
+		/// On enable the loop starts only if Instance and KeyBinding are already set.
 		/// </summary>
 		protected virtual void OnEnable(){
 			if(IsFullyInitialized){
