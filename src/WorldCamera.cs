@@ -103,11 +103,10 @@ public class WorldCamera : MonoBehaviour, ICamera
 	
 	#region Camera Settings Subscribition events
 
-	private void OnDisabled()
+	private void OnDisable()
 	{
-		// Runs when a method named OnDisabled is called; Unity's own callback is OnDisable. It
-		// adds the handler again.
-		CameraSettings.Instance.OnWorldCameraPropertiesChanged += new CameraSettings.PropertiesChanged(propertiesChanged);
+		// Removes the handler added in OnEnable.
+		CameraSettings.Instance.OnWorldCameraPropertiesChanged -= new CameraSettings.PropertiesChanged(propertiesChanged);
 	}
 	
 	private void OnEnable()
