@@ -65,7 +65,7 @@ public class WorldPathDrawer: MonoBehaviour {
 			{
 				GameObject currentPoint = pointsPool[iterator];
 				Vector3 middleCalcVector = Vector3.zero;
-				currentPoint.transform.position = prevPosition+PathPointsDirection*nodeDistance*(iterator+1);
+				currentPoint.transform.position = prevPosition+PathPointsDirection*Mathf.Min(nodeDistance*(iterator+1), Vector3.Magnitude(node.WorldPosition-prevPosition));
 				currentPoint.SetActive(true);
 				// Even and odd markers are pushed 0.2 to opposite sides of the direction of
 				// travel, which gives a zig-zag row.
