@@ -133,7 +133,7 @@ public class WorldPathfinder : MonoBehaviour {
 		BoardPathBuilder.InitializeForData(new Vector2(_doubleLength+1,_doubleLength+1));
 		// Start and goal cells lie on the centre column, length cells apart, matching the grid
 		// offset toward the start.
-		BoardPath _path = BoardPathBuilder.CalculatePath(null, new Vector2(length,length*0.5f+1), new Vector2(length,length+length*0.5f), nodesField, true);
+		BoardPath _path = BoardPathBuilder.CalculatePath(null, new Vector2(length,length*0.5f), new Vector2(length,length+length*0.5f), nodesField, true);
 		
 		// The first node is the start cell, under the character, so it is dropped before
 		// following.
