@@ -142,12 +142,12 @@ public class ElfAssassinSpecialAttack : IEntitySpecialAttack {
                             center = BoardField.Instance.TryGetEmptyNodeAround(BattleMaster.Instance.UnitsController.getPlayerMage().Properties.BoardPosition);
                         }
 
-                        this.owner.setTilePosition(new Vector2(center.X, center.Y));
+                        this.owner.setTilePosition(center != null ? new Vector2(center.X, center.Y) : this.basePosition);
                     } else {
                         this.owner.setTilePosition(this.basePosition);
                     }
 
-                    (this.owner as Ghost).FadeIn(
+                    (this.owner as ElfAssassin).FadeIn(
                         delegate() {
                             // The player mage's node is set again, since the hidden unit had been
                             // standing on that tile.
@@ -161,12 +161,12 @@ public class ElfAssassinSpecialAttack : IEntitySpecialAttack {
                 } else if (walkableArea.Count <= 1) {
                     BoardNode center = BoardField.Instance.TryGetEmptyNodeAround(this.target.Properties.BoardPosition);
 
-                    if (BattleCalculator.GetDistanceBetweenEntities(new Vector2(center.X, center.Y), Vector2.one, this.target.Properties.BoardPosition, Vector2.one) == 0) {
+                    if (center != null && BattleCalculator.GetDistanceBetweenEntities(new Vector2(center.X, center.Y), Vector2.one, this.target.Properties.BoardPosition, Vector2.one) == 0) {
                         dest = center;
                     } else {
                         this.owner.setTilePosition(this.basePosition);
 
-                        (this.owner as Ghost).FadeIn(
+                        (this.owner as ElfAssassin).FadeIn(
                             delegate() {
                                 BoardField.Instance.SetNodes(BattleMaster.Instance.UnitsController.getPlayerMage().Properties.BoardPosition, Vector2.one);
                                 BattleMaster.Instance.BattleFSM.selectActionDelayed(Action.SKIP, 1.0f);
