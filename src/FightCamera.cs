@@ -163,9 +163,9 @@ public class FightCamera : MonoBehaviour, ICamera {
 		entityTarget = properties.Target;
 	}
 	
-	private void OnDisabled()
+	private void OnDisable()
 	{
-		CameraSettings.Instance.OnFightCameraPropertiesChanged += propertiesChanged;
+		CameraSettings.Instance.OnFightCameraPropertiesChanged -= propertiesChanged;
 	}
 	
 	private void OnEnable()
