@@ -52,9 +52,9 @@ public class EndTurnState : BaseTurnState {
 
     private float UpdatePlayerMageShield() {
         float result = 0f;
-        // Unlike the enemy mage, the player mage is not null-checked.
+        // Like the enemy mage, the player mage may be missing (a side with no mage).
         Mage playerMage = BattleMaster.Instance.UnitsController.getPlayerMage();
-		if (playerMage.UpdateCanBeAttacked()) {
+		if (null != playerMage && playerMage.UpdateCanBeAttacked()) {
             result = StartTakingoffShield(playerMage);
         }
         return result;
