@@ -141,6 +141,7 @@ public class PlayerMageTurn : BaseTurnState
 	public override void StateEnd()
 	{
 		mage.UpdateSpecialResults();
+		mage.Effects.postUpdateEffects(BattleMaster.Instance.UnitsController.getCurrentTurn() + 1);
 		BoardField.Instance.HideWholeField();
 		SpellsController.Instance.disable();
 		GameGUIController.Instance.BattleGUI.disableSkip();
