@@ -156,6 +156,15 @@ public class BattleCalculatorRulesTest : RuleTest
 		Assert.Equal(covered, BattleCalculator.IsDefenderBehindObstacle(attacker, defender));
 	}
 
+	[Fact]
+	public void AShortShotWithNoShieldOnTheWayHasNoCover()
+	{
+		UnitProperties attacker = Unit(BoardEntityType.Crossbowman, 100, 0, 0, owner: Idle<Crossbowman>("Shooter", Vector3.zero));
+		UnitProperties defender = Unit(BoardEntityType.Templar, 10, 0, 0, owner: Standing<Templar>("Target", Vector3.right));
+
+		Assert.False(BattleCalculator.IsDefenderBehindObstacle(attacker, defender));
+	}
+
 	[Theory]
 	[InlineData(10, 3, "WEAK", 50)]    // open, this luck gives a certain critical
 	[InlineData(-20, 100, "MISS", 0)]  // open, this miss boost gives a certain normal hit

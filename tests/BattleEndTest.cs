@@ -168,6 +168,24 @@ public class BattleEndTest : HostTest
 	}
 
 	[Fact]
+	public void AWonFightOverMoreBandsThanTheResultsHasSlotsListsAsManyAsFit()
+	{
+		// The frail necromancer with five bands of one skeleton, which fall at once.
+		var fivebands = new GameData.FightSide { Mage = BoardEntityType.EnemyMage, MageLevel = 1, MageHP = 8 };
+		for (int i = 0; i < 5; i++)
+			fivebands.Units.Add((BoardEntityType.Undead, 1));
+		WithEnemy(fivebands);
+		EnterFight("Level_08_Act2_chapter_1");
+		foreach (BoardEntity band in Units.getEnemyUnits().Where(u => !(u is Mage)).ToList())
+			band.performHit(band.Properties.HP);
+		FightToTheResults();
+
+		string results = Run("wait 5\nscreen");
+		Assert.Contains("BattleResults/UnitDefeated4/Stack \"1\"", results);
+		Assert.Contains("BattleResults/DoneFightButton", results);
+	}
+
+	[Fact]
 	public void ALostFightReloadsTheLevel()
 	{
 		// Act 1's second chapter: the paladin alone, against a host of ghosts; he only skips.

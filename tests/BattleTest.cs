@@ -265,4 +265,23 @@ public class BattleTest : CampaignFightTest
 		Assert.True(Vector3.Distance(GameMaster.Instance.Player.transform.position, Host.GameData.FightTriggerCentre) < Host.GameData.FightTriggerRadius + 1.5f);
 		Assert.Equal(new[] { 6, 3 }, PlayerData.Instance.Units.Select(u => u.StackedUnits));
 	}
+
+	[Fact]
+	public void WhenTheUnitFirstInTheQueueDiesInItsTurnTheNextUnitTakesTheTurnInTheSameRound()
+	{
+		EnterFight();
+		BoardEntity ghost = Unit("PlayerUnit_02");
+		Assert.Same(ghost, Units.getAvailableUnits()[0]);
+		BoardEntity next = Units.getAvailableUnits()[1];
+
+		// The second round: the ghost's turn comes again; it dies in it (as to a foe's blow).
+		Run("click SkipButton\nwait 1");
+		RunUntilTurnOf(ghost.name, 90f);
+		int round = Units.getCurrentTurn();
+		ghost.performDeath();
+		Run("click SkipButton\nwait 2");
+
+		Assert.Same(next, Current);
+		Assert.Equal(round, Units.getCurrentTurn());
+	}
 }

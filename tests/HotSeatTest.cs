@@ -129,4 +129,23 @@ public class HotSeatTest : HostTest
 		Run("wait 6");
 		Assert.NotEqual(start, skeletons.Properties.BoardPosition);
 	}
+
+	[Fact]
+	public void ThePauseButtonInTheHotSeatPausesTheBattleAndResumeGivesPlayer2ItsSkipBack()
+	{
+		Start();
+		Run("wait 2\nclick HotSeat\nwait 8");
+
+		// A hot seat has no hero on a map: the pause still freezes the board and opens the menu.
+		string paused = Run("click PauseButton\nscreen");
+		Assert.DoesNotContain("Exception", paused);
+		Assert.True(GameMaster.Instance.IsPaused);
+		Assert.Contains("GameGUI/PauseGUI/Resume", paused);
+		Assert.DoesNotContain("GameGUI/BattleGUI/", paused);
+		Assert.All(Units.getAllUnits(), u => Assert.False(u.IsMovementEnabled(), u.name + " still moves"));
+
+		// Player 2's ghost has the turn: the skip comes back with the battle GUI.
+		Assert.Contains("GameGUI/BattleGUI/SkipButton", Run("click Resume\nwait 1\nscreen"));
+		Assert.False(GameMaster.Instance.IsPaused);
+	}
 }
