@@ -1,5 +1,5 @@
-// Issue 22: achievements reported through GameCenterAchievementManager and Social (J30), the debug
-// keys and button with the in-game Logger (J38), the retry of a failed report, and the game's callers.
+// Achievements reported through GameCenterAchievementManager and Social, the debug
+// keys and button with the in-game Logger, the retry of a failed report, and the game's callers.
 using Host;
 using UnityEngine;
 using Xunit;

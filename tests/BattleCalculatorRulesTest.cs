@@ -1,4 +1,4 @@
-// The rules of BattleCalculator (J19): base hit, spread, luck outcomes, cover, boosters, bounds, spells.
+// The rules of BattleCalculator: base hit, spread, luck outcomes, cover, boosters, bounds, spells.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;

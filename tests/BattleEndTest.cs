@@ -1,4 +1,4 @@
-// Issue 17: the end of a campaign fight, won (results, XP and level, army and cards written back, the
+// The end of a campaign fight, won (results, XP and level, army and cards written back, the
 // way back to the map, the fight NPC's outcomes with their popups, the save, the achievements as hits
 // land), retried from the results screen, and lost (the level reloads). The level's fight NPC gets a weak (or
 // overwhelming) enemy, so that the fight is decided by attacks within a few turns.

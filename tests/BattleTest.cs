@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 13: enter a fight through the battle popup, the battle's set-up, arranging units and the
+/// Enter a fight through the battle popup, the battle's set-up, arranging units and the
 /// player's turns, driven through the host's runner in a campaign level (act 2's first chapter: the
 /// necromancer with 6 skeletons and 3 ghosts against the level's fight NPC, a mage with 4 and 3
 /// skeletons).

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 10: new game, continue, level loading, hero spawn, restart and level progression, quit
+/// New game, continue, level loading, hero spawn, restart and level progression, quit
 /// and the menu's links, driven through the host's runner.
 /// </summary>
 public class CampaignFlowTest : HostTest

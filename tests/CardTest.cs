@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
-/// <summary>Issue 16, cards: the hero's battle cards from the spellbook's cards tab (the fixed ArrangeUnits card: BattleTest).</summary>
+/// <summary>Cards: the hero's battle cards from the spellbook's cards tab (the fixed ArrangeUnits card: BattleTest).</summary>
 public class CardTest : SpellFightTest
 {
 	public CardTest(ITestOutputHelper log) : base(log)

@@ -1,4 +1,4 @@
-// Issue 20: the character card on the world map (J28): opened from the HUD (the game pauses), the hero
+// The character card on the world map: opened from the HUD (the game pauses), the hero
 // tab's numbers and stat spending with the unlock popup, the army, spells, cards and quests tabs, and
 // closing it.
 using Host;

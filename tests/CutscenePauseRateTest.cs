@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 24: map cutscenes and quest progress, the cutscene-only scenes, pause, the rate-app popup
+/// Map cutscenes and quest progress, the cutscene-only scenes, pause, the rate-app popup
 /// and the expansion-data gate, driven through the host's runner.
 /// </summary>
 public class CutscenePauseRateTest : CampaignFightTest

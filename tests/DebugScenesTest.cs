@@ -1,4 +1,4 @@
-// The first commit's debug scenes, started as the README says (J19): the built-in unit tests, and the
+// The first commit's debug scenes, started as the README says: the built-in unit tests, and the
 // attack rig, which sets its two units up in the game's unit settings and runs their hit through
 // BattleCalculator (the rig keeps no result).
 using Host;

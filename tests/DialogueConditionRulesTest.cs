@@ -1,4 +1,4 @@
-// The rules of dialogue conditions (J14): ALL_VALID / AT_LEAST_ONE, and each condition kind against PlayerData.
+// The rules of dialogue conditions: ALL_VALID / AT_LEAST_ONE, and each condition kind against PlayerData.
 using UnityEngine;
 using Xunit;
 

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 12: the hero walks to the villager and talks with clicks; the gold condition takes its
+/// The hero walks to the villager and talks with clicks; the gold condition takes its
 /// branch, the reward's outcomes apply, and the save is written. (The condition rules themselves are
 /// in DialogueConditionRulesTest.)
 /// </summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 14: in a campaign fight the enemy side takes its turns by itself once the queue reaches
+/// In a campaign fight the enemy side takes its turns by itself once the queue reaches
 /// it (act 2's first chapter: the necromancer's 6 skeletons and 3 ghosts against the fight NPC, a
 /// mage with 4 and 3 skeletons; the queue runs ghosts, skeletons, the hero, then the enemy bands
 /// and their mage).

@@ -1,4 +1,4 @@
-// Issue 18: the hot-seat battle from the main menu (both sides played by hand, the win, done back to
+// The hot-seat battle from the main menu (both sides played by hand, the win, done back to
 // the menu, the profile untouched) and the test fight FightTests starts (the enemy side played by the AI).
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Level from XP (J28): the act's XP table (the host's, scaled by the act) gives the level, and each
+// Level from XP: the act's XP table (the host's, scaled by the act) gives the level, and each
 // level gained its stat points.
 using Xunit;
 

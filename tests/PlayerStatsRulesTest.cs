@@ -1,4 +1,4 @@
-// The rules of PlayerStats (J28/J29): spending stat points up to the cap, the per-hero
+// The rules of PlayerStats: spending stat points up to the cap, the per-hero
 // PlayerPrefs keys and the hero taken from the level.
 using UnityEngine;
 using Xunit;

@@ -1,5 +1,5 @@
-// Issue 21 from the main menu: the music and sound sliders with the menu's playlist (J32), the
-// quality button (J33), the language flags (J31) and the free-camera checkbox.
+// From the main menu: the music and sound sliders with the menu's playlist, the
+// quality button, the language flags and the free-camera checkbox.
 using Host;
 using UnityEngine;
 using Xunit;

@@ -3,7 +3,7 @@ using Host;
 using Xunit;
 
 /// <summary>
-/// Issue 19: the hero walks into the stall, the HUD opens the shop with its stock, a unit is bought
+/// The hero walks into the stall, the HUD opens the shop with its stock, a unit is bought
 /// and kept over a reload; the refusal rules; the market's cards and coins tabs.
 /// </summary>
 public class ShopTest : HostTest

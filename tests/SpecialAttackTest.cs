@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 15: a unit's special attack with its QTE minigame, in a campaign fight, one kind a test:
+/// A unit's special attack with its QTE minigame, in a campaign fight, one kind a test:
 /// the special button is offered once the hero's attack level allows it (a first use shows its
 /// description popup), the selections it needs are asked in turn, the QTE's objects appear, the
 /// player's taps and drags are judged and the result becomes the unit's bonus or effect; a missed

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
-/// <summary>Issue 16: the hero casts a spell by drawing its gesture.</summary>
+/// <summary>The hero casts a spell by drawing its gesture.</summary>
 public class SpellCastTest : SpellFightTest
 {
 	public SpellCastTest(ITestOutputHelper log) : base(log)

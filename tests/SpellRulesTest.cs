@@ -4,7 +4,7 @@ using Xunit;
 using Xunit.Abstractions;
 
 /// <summary>
-/// Issue 16's rules of a cast (GesturesHandler, SpellsController.processEffect, EffectsController):
+/// The rules of a cast (GesturesHandler, SpellsController.processEffect, EffectsController):
 /// a gesture must match one of the hero's spells, the spell must be paid for and must have a target,
 /// else the cast fails with its message and costs nothing; the targets are those of the mage casting;
 /// and each kind of spell does its own thing to the unit tapped (Teleport then asks for a tile).

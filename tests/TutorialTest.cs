@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
-/// <summary>Issues 23 and 27: the prologue's tutorials, played through the host's runner.</summary>
+/// <summary>The prologue's tutorials, played through the host's runner.</summary>
 public class TutorialTest : SpellFightTest
 {
 	public TutorialTest(ITestOutputHelper log) : base(log)

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 11: walking the world map by taps, its triggers, the checkpoint, the chest, the NPCs and
+/// Walking the world map by taps, its triggers, the checkpoint, the chest, the NPCs and
 /// the cameras, in the campaign level the host builds, through the host's runner.
 /// </summary>
 public class WorldMapTest : HostTest

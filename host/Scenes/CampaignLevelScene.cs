@@ -1,5 +1,5 @@
 // The one builder every campaign level shares: a world map with its floor, the respawn point, the
-// cameras, the GUI root, the scene's settings and texts, and slots that later issues fill (one of
+// cameras, the GUI root, the scene's settings and texts, and slots that the other builders fill (one of
 // each map trigger, the battle arena, the GUI hub's panels).
 using UnityEngine;
 
