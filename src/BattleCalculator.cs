@@ -515,8 +515,8 @@ public class BattleCalculator : MonoBehaviour
         }
         // Example: two 1x1 units at (0,0) and (2,0) give 2 - 0 + 0 - 0 - 1 = 1 tile between them.
         // Side by side they give 0. Diagonal neighbours give 1.
-        int distance = (int)Mathf.Abs((int)(_entity.x - _current.x))
-                        - currentX + (int)Mathf.Abs((int)(_entity.y - _current.y))
+        int distance = Mathf.Abs((int)(_entity.x - _current.x))
+                        - currentX + Mathf.Abs((int)(_entity.y - _current.y))
                         - currentY - 1;
 
         return distance;

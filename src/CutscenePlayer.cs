@@ -14,7 +14,7 @@ public class CutscenePlayer : MonoBehaviour
 
 	void Awake()
     {
-		cutsceneAnimation = gameObject.animation as Animation;
+		cutsceneAnimation = gameObject.animation;
 		if (cutsceneAnimation == null)
         {
 		    Debug.LogWarning(string.Format("Animation on {0} not present", this.gameObject.name));

@@ -173,10 +173,10 @@ public abstract class EntityEffect : MonoBehaviour, IEntityEffect
 		// The list comes straight from the units controller and is then pruned in place.
 		if((isPlayer && this.properties.isSelfTargeted()) 
 		   || (!isPlayer && !this.properties.isSelfTargeted())){
-			entities = (List<BoardEntity>)BattleMaster.Instance.UnitsController.getPlayerUnits ();
+			entities = BattleMaster.Instance.UnitsController.getPlayerUnits ();
 		}
 		else{
-			entities = (List<BoardEntity>)BattleMaster.Instance.UnitsController.getEnemyUnits ();
+			entities = BattleMaster.Instance.UnitsController.getEnemyUnits ();
 		}
 
 		for(int i = 0; i < entities.Count; i++){

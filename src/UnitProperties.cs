@@ -434,7 +434,7 @@ using UnityEngine;
         void updateStackedUnits() {
             // This is ceiling division: with base 10, HP 21 gives 3 and HP 20 gives 2. HP 0 also
             // gives 1, because -1/10 truncates to 0.
-            int newStacked = (int)(fightProperties.HP - 1) / (int)fightProperties.BaseUnitHP + 1;
+            int newStacked = (fightProperties.HP - 1) / fightProperties.BaseUnitHP + 1;
             
             if (newStacked != stackedUnits) {
                 stackedUnits = newStacked;
