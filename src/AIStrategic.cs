@@ -24,7 +24,6 @@ public class AIStrategic
         yield return null;
 
         float totalPlayerStrength = 0.0f;
-        float totalEnemyStrength = 0.0f;
 
         //all players are "enemies" for AI
         List<BoardEntity> playerUnits = BattleMaster.Instance.UnitsController.getPlayerUnits();

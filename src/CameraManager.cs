@@ -222,8 +222,6 @@ public class CameraManager : MonoBehaviour
 	private IEnumerator outOfWorldEffectCrt(System.Action	OnFinished)
 	{
 		float timer = 0.0f;
-		int fov = 60;
-		float scale = 1.0f;
 		float _sinValue = 0.0f;
 		currentCamera.SendMessage("EnableOverlay", true);
 		currentCamera.SendMessage("SetIntensity", 0.0f);

@@ -117,7 +117,6 @@ public class DialogueCharacterChanger : MonoBehaviour
     private IEnumerator ExitCurrentCharacter(System.Action OnFinished)
     {
         characterState = CharacterDialogueState.LEAVING;
-        float timer = 0f;
         float brightness = 1f;
 
         var charactersMeshRenderer = currentCharacterModel.Model.GetComponentsInChildren<SkinnedMeshRenderer>(true);

@@ -94,7 +94,6 @@ public class FollowingCharacterAttribute : Attribute
         while(true)
         {
             bool  playerHasWalkFromLastHisPosition = Vector3.Magnitude(_lastPosition - _player.position) > 0.05f;
-            bool  distanceToPlayerIsLarge          = Vector3.Magnitude(_player.position - transform.position) > ForceUpdateMoveOffset;
             bool  targetPositionIsNotSet           = newPosition == Vector3.zero;
             bool  distanceToTargetPositionIsSmall  = Vector3.Magnitude(newPosition - transform.position) < 1.5f;
 

@@ -676,15 +676,12 @@ public class GameMaster : MonoBehaviour
     
     void Awake()
     {
-        string levelName = Application.loadedLevelName;
-
         _instance = this;
         Initialize();
     }
     
     void Start()
     {
-        string levelName = Application.loadedLevelName;
         // Keeps the inspector-chosen target, so it can be restored after non-campaign loads.
         baseLevelToLoad = LevelToLoad;
     }

@@ -26,8 +26,6 @@ public class HPChangeBillboard : TextMeshBillboard
         }
         else
         {
-            float timer = lifeTime;
-
             // Counts down the serialized lifetime itself, so the field ends at zero or below on
             // this instance.
             while (lifeTime > 0f)

@@ -21,8 +21,6 @@ public class UnitOutlineController : MonoBehaviour
 	
     private void OutlineSwitch(bool turnOn)
     {
-        string name = this.name;
-
         bool t = materialWithOutline.HasProperty(propertyName);
         if(t)
         {
