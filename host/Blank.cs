@@ -49,7 +49,7 @@ namespace Host
 			foreach (Component c in root.GetComponentsInChildren<Component>(true))
 			{
 				if (c != null && IsProjectType(c.GetType()))
-					Defaults((object)c, 0);
+					Defaults(c, 0);
 			}
 		}
 
@@ -90,7 +90,7 @@ namespace Host
 				{
 					GameObject child = Child(c.gameObject, FieldLabel(f));
 					if (typeof(Collider).IsAssignableFrom(t))
-						child.layer = 2; // Ignore Raycast: a placeholder must not catch rays
+						child.layer = WorldMap.IgnoreRaycastLayer; // a placeholder must not catch rays
 					f.SetValue(c, child.AddComponent(t));
 				}
 			}

@@ -90,7 +90,7 @@ namespace Host
 
 		/// <summary>Free camera: the facade's start distance and the layers the camera keeps in front of.</summary>
 		public const float FreeCameraDistance = 8f;
-		public const int CameraObstacleLayers = 1 << 8;
+		public const int CameraObstacleLayers = 1 << WorldMap.CollisionLayer;
 
 		#endregion
 	}

@@ -8,7 +8,7 @@ namespace Host
 {
 	public static class Statics
 	{
-		const BindingFlags S = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		const BindingFlags DeclaredStatic = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		sealed class Start
 		{
@@ -137,7 +137,7 @@ namespace Host
 				FieldInfo[] fields;
 				try
 				{
-					fields = type.GetFields(S);
+					fields = type.GetFields(DeclaredStatic);
 				}
 				catch (System.TypeLoadException)
 				{

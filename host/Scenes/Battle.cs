@@ -118,7 +118,7 @@ namespace Host
 			// The arena centre is the fight camera's target, on the board's centre: FightCamera sets
 			// its local z to its battlegroundZPosition and moves its box collider's centre.
 			GameObject centre = Build.Go("ArenaCenter", parent, boardCentre);
-			centre.layer = 2;
+			centre.layer = WorldMap.IgnoreRaycastLayer;
 			Build.Add<BoxCollider>(centre).isTrigger = true;
 
 			// Active from the start: the character card and the dialogue outcomes read it on the map.
@@ -288,7 +288,7 @@ namespace Host
 		public static FightNPC FightNpc(GameObject parent, string name, Vector3 centre, float radius, GameData.FightSide side, Arena arena)
 		{
 			GameObject go = Build.Go(name, parent, centre);
-			go.layer = 2;
+			go.layer = WorldMap.IgnoreRaycastLayer;
 			SphereCollider sphere = Build.Add<SphereCollider>(go);
 			sphere.isTrigger = true;
 			sphere.radius = radius;

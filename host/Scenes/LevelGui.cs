@@ -185,7 +185,7 @@ namespace Host
 		static GameObject Trigger(CampaignLevelScene.Level level, string name, Vector3 at)
 		{
 			GameObject go = Host.Build.Go(name, level.Triggers, at);
-			go.layer = 2;
+			go.layer = WorldMap.IgnoreRaycastLayer;
 			SphereCollider sphere = Host.Build.Add<SphereCollider>(go);
 			sphere.radius = GameData.CampaignTriggerRadius;
 			sphere.isTrigger = true;

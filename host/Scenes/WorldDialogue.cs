@@ -167,7 +167,7 @@ namespace Host
 		static void Villager(CampaignLevelScene.Level level, GameObject space)
 		{
 			GameObject go = Host.Build.Go(TriggerName, level.Triggers, GameData.DialogueTriggerPosition);
-			go.layer = 2;
+			go.layer = WorldMap.IgnoreRaycastLayer;
 			SphereCollider sphere = Host.Build.Add<SphereCollider>(go);
 			sphere.radius = GameData.DialogueTriggerRadius;
 			sphere.isTrigger = true;
