@@ -32,18 +32,12 @@ public class HotSeatTest : HostTest
 		Run("wait 3");
 	}
 
-	static string[] Profile(string prefsFile)
-	{
-		return File.ReadAllLines(prefsFile).Where(l => l.Contains("_Player")).OrderBy(l => l).ToArray();
-	}
-
 	[Fact]
 	public void HotSeatBothSidesPlayByHandTheWinnerSeesTheResultsAndDoneReturnsToTheMenuProfileUntouched()
 	{
 		// A saved paladin with some XP and an army.
 		File.WriteAllText(PrefsFile, "i\tPaladin_Player_XP\t150\ni\tPaladin_Player_Level\t1\ni\tPaladin_PlayerUnits_Total\t1\n"
 			+ "s\tPaladin_PlayerUnits_Unit_01\tPesant\ni\tPaladin_PlayerUnits_UnitStacked_01\t5\n");
-		string[] profile = Profile(PrefsFile);
 		Start();
 		Run("wait 2");
 
