@@ -42,12 +42,12 @@ public class BattleGUIModel : Model {
 		base.initialize();
 		battleView = (BattleGUIView)view;
 		// Coming back from pause must not subscribe the battle events again; it only restores the
-		// skip and timeline for a player-side unit.
+		// skip and timeline for a unit played by hand (a player-side one, or any in the hot seat).
 		if (pauseEnabled)
 		{
 			pauseEnabled = false;
 			BoardEntity entity = BattleMaster.Instance.UnitsController.getCurrentUnit();
-			if (entity.isPlayerSide())
+			if (entity.isPlayerSide() || GameMaster.Instance.HotSeats)
 			{
     			battleView.showSkipAndTimeline();
 			}
