@@ -171,10 +171,10 @@ public class BattleEndTest : HostTest
 	public void AWonFightOverMoreBandsThanTheResultsHasSlotsListsAsManyAsFit()
 	{
 		// The frail necromancer with five bands of one skeleton, which fall at once.
-		var fivebands = new GameData.FightSide { Mage = BoardEntityType.EnemyMage, MageLevel = 1, MageHP = 8 };
+		var fiveBands = new GameData.FightSide { Mage = BoardEntityType.EnemyMage, MageLevel = 1, MageHP = 8 };
 		for (int i = 0; i < 5; i++)
-			fivebands.Units.Add((BoardEntityType.Undead, 1));
-		WithEnemy(fivebands);
+			fiveBands.Units.Add((BoardEntityType.Undead, 1));
+		WithEnemy(fiveBands);
 		EnterFight("Level_08_Act2_chapter_1");
 		foreach (BoardEntity band in Units.getEnemyUnits().Where(u => !(u is Mage)).ToList())
 			band.performHit(band.Properties.HP);
