@@ -12,10 +12,10 @@ public class DisableCameraPostproces : MonoBehaviour
 
 	void Awake()
     {
-        // Nothing is removed when no QualityProfiler exists or quality is Low_Quality. Otherwise
+        // Nothing is removed when no QualityProfiler exists or quality is not Low_Quality. Otherwise
         // each listed component found on this object is destroyed by its type name. Names with no
         // matching component are ignored.
-        if(QualityProfiler.Instance == null || QualityProfiler.Instance.CurrentQuality == QualityProfiler.QualityLevel.Low_Quality)
+        if(QualityProfiler.Instance == null || QualityProfiler.Instance.CurrentQuality != QualityProfiler.QualityLevel.Low_Quality)
         {
             return;
         }
