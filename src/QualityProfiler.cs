@@ -168,17 +168,17 @@ public class QualityProfiler : MonoBehaviour
 
         // Example with the defaults: 800 MB gives limit 1, 400 MB gives 2, 200 MB gives 3, and
         // 1024 MB or more gives 0.
-        if (SystemInfo.systemMemorySize < currentSettings.MinMemoryForMaxMipmap0)
+        if (SystemInfo.systemMemorySize < currentSettings.MinMemoryForMaxMipmap2)
         {
-            calculatedMipmapLevel = 1;
+            calculatedMipmapLevel = 3;
         }
         else if (SystemInfo.systemMemorySize < currentSettings.MinMemoryForMaxMipmap1)
         {
             calculatedMipmapLevel = 2;
         }
-        else if (SystemInfo.systemMemorySize < currentSettings.MinMemoryForMaxMipmap2)
+        else if (SystemInfo.systemMemorySize < currentSettings.MinMemoryForMaxMipmap0)
         {
-            calculatedMipmapLevel = 3;
+            calculatedMipmapLevel = 1;
         }
 
         // Never goes below the limit the quality setting already set.
