@@ -14,12 +14,11 @@ public class SpriteAutofiller : MonoBehaviour {
     }
 
     /// <summary>
-    /// Fill below 1 is never changed here; at or above 1 it grows 0.0005 per frame, so speed
-    /// follows frame rate.
+    /// Fill below 1 grows 0.0005 per frame until it is full, so speed follows frame rate.
     /// </summary>
     private void Update() {
-        // check if the Sprites fillAmount has went passed its limit
-        if (this.sprite.fillAmount >= 1f) {
+        // check if the Sprites fillAmount has not yet reached its limit
+        if (this.sprite.fillAmount < 1f) {
             // increase the Sprites fill amount
             this.sprite.fillAmount += 0.0005f;
         }
