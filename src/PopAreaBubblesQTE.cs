@@ -35,7 +35,10 @@ public class PopAreaBubblesQTE : PopBubblesQTE {
         StopCoroutine("TimeLimitCoroutime");
         StopAllCoroutines();
         endCalled = true;
-        CameraManager.Instance.endActionCamera();
+        if (!CameraManager.Instance.FightCamera.IsCustomCam) {
+            CameraManager.Instance.endActionCamera();
+        }
+        GameGUIController.Instance.BattleGUI.showUndo();
         result = new ValueQTEResult(bubblesPopped);
         NotifyEnd();
         OnFinish = null;
