@@ -93,11 +93,11 @@ public class RespawnManager
     public void transfomPlayerTo(Transform _newTransform)
     {
         GameMaster.Instance.Player.TransformTo(_newTransform);
-		// The falling animation plays only for FALLING spawns; every other type plays the pop-out.
-		GameMaster.Instance.Player.AnimationController.playAnimationOnce ((SpawnType == PlayerSpawningType.FALLING ? EntityAnimation.ELF_FALL : EntityAnimation.ELF_POP_OUT), 0f, force:false);
-
         // Reaching a spawn point makes it the new checkpoint and saves the registered objects.
         setRespawnPoint(_newTransform);
+
+		// The falling animation plays only for FALLING spawns; every other type plays the pop-out.
+		GameMaster.Instance.Player.AnimationController.playAnimationOnce ((SpawnType == PlayerSpawningType.FALLING ? EntityAnimation.ELF_FALL : EntityAnimation.ELF_POP_OUT), 0f, force:false);
 
 		if (SpawnType == PlayerSpawningType.RISING) {
 			// Control stays off until the rise animation returns to idle; the handler removes
@@ -145,6 +145,7 @@ public class RespawnManager
         
         objectsToSave.Clear();
         
+        respawnPoint = null;
         // An empty name (no save, or a save from another level) skips straight to the start point.
         if (spawnPoint != string.Empty)
         {
