@@ -88,14 +88,14 @@ public class EffectsDatabase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Drops effects that are not self-targeted and heal, then picks one of the rest at random; an
+	/// Drops effects that are not self-targeted or that heal, then picks one of the rest at random; an
 	/// unaffordable random pick returns null without retrying.
 	/// </summary>
 	public EntityEffect getSupportingEffect(List<string> _cards, List<string> _spells, int _maxMp){
 		List<EntityEffect> effects = this.getAllEffects (_cards, _spells);
 		EntityEffect resultEffect = null;
 		for(int i = 0; i < effects.Count; i++){
-			if(!effects[i].Properties.isSelfTargeted() && effects[i].Properties.HealPoints != 0){
+			if(!effects[i].Properties.isSelfTargeted() || effects[i].Properties.HealPoints != 0){
 				effects.RemoveAt(i);
 				i--;
 			}

@@ -5,8 +5,9 @@ using Xunit;
 /// The enemy AI's branches in a campaign fight (BoardAIController → InfluenceMaps → AIStrategic →
 /// AITactics or the mage's goal): a foe in reach is attacked, a far one walked toward along the
 /// board's path, a walled-in unit is stuck and skips; the mage heals a threatened, badly hurt ally,
-/// or defends itself against a group that threatens it. Units and rocks are placed before the first
-/// turn (the player's units stand in column 0, the enemy's in column 14).
+/// or defends itself against a group that threatens it; its supporting effect is a self-targeted
+/// buff. Units and rocks are placed before the first turn (the player's units stand in column 0,
+/// the enemy's in column 14).
 /// </summary>
 public class AIRulesTest : CampaignFightTest
 {
@@ -82,5 +83,18 @@ public class AIRulesTest : CampaignFightTest
 		Assert.True(skeletons.Properties.HP < hp, "the threatening skeletons were not hit");
 		Assert.Equal(ghostsHp, ghosts.Properties.HP);
 		Assert.Equal(10 - 5, mage.MageProperties.MP);
+	}
+
+	[Fact]
+	public void TheMagesSupportingEffectIsASelfTargetedBuffNeverADamageSpell()
+	{
+		EnterFight(spells: new[] { "Fireball", "Shield" });
+		EnemyMage mage = (EnemyMage)Unit("EnemyMage");
+		for (int seed = 0; seed < 8; seed++)
+		{
+			Random.seed = seed;
+			EntityEffect support = EffectsDatabase.Instance.getSupportingEffect(mage.Cards, mage.Spells, mage.MageProperties.MP);
+			Assert.Equal("Shield", ((Spell)support).Name);
+		}
 	}
 }
