@@ -221,16 +221,19 @@ public class DialogueView : View
     {
         int offset = 0;
 
-        // Choices one and two are always set, so there must be at least two; a third appears only
+        // Choice one is always set; a second appears when there are two or more, a third only
         // when there are exactly three.
         dialogueChoiceFirst.text = _choices[0];
         dialogueChoiceFirst.gameObject.transform.parent.gameObject.SetActive(true);
         StartCoroutine(SpawnText(dialogueChoiceFirst, textChoiceShowTime, textChoiceShowDelay));
 
         offset++;
-        dialogueChoiceSecond.text = _choices[1];
-        dialogueChoiceSecond.gameObject.transform.parent.gameObject.SetActive(true);
-        StartCoroutine(SpawnText(dialogueChoiceSecond, textChoiceShowTime, textChoiceShowDelay + textBetweenChoiceDelay * offset));
+        if (_choices.Length > 1)
+        {
+            dialogueChoiceSecond.text = _choices[1];
+            dialogueChoiceSecond.gameObject.transform.parent.gameObject.SetActive(true);
+            StartCoroutine(SpawnText(dialogueChoiceSecond, textChoiceShowTime, textChoiceShowDelay + textBetweenChoiceDelay * offset));
+        }
 
         offset++;
         if (_choices.Length == 3)

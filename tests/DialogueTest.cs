@@ -75,4 +75,25 @@ public class DialogueTest : HostTest
 		// The end of the dialogue saved the profile with the card.
 		Assert.Matches("PlayerCards_\\d+\\s+" + GameData.DialogueRewardCard, File.ReadAllText(PrefsFile));
 	}
+
+	[Fact]
+	public void ARequestWithOneChoiceShowsThatChoiceAloneAndGoesOn()
+	{
+		int[] choices = GameData.DialogueLines[1].Choices;
+		GameData.DialogueLines[1].Choices = new[] { 2 };
+		try
+		{
+			Start(Level);
+			Run("wait 3");
+			string talk = TalkAndHelp();
+			Assert.DoesNotContain("Exception", talk);
+			Assert.Contains(Text("Request_0"), talk);
+			Assert.DoesNotContain(Text("Request_1"), talk);
+			Assert.Contains(Text("Thanks"), talk);
+		}
+		finally
+		{
+			GameData.DialogueLines[1].Choices = choices;
+		}
+	}
 }
