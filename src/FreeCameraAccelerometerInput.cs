@@ -27,14 +27,14 @@ public class FreeCameraAccelerometerInput : MonoBehaviour
 	
 	private float horizontalZeroPoint = 0;
 	/// <summary>
-	/// Tilt above the zero point is scaled by the inverse of the zero point. With zero
-	/// point 0.65 the scale is about 1.54.
+	/// Tilt above the zero point is scaled so reaching 1 gives 1. With zero point 0.65 the scale
+	/// is about 2.86.
 	/// </summary>
 	private float VerticalZeroPointPositiveScale
 	{
 		get
 		{
-			return (1.0f/verticalZeroPoint);
+			return (1.0f/(1-verticalZeroPoint));
 		}
 	}
 	
@@ -125,7 +125,7 @@ public class FreeCameraAccelerometerInput : MonoBehaviour
 
 	
 	/// <summary>
-	/// Takes the current pose as neutral. Setting verticalZeroPoint to 0 makes the positive scale
+	/// Takes the current pose as neutral. Setting verticalZeroPoint to 1 makes the positive scale
 	/// divide by zero, and to -1 makes the negative one.
 	/// </summary>
 	public void RecalibrateZeroPoint()

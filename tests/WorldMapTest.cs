@@ -308,5 +308,8 @@ public class WorldMapTest : HostTest
 		Assert.True(Vector3.Angle(after, tilted) > 5f, "camera " + MainCamera.position);
 		Run("wait 0.5");
 		Assert.True(Vector3.Angle(tilted, MainCamera.position - anchor) > 5f, "camera " + MainCamera.position);
+		// A tap with the device laid flat takes that pose as its rest; the camera keeps a real place.
+		Run("tilt 0 0 -1\ntapat WalkSpot\nwait 0.5");
+		Assert.False(float.IsNaN(MainCamera.position.x), "camera " + MainCamera.position);
 	}
 }
